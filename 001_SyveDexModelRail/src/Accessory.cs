@@ -1,0 +1,60 @@
+/*
+ * Accessory is a catalogue entry with a name, description, address, a list of states and a list of
+ * image paths. Each state holds a text, a digital command and a used flag. Assign copies another
+ * entry, creating new state objects and a new image list so nothing is shared.
+ */
+using System.Collections.Generic;
+
+namespace SyveDex.ModelRail
+{
+
+    // Accessory state
+    public class AccessoryState
+    {
+        public string Text { get; set; }
+        public DigitalCommand Command { get; set; }
+        public bool Used { get; set; }
+    }
+
+    public class Accessory
+    {
+
+        // Name
+        public string Name { get; set; }
+
+        // Description
+        public string Description { get; set; }
+
+        // Address
+        public int Address { get; set; }
+
+        // States
+        public List<AccessoryState> States { get; set; }
+
+        // Images
+        public List<string> Images { get; set; }
+
+        // Assign clone
+        public void Assign(Accessory acc)
+        {
+            Name = acc.Name;
+            Description = acc.Description;
+            Address = acc.Address;
+            // acc.States and acc.Images must both be non-null; an empty list simply yields an
+            // empty copy.
+            States = new List<AccessoryState>();
+            for (int idx = 0; idx < acc.States.Count; idx++)
+            {
+                States.Add(new AccessoryState());
+                States[States.Count - 1].Text = acc.States[idx].Text;
+                States[States.Count - 1].Command = acc.States[idx].Command;
+                States[States.Count - 1].Used = acc.States[idx].Used;
+            }
+            Images = new List<string>();
+            for (int idx = 0; idx < acc.Images.Count; idx++)
+            {
+                Images.Add(acc.Images[idx]);
+            }
+        }
+    }
+}

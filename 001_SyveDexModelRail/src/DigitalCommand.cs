@@ -1,0 +1,11 @@
+/*
+ * Two digital command states for accessory outputs: green and red.
+ */
+namespace SyveDex.ModelRail
+{
+    public enum DigitalCommand
+    {
+        Green,
+        Red
+    }
+}

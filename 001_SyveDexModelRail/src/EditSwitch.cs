@@ -1,0 +1,35 @@
+/*
+ * Switch edit dialog part exposing the edited Switch. Disposing detaches its DCC handlers and sets
+ * CancelTheWorker before calling TriggerWorker, then logs off and disposes the shared Globals.DCC
+ * connection.
+ */
+using SyveDex.ModelRail.Z21;
+using System;
+using System.Threading;
+using System.Windows.Forms;
+
+using Timer = System.Windows.Forms.Timer;
+
+namespace SyveDex.ModelRail
+{
+    public partial class EditSwitch : Form
+    {
+        public Switch Switch { get; } = new();
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                components?.Dispose();
+                Globals.DCC.OnReceive -= DCC_OnReceive;
+                AccessoriesDlgSrc = true;
+                Globals.DCC.OnTrackOut -= DCC_OnTrackOutAsync;
+                CancelTheWorker = true;
+                TriggerWorker();
+                Globals.DCC.LogOFF();
+                Globals.DCC.Dispose();
+                GC.Collect();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

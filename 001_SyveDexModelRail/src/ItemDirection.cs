@@ -1,0 +1,11 @@
+/*
+ * Left or right; SetSlave turns these into "left" and "right" route keys.
+ */
+namespace SyveDex.ModelRail
+{
+    public enum ItemDirection
+    {
+        Left,
+        Right
+    }
+}

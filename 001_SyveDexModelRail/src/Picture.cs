@@ -1,0 +1,82 @@
+/*
+ * Picture is a layout piece with no drawing or label of its own that always carries a Signal
+ * add-on. It cannot rotate, take a direction or be start or target. Its Type comes only from a
+ * clone through Assign.
+ */
+using System.Drawing;
+
+namespace SyveDex.ModelRail
+{
+    public class Picture : Item
+    {
+
+        // Ctor
+        public Picture()
+        {
+            // CreateDefaults here is the base no-op.
+            CreateDefaults();
+            Addon = new Signal(this);
+        }
+
+        // Ctr
+        public Picture(Workspace parent)
+        {
+            SetParent(parent);
+            Addon = new Signal(this);
+        }
+
+        // Ctor
+        public Picture(Workspace parent, Item clone) :
+            base()
+        {
+            SetParent(parent);
+            Assign(clone);
+            // Replaces the add-on copied by Assign with a new empty Signal.
+            Addon = new Signal(this);
+        }
+
+        // Ctor with addon
+        public Picture(Workspace parent, Item clone, Addon addon) :
+            base()
+        {
+            SetParent(parent);
+            Assign(clone);
+            // The given add-on is used as is; its Parent is not changed.
+            Addon = addon;
+        }
+
+        // Has rotation
+        public override bool SupportsRotation() {
+            return false;
+        }
+
+        // Has no directions
+        public override bool SupportsDirection()
+        {
+            return false;
+        }
+
+        // Support start or target
+        public override bool SupportsStartOrTarget()
+        {
+            return false;
+        }
+
+        // Label text
+        public override string GetLabel()
+        {
+            return "";
+        }
+
+        // No rotation 
+        public override void Rotate()
+        {
+        }
+
+        // Render
+        public override void Render(Graphics graphics, RenderMode mode, bool selected, int itemSize, int route, bool editMode)
+        {
+        }
+    }
+
+}

@@ -1,0 +1,11 @@
+/*
+ * Search direction for Neighbours and GetRoute; Right drops the first collected item.
+ */
+namespace SyveDex.ModelRail
+{
+    public enum RouteDirection
+    {
+        Right,
+        Left
+    }
+}

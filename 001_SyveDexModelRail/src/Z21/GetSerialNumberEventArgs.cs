@@ -1,0 +1,12 @@
+/*
+ * Carries the station's serial number to OnGetSerialNumber handlers.
+ */
+using System;
+
+namespace SyveDex.ModelRail.Z21
+{
+    public class GetSerialNumberEventArgs : EventArgs
+    {
+        public int SerialNumber;
+    }
+}

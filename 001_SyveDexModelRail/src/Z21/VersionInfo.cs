@@ -1,0 +1,13 @@
+/*
+ * XBusVersion number and station type from a version reply.
+ */
+using System;
+
+namespace SyveDex.ModelRail.Z21
+{
+    public class VersionInfo
+    {
+        public int XBusVersion;
+        public VersionTyp Version;
+    }
+}

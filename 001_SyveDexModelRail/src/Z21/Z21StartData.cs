@@ -1,0 +1,11 @@
+/*
+ * Network address and port for reaching the command station.
+ */
+namespace SyveDex.ModelRail.Z21
+{
+    public struct Z21StartData
+    {
+        public string LanAdresse;
+        public int LanPort;
+    }
+}

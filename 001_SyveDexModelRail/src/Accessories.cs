@@ -11,31 +11,8 @@ using System.IO;
 
 namespace SyveDex.ModelRail
 {
-    public class Accessories
+    public partial class Accessories
     {
-        // Accessory items
-        public List<Accessory> Items { get; set; }
-
-
-        // Read images path
-        public static string ImagesPath()
-        {
-            // Checks the backslash form, then turns every backslash into a forward slash; for
-            // example, D\bin\Debug\ becomes D/ModelRailWorkspace/images/property.
-            if (AppContext.BaseDirectory.EndsWith(@"bin\Debug\"))
-            {
-                string path = AppContext.BaseDirectory.Replace(@"bin\Debug\", @"ModelRailWorkspace\images\property").Replace("\\", "/");
-                return path;
-            }
-            else
-            {
-                string path = AppContext.BaseDirectory + @"images/property";
-                // Removes that fixed tail only if it is present; otherwise the appended path is
-                // returned unchanged.
-                return path.Replace(@"/Releases/ModelRailWorkspace.exe", "");
-            }
-        }
-
 
         // Store
         public void Store()

@@ -9,30 +9,12 @@ namespace SyveDex.ModelRail
 {
 
     // Accessory state
-    public class AccessoryState
+    public partial class AccessoryState
     {
-        public string Text { get; set; }
-        public DigitalCommand Command { get; set; }
-        public bool Used { get; set; }
     }
 
-    public class Accessory
+    public partial class Accessory
     {
-
-        // Name
-        public string Name { get; set; }
-
-        // Description
-        public string Description { get; set; }
-
-        // Address
-        public int Address { get; set; }
-
-        // States
-        public List<AccessoryState> States { get; set; }
-
-        // Images
-        public List<string> Images { get; set; }
 
         // Assign clone
         public void Assign(Accessory acc)

@@ -12,7 +12,7 @@ using System.Drawing;
 
 namespace SyveDex.ModelRail
 {
-    public class Addon
+    public partial class Addon
     {
         public static string Signal = "Signal";
         public static string Switch = "Switch";

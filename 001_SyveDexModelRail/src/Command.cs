@@ -3,7 +3,6 @@
  * filters on "Accessory", the DigitalCommand state and delays before and after sending.
  */
 using System;
-using System.Text.Json;
 
 namespace SyveDex.ModelRail
 {

@@ -9,17 +9,6 @@ using System.Text;
 
 namespace SyveDex.ModelRail
 {
-    public class ConsoleWriterEventArgs : EventArgs
-    {
-        public string Value { get; }
-
-        public ConsoleWriterEventArgs(string value)
-        {
-            Value = value;
-        }
-    }
-
-
     public class ConsoleWriter : TextWriter
     {
         public override void Write(string value)

@@ -10,7 +10,7 @@ using System.Drawing;
 
 namespace SyveDex.ModelRail
 {
-    internal class Crossing : Item
+    internal partial class Crossing : Item
     {
 
 
@@ -41,11 +41,6 @@ namespace SyveDex.ModelRail
         public override bool SupportsDirection()
         {
             return false;
-        }
-
-        // No rotation 
-        public override void Rotate()
-        {
         }
 
 

@@ -7,26 +7,8 @@ using Newtonsoft.Json;
 
 namespace SyveDex.ModelRail
 {
-    public class DigitalState
+    public partial class DigitalState
     {
-        // Number
-        [JsonProperty(PropertyName = "number")]
-        public int Number { get; set; }
 
-        // Address
-        [JsonProperty(PropertyName = "address")]
-        public int Address { get; set; }
-
-        // Command
-        [JsonProperty(PropertyName = "command")]
-        public DigitalCommand Command { get; set; }
-
-        // Name
-        [JsonProperty(PropertyName = "name")]
-        public string Name { get; set; }
-
-        // Resource
-        [JsonProperty(PropertyName = "resource")]
-        public string Resource { get; set; }
     }
 }

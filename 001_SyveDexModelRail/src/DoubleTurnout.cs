@@ -11,7 +11,7 @@ using System.Drawing;
 
 namespace SyveDex.ModelRail
 {
-    internal class DoubleTurnout : Item
+    internal partial class DoubleTurnout : Item
     {
 
         // Ctor
@@ -67,51 +67,6 @@ namespace SyveDex.ModelRail
             command.Type = "Accessory";
             command.Address = Addresses[1];
             Commands.Add(command);
-        }
-
-        // Get outputs
-        public override Dictionary<int, List<DigitalState>> GetOutputs()
-        {
-            // Key 0 holds the two states for the first address and key 1 the two for the second;
-            // each Number matches the Action of the command with the same state.
-            Dictionary<int, List<DigitalState>> results = new Dictionary<int, List<DigitalState>>();
-            List<DigitalState> states = new List<DigitalState>();
-            DigitalState state = new DigitalState();
-            state.Number = 1;
-            state.Address = Addresses[0];
-            state.Command = DigitalCommand.DoubleTurnoutNormalN;
-            // The name combines the localized side text, the address and the localized position
-            // text; with Addresses[0] set to 12 it reads like "<side> (12 <position>)".
-            state.Name = $"{ Localizer.GetText("DoubleTurnoutW", "Links", "Links") } ({Addresses[0]} { Localizer.GetText("DoubleTurnoutT", "Geradeaus", "Geradeaus") })";
-            state.Resource = "railtech/turnout/left.png";
-            states.Add(state);
-            state = new DigitalState();
-            state.Number = 2;
-            state.Address = Addresses[0];
-            state.Command = DigitalCommand.DoubleTurnoutReverseN;
-            state.Name = $"{ Localizer.GetText("DoubleTurnoutW", "Links", "Links") } ({Addresses[0]} { Localizer.GetText("DoubleTurnoutG", "Rechts", "Rechts") })";
-            state.Resource = "railtech/turnout/left-right.png";
-            states.Add(state);
-            // Fresh state and list objects are made on every call, so callers may edit the result
-            // without affecting later calls.
-            results.Add(0, states);
-            states = new List<DigitalState>();
-            state = new DigitalState();
-            state.Number = 3;
-            state.Address = Addresses[1];
-            state.Command = DigitalCommand.DoubleTurnoutNormalE;
-            state.Name = $"{ Localizer.GetText("DoubleTurnoutE", "Rechts", "Rechts") } ({Addresses[1]} { Localizer.GetText("DoubleTurnoutT", "Geradeaus", "Geradeaus") })";
-            state.Resource = "railtech/turnout/right.png";
-            states.Add(state);
-            state = new DigitalState();
-            state.Number = 4;
-            state.Address = Addresses[1];
-            state.Command = DigitalCommand.DoubleTurnoutReverseE;
-            state.Name = $"{Localizer.GetText("DoubleTurnoutE", "Rechts", "Rechts")} ({Addresses[1]} { Localizer.GetText("DoubleTurnoutG", "Rechts", "Rechts") })";
-            state.Resource = "railtech/turnout/right-left.png";
-            states.Add(state);
-            results.Add(1, states);
-            return results;
         }
 
         // Get functions

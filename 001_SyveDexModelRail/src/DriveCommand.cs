@@ -2,7 +2,6 @@
  * DriveCommand holds a drive command's id, text, speed and speed text, aliases, and visible and
  * default flags. FB0 to FB5 are fixed id strings equal to their own names.
  */
-using System.Text.Json;
 
 namespace SyveDex.ModelRail
 {

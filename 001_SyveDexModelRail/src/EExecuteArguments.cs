@@ -3,8 +3,7 @@
  */
 namespace SyveDex.ModelRail
 {
-    public class EExecuteArguments
+    public partial class EExecuteArguments
     {
-        public int Speed { get; set; }
     }
 }

@@ -3,8 +3,7 @@
  */
 namespace SyveDex.ModelRail
 {
-    public class EMessageArguments
+    public partial class EMessageArguments
     {
-        public string Text { get; set; }
     }
 }

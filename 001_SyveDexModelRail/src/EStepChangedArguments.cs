@@ -3,8 +3,7 @@
  */
 namespace SyveDex.ModelRail
 {
-    public class EStepChangedArguments
+    public partial class EStepChangedArguments
     {
-        public RouteState NewState { get; set; }
     }
 }

@@ -14,7 +14,7 @@ using System.Drawing;
 
 namespace SyveDex.ModelRail
 {
-    public class Item
+    public partial class Item
     {
 
         // Object type
@@ -279,45 +279,6 @@ namespace SyveDex.ModelRail
             return true;
         }
 
-        // Left item
-        public Item Left()
-        {
-            // Builds a bare probe item for the neighbouring cell that carries only Parent and
-            // Position; it does not look up an existing piece. Left is X - 1 and Right is X + 1.
-            Item next = new Item();
-            next.SetParent(Parent);
-            next.Position = new Point(Position.X - 1, Position.Y);
-            return next;
-        }
-
-        // Right item
-        public Item Right()
-        {
-            Item next = new Item();
-            next.SetParent(Parent);
-            next.Position = new Point(Position.X + 1, Position.Y);
-            return next;
-        }
-
-        // Top item
-        public Item Top()
-        {
-            Item next = new Item();
-            next.SetParent(Parent);
-            // Top increases Y and Bottom decreases it.
-            next.Position = new Point(Position.X, Position.Y + 1);
-            return next;
-        }
-
-        // Bottom item
-        public Item Bottom()
-        {
-            Item next = new Item();
-            next.SetParent(Parent);
-            next.Position = new Point(Position.X, Position.Y - 1);
-            return next;
-        }
-
         // Addon
         [JsonProperty(PropertyName = "addon")]
         public Addon Addon { get; set; }
@@ -385,11 +346,6 @@ namespace SyveDex.ModelRail
         [JsonProperty(PropertyName = "position")]
         public Point Position { get; set; }
 
-        // Rotate self
-        public virtual void Rotate()
-        {
-        }
-
         /// <summary>
         /// Rotation
         /// </summary>
@@ -400,11 +356,6 @@ namespace SyveDex.ModelRail
         public virtual bool SupportsRotation()
         {
             return true;
-        }
-
-        // Render item
-        public virtual void Render(Graphics graphics, RenderMode mode, bool selected, int itemSize, int route, bool editMode)
-        {
         }
 
         /// <summary>
@@ -418,18 +369,6 @@ namespace SyveDex.ModelRail
         /// </summary>
         [JsonProperty(PropertyName = "commands")]
         public int[] Outputs { get; set; }
-
-        // Parent workspace
-        [JsonIgnore]
-        public Workspace Parent { get; private set; }
-
-        // Set workspace
-        public void SetParent(Workspace parent)
-        {
-            // Parent has a private setter, so this is the only way to change it after
-            // construction.
-            Parent = parent;
-        }
 
         // State
         [JsonIgnore]

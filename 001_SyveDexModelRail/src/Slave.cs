@@ -7,21 +7,8 @@ using Newtonsoft.Json;
 
 namespace SyveDex.ModelRail
 {
-    public class Slave
+    public partial class Slave
     {
-
-        public void Assign(Slave slave)
-        {
-            Uid = slave.Uid;
-            Name = slave.Name;
-            Address = slave.Address;
-            Command = slave.Command;
-            DelayBefore = slave.DelayBefore;
-            DelayAfter = slave.DelayAfter;
-            // Reset is saved under the JSON name resetAfter.
-            Reset = slave.Reset;
-            ShuntingOnly = slave.ShuntingOnly;
-        }
 
 
         // Uid

@@ -9,7 +9,7 @@ using System.Drawing;
 
 namespace SyveDex.ModelRail
 {
-    public class Switch : Addon
+    public partial class Switch : Addon
     {
 
         // Ctor
@@ -25,39 +25,5 @@ namespace SyveDex.ModelRail
             Parent = parent;
         }
 
-        // Render item
-        public override void Render(Graphics graphics, RenderMode mode, Rectangle area, int route)
-        {
-            if (mode == RenderMode.Edit)
-            {
-                graphics.DrawLine(GlobalSettings.LinePen, area.X, area.Y + area.Height, area.X + area.Width, area.Y);
-                graphics.DrawEllipse(Background.EditPen, area.X, area.Y, area.Width, area.Height);
-                return;
-            }
-            // Route 0 draws with LinePen and route 1 with LinePen2, the reverse of a simple
-            // signal; any other route draws nothing.
-            switch (route)
-            {
-                case 0:
-                    graphics.DrawLine(GlobalSettings.LinePen, area.X, area.Y + area.Height, area.X + area.Width, area.Y);
-                    graphics.DrawEllipse(GlobalSettings.LinePen, area.X, area.Y, area.Width, area.Height);
-                    break;
-                case 1:
-                    graphics.DrawLine(GlobalSettings.LinePen2, area.X, area.Y + area.Height, area.X + area.Width, area.Y);
-                    graphics.DrawEllipse(GlobalSettings.LinePen2, area.X, area.Y, area.Width, area.Height);
-                    break;
-            }
-        }
-
-        // Create defaults
-        public override void CreateDefaults()
-        {
-            // SignalType is not set here and keeps its default value.
-            Type = Item.Track;
-            Addresses = new int[2];
-            States = new System.Collections.Generic.List<DigitalState>();
-            Infos = new System.Collections.Generic.Dictionary<string, string>();
-            Slaves = new System.Collections.Generic.List<string>();
-        }
     }
 }

@@ -7,7 +7,7 @@ using System.Drawing;
 
 namespace SyveDex.ModelRail
 {
-    public class Text : Item
+    public partial class Text : Item
     {
 
 
@@ -36,21 +36,6 @@ namespace SyveDex.ModelRail
             Addon = new Signal(this);
         }
 
-        // Ctor with addon
-        public Text(Workspace parent, Item clone, Addon addon) :
-            base()
-        {
-            SetParent(parent);
-            Assign(clone);
-            // The given add-on is used as is; its Parent is not changed.
-            Addon = addon;
-        }
-
-        // Has rotation
-        public override bool SupportsRotation() {
-            return false;
-        }
-
         // Has no directions
         public override bool SupportsDirection()
         {
@@ -69,15 +54,6 @@ namespace SyveDex.ModelRail
             return "";
         }
 
-        // No rotation 
-        public override void Rotate()
-        {
-        }
-
-        // Render
-        public override void Render(Graphics graphics, RenderMode mode, bool selected, int itemSize, int route, bool editMode)
-        {
-        }
     }
 
 }

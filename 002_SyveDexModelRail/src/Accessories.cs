@@ -11,7 +11,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Data type to handle with accessory states.
     /// </summary>
-    public class AccessoryState
+    public partial class AccessoryState
     {
         /// <summary>
         /// Text that shows the function state.
@@ -53,7 +53,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Data class to hold accessory information.
     /// </summary>
-    public class Accessory
+    public partial class Accessory
     {
         /// <summary>
         /// Human-readable name of the data set.
@@ -93,32 +93,12 @@ namespace SyveDex.ModelRail
             Images = new List<string>();
         }
 
-        /// <summary>
-        /// Set one accessory as the content source for the instance.
-        /// </summary>
-        /// <param name="acc">Source accessory.</param>
-        public void Assign(Accessory acc)
-        {
-            Name = acc.Name;
-            Description = acc.Description;
-            Address = acc.Address;
-            States = new List<AccessoryState>
-                     {
-                         new AccessoryState(acc.States[0].Text, acc.States[0].Command, acc.States[0].Used),
-                         new AccessoryState(acc.States[1].Text, acc.States[1].Command, acc.States[1].Used),
-                     };
-            Images = new List<string>();
-            foreach (var image in acc.Images)
-            {
-                Images.Add(image);
-            }
-        }
     }
 
     /// <summary>
     /// List of accessories.
     /// </summary>
-    public class Accessories
+    public partial class Accessories
     {
         /// <summary>
         /// Returns the local image path, where to store accessory images
@@ -155,7 +135,7 @@ namespace SyveDex.ModelRail
         /// <summary>
         /// Store list of accessories as comma seperated values.
         /// </summary>
-        public void Store()
+        public void StoreCsv()
         {
             List<dynamic> records = new List<dynamic>();
 
@@ -205,7 +185,7 @@ namespace SyveDex.ModelRail
         /// <summary>
         /// Read in list of accessories, stored as comma seperated values.
         /// </summary>
-        public void Read()
+        public void ReadCsv()
         {
             string filepath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "syvedex", "accessories.csv");
             if (!string.IsNullOrEmpty(Globals.Home))

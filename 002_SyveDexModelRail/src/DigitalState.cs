@@ -5,7 +5,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Digitaler Zustand
     /// </summary>
-    public class DigitalState
+    public partial class DigitalState
     {
         /// <summary>
         /// Nummer

@@ -1,4 +1,3 @@
-using SyveDex.ModelRail.Schedule;
 
 namespace SyveDex.ModelRail
 {
@@ -6,7 +5,7 @@ namespace SyveDex.ModelRail
     /// Definition of event arguments for excecution passed to OnCommand, OnAction or OnThreadChange
     /// in a Route. Mainly for experimental uses, maybe to be used for DCC speed if all DCC-addresses are known.
     /// </summary>
-    public class EExecuteArguments
+    public partial class EExecuteArguments
     {
         /// <summary>
         /// Drive speed from 0 .. 127.

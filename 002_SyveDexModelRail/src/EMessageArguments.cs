@@ -5,7 +5,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Definition of event arguments to be used for text messages which shall be passed between a thread and it's calling main window.
     /// </summary>
-    public class EMessageArguments
+    public partial class EMessageArguments
     {
         /// <summary>
         /// Text of the message.

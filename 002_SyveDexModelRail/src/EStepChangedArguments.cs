@@ -1,11 +1,10 @@
-using SyveDex.ModelRail.Schedule;
 
 namespace SyveDex.ModelRail
 {
     /// <summary>
     /// Definition of event arguments for route steps passed to OnThreadChange in a Route.
     /// </summary>
-    public class EStepChangedArguments
+    public partial class EStepChangedArguments
     {
         /// <summary>
         /// New state of the route.

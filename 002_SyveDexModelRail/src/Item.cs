@@ -10,7 +10,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Ein Eintrag im Gleisplan
     /// </summary>
-    public class Item
+    public partial class Item
     {
         private Workspace? FParent;
 
@@ -44,174 +44,6 @@ namespace SyveDex.ModelRail
             Addon = null;
             Storage = new();
         }
-
-        /// <summary>
-        /// Default erzeugen
-        /// </summary>
-        public virtual void CreateDefaults()
-        {
-        }
-
-        /// <summary>
-        /// Zustände und Ausgaben
-        /// </summary>
-        /// <returns>Ausgaben</returns>
-        public virtual Dictionary<int, List<DigitalState>>? GetOutputs()
-        {
-            return null;
-        }
-
-        /// <summary>
-        /// Infos
-        /// </summary>
-        /// <returns>Info</returns>
-        public virtual string[] GetFunctions()
-        {
-            return Array.Empty<string>();
-        }
-
-        /// <summary>
-        /// Resources
-        /// </summary>
-        /// <returns>Resource</returns>
-        public virtual string[] GetResources()
-        {
-            return Array.Empty<string>();
-        }
-
-        /// <summary>
-        /// Anzan der Befehle
-        /// </summary>
-        /// <returns>Anzahl</returns>
-        public virtual int CommandsBySwitch()
-        {
-            return 0;
-        }
-
-        /// <summary>
-        /// Ausgabe tauschen
-        /// </summary>
-        /// <param name="idx1">Idx 1</param>
-        /// <param name="idx2">Idx 2</param>
-        public void ExchangeOutputs(int idx1, int idx2)
-        {
-            if (idx1 < Outputs.Length && idx2 < Outputs.Length && idx1 != idx2)
-            {
-                var state1 = Outputs[idx1];
-                var state2 = Outputs[idx2];
-                Outputs[idx1] = state2;
-                Outputs[idx2] = state1;
-            }
-        }
-
-        /// <summary>
-        /// Zuweisung
-        /// </summary>
-        /// <param name="clone">Kopiervorlage</param>
-        public void Assign(Item clone)
-        {
-            Uid = clone.Uid;
-            Addresses = clone.Addresses;
-            Area = clone.Area;
-            Name = clone.Name;
-            Position = clone.Position;
-            Rotation = clone.Rotation;
-            Direction = clone.Direction;
-            StartOrTarget = clone.StartOrTarget;
-            Addon = clone.Addon;
-            Outputs = clone.Outputs;
-            Default = clone.Default;
-            Storage.Clear();
-            foreach (var pair in clone.Storage)
-            {
-                Storage.Add(pair.Key, pair.Value);
-            }
-        }
-
-        /// <summary>
-        /// Gleiche Position
-        /// </summary>
-        /// <param name="item">zu prüfendes Item</param>
-        /// <returns>true wenn gleiche Position</returns>
-        public bool EqualsItem(Item item)
-        {
-            return item.Position.X == Position.X && item.Position.Y == Position.Y;
-        }
-
-        /// <summary>
-        /// Addon
-        /// </summary>
-        [JsonProperty(PropertyName = "addon")]
-        public Addon? Addon { get; set; }
-
-        /// <summary>
-        /// Routennummer
-        /// </summary>
-        [JsonIgnore]
-        public int RouteIndex { get; set; }
-
-        /// <summary>
-        /// Art des Items
-        /// </summary>
-        [JsonProperty(PropertyName = "type")]
-        public string Type { get; set; }
-
-        /// <summary>
-        /// Speicher
-        /// </summary>
-        [JsonProperty(PropertyName = "storage")]
-        public Dictionary<string, string> Storage { get; set; }
-
-        /// <summary>
-        /// Befehle
-        /// </summary>
-        [JsonIgnore]
-        public List<Command>? Commands { get; set; }
-
-        /// <summary>
-        /// Standard Befehle
-        /// </summary>
-        [JsonIgnore]
-        public List<Command>? Defaults { get; set; }
-
-        /// <summary>
-        /// Slaves
-        /// </summary>
-        [JsonIgnore]
-        public List<Command>? Slaves { get; set; }
-
-        /// <summary>
-        /// UID
-        /// </summary>
-        [JsonProperty(PropertyName = "uid")]
-        public string Uid { get; set; }
-
-        /// <summary>
-        /// Richtung
-        /// </summary>
-        [JsonProperty(PropertyName = "direction")]
-        public ItemDirection Direction { get; set; }
-
-        /// <summary>
-        /// Zustand eines Switch bzw. Adr+1 bei 2 Adressen
-        /// </summary>
-        [JsonProperty(PropertyName = "defaultOutput")]
-        public int Default { get; set; }
-
-        /// <summary>
-        /// Richtung anpassbar?
-        /// </summary>
-        /// <returns>false</returns>
-        public virtual bool SupportsDirection()
-        {
-            return false;
-        }
-
-        /// <summary>
-        /// Area
-        /// </summary>
-        [JsonProperty(PropertyName = "area")]
-        public string Area { get; set; }
 
         /// <summary>
         /// Item links?
@@ -266,38 +98,11 @@ namespace SyveDex.ModelRail
         }
 
         /// <summary>
-        /// Name
-        /// </summary>
-        [JsonProperty(PropertyName = "name")]
-        public string Name { get; set; }
-
-        /// <summary>
-        /// Koordinate
-        /// </summary>
-        [JsonProperty(PropertyName = "position")]
-        public Point Position { get; set; }
-
-        /// <summary>
         /// Rotation
         /// </summary>
         public virtual void Rotate()
         {
             _ = (Rotation == 0) ? Rotation = 180 : Rotation = 0;
-        }
-
-        /// <summary>
-        /// Winkel (0-360)
-        /// </summary>
-        [JsonProperty(PropertyName = "rotation")]
-        public int Rotation { get; set; }
-
-        /// <summary>
-        /// Rotation erlaubt ?
-        /// </summary>
-        /// <returns>false</returns>
-        public virtual bool SupportsRotation()
-        {
-            return false;
         }
 
         /// <summary>
@@ -391,18 +196,6 @@ namespace SyveDex.ModelRail
         }
 
         /// <summary>
-        /// max 2 Adressen (Ausgang)
-        /// </summary>
-        [JsonProperty(PropertyName = "addresses")]
-        public int[] Addresses { get; set; }
-
-        /// <summary>
-        /// Befehle je Zustand (Ausgang)
-        /// </summary>
-        [JsonProperty(PropertyName = "commands")]
-        public int[] Outputs { get; set; }
-
-        /// <summary>
         /// Akutelles Workspace (plan)
         /// </summary>
         [JsonIgnore]
@@ -420,68 +213,5 @@ namespace SyveDex.ModelRail
             FParent = parent;
         }
 
-        /// <summary>
-        /// Aktueller Zustand
-        /// </summary>
-        [JsonIgnore]
-        public ItemState State { get; set; }
-
-        /// <summary>
-        /// Abzweig (Weiche/Kreuzung) Start/Ziel/Nichts?
-        /// </summary>
-        [JsonProperty(PropertyName = "startOrTarget")]
-        public bool StartOrTarget { get; set; }
-
-        /// <summary>
-        /// Wie auch mit default an True  => Start oder Ziel
-        /// </summary>
-        public virtual bool SupportsStartOrTarget()
-        {
-            return false;
-        }
-
-        /// <summary>
-        /// Bezeichnung
-        /// </summary>
-        /// <returns>Bezeichnung</returns>
-        public virtual string GetLabel()
-        {
-            return Name;
-        }
-
-        /// <summary>
-        /// Typ Track
-        /// </summary>
-        public static readonly string Track = "TRACK";
-
-        /// <summary>
-        /// Typ Turnout
-        /// </summary>
-        public static readonly string Turnout = "TURNOUT";
-
-        /// <summary>
-        /// Typ Curve
-        /// </summary>
-        public static readonly string Curve = "CURVE";
-
-        /// <summary>
-        /// Typ Crossing
-        /// </summary>
-        public static readonly string Crossing = "CROSSING";
-
-        /// <summary>
-        /// Typ DoubleTurnout
-        /// </summary>
-        public static readonly string DoubleTurnout = "DOUBLE";
-
-        /// <summary>
-        /// Typ Image
-        /// </summary>
-        public static readonly string Image = "IMAGE";
-
-        /// <summary>
-        /// Typ Text
-        /// </summary>
-        public static readonly string Text = "TEXT";
     }
 }

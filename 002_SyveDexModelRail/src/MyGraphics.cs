@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace SyveDex.ModelRail
 {
-    public static class MyGraphics
+    public static partial class MyGraphics
     {
         public static GraphicsPath RoundedRect(Rectangle bounds, int radius)
         {
@@ -85,22 +85,6 @@ namespace SyveDex.ModelRail
             result.Add(path2);
 
             return result.ToArray();
-        }
-
-        public static Bitmap RotateImage(Bitmap bmp, float angle)
-        {
-            Bitmap rotatedImage = new(bmp.Width, bmp.Height);
-            
-            using (Graphics gfx = Graphics.FromImage(rotatedImage))
-            {
-                // Rotation um den Mittelpunkt des Bildes ...
-                gfx.TranslateTransform((float)bmp.Width / 2, (float)bmp.Height / 2);
-                gfx.RotateTransform(angle);
-                gfx.TranslateTransform(-(float)bmp.Width / 2, -(float)bmp.Height / 2);
-                gfx.DrawImage(bmp, new Point(0, 0));
-            }
-
-            return rotatedImage;
         }
 
         public static Brush FromRGB(byte r, byte g, byte b)

@@ -8,35 +8,8 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Bild
     /// </summary>
-    public class Picture : Item
+    public partial class Picture : Item
     {
-        /// <summary>
-        /// Default constructor
-        /// </summary>
-        public Picture()
-        {
-            Type = Image;
-        }
-
-        /// <summary>
-        /// Constructor
-        /// </summary>
-        /// <param name="parent">Workspace</param>
-        public Picture(Workspace parent) : base(parent)
-        {
-            Type = Image;
-        }
-
-        /// <summary>
-        /// Constructor
-        /// </summary>
-        /// <param name="parent">Workspace</param>
-        /// <param name="clone">Original</param>
-        public Picture(Workspace parent, Item clone) : base(parent)
-        {
-            Type = Image;
-            Assign(clone);
-        }
 
         /// <summary>
         /// Constructor
@@ -59,33 +32,6 @@ namespace SyveDex.ModelRail
         public override bool SupportsRotation()
         {
             return true;
-        }
-
-        /// <summary>
-        /// Richung wählbar
-        /// </summary>
-        /// <returns>false</returns>
-        public override bool SupportsDirection()
-        {
-            return false;
-        }
-
-        /// <summary>
-        /// Start/Ziel - wählbar
-        /// </summary>
-        /// <returns>false</returns>
-        public override bool SupportsStartOrTarget()
-        {
-            return false;
-        }
-
-        /// <summary>
-        /// Beschriftung
-        /// </summary>
-        /// <returns></returns>
-        public override string GetLabel()
-        {
-            return T._("Picture");
         }
 
         /// <summary>

@@ -9,10 +9,8 @@ using System.Windows.Forms;
 
 namespace SyveDex.ModelRail
 {
-    public class Signal : Addon
+    public partial class Signal : Addon
     {
-        public Signal() : base() { Type = Addon.Signal; }
-        public Signal(Item parent) : base(parent) { Type = Addon.Signal; }
 
         private Brush[] GetSignalColors(int route)
         {
@@ -951,10 +949,5 @@ namespace SyveDex.ModelRail
             }
         }
 
-        public override void CreateDefaults()
-        {
-            Addresses = new int[] { };
-            States = new List<DigitalState>();
-        }
     }
 }

@@ -6,7 +6,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Slaves are external hardware connected to the server that can control trains, switches and accessories.
     /// </summary>
-    public class Slave
+    public partial class Slave
     {
         /// <summary>
         /// Constructor.
@@ -34,40 +34,5 @@ namespace SyveDex.ModelRail
             ShuntingOnly = slave.ShuntingOnly;
         }
 
-        /// <summary>
-        /// UID, used for identification.
-        /// </summary>
-        [JsonProperty(PropertyName = "uid")]
-        public string Uid { get; set; }
-
-        /// <summary>
-        /// Entered name of the slave.
-        /// </summary>
-        [JsonProperty(PropertyName = "name")]
-        public string Name { get; set; }
-
-        [JsonProperty(PropertyName = "address")]
-        public int Address { get; set; }
-
-        [JsonProperty(PropertyName = "command")]
-        public DigitalCommand Command { get; set; }
-
-        [JsonProperty(PropertyName = "delayBefore")]
-        public int DelayBefore { get; set; }
-
-        [JsonProperty(PropertyName = "delayAfter")]
-        public int DelayAfter { get; set; }
-
-        [JsonProperty(PropertyName = "resetAfter")]
-        public bool Reset { get; set; }
-
-        [JsonProperty(PropertyName = "shuntingOnly")]
-        public bool ShuntingOnly { get; set; }
-
-        /// <summary>
-        /// Parent workspace.
-        /// </summary>
-        [JsonIgnore] // To avoid circular references
-        public Workspace Parent { get; set; }
     }
 }

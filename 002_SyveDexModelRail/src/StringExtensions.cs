@@ -5,7 +5,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Some extensions to simplify the usage of basic access methods of .NET.
     /// </summary>
-    public static class StringExtensions
+    public static partial class StringExtensions
     {
         /// <summary>
         /// Converts a comma separated string into a point.

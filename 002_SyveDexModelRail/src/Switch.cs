@@ -7,24 +7,8 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Provides a switch where the two routes are represented with switches on the end of the element direction.
     /// </summary>
-    public class Switch : Addon
+    public partial class Switch : Addon
     {
-        /// <summary>
-        /// Default constructor.
-        /// </summary>
-        public Switch()
-        {
-            Type = Addon.Switch;
-        }
-
-        /// <summary>
-        /// Creates a switch with its parent set.
-        /// </summary>
-        /// <param name="parent">Parent item.</param>
-        public Switch(Item parent) : base(parent)
-        {
-            Type = Addon.Switch;
-        }
 
         private Brush[] GetSwitchColor()
         {

@@ -7,35 +7,8 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Text
     /// </summary>
-    public class Text : Item
+    public partial class Text : Item
     {
-        /// <summary>
-        /// Default constructor
-        /// </summary>
-        public Text()
-        {
-            Type = Text;
-        }
-
-        /// <summary>
-        /// Constructor
-        /// </summary>
-        /// <param name="parent">Workspace</param>
-        public Text(Workspace parent) : base(parent)
-        {
-            Type = Text;
-        }
-
-        /// <summary>
-        /// Constructor
-        /// </summary>
-        /// <param name="parent">Workspace</param>
-        /// <param name="clone">Original</param>
-        public Text(Workspace parent, Item clone) : base(parent)
-        {
-            Type = Text;
-            Assign(clone);
-        }
 
         /// <summary>
         /// Constructor
@@ -58,33 +31,6 @@ namespace SyveDex.ModelRail
         public override bool SupportsRotation()
         {
             return true;
-        }
-
-        /// <summary>
-        /// Richung wählbar
-        /// </summary>
-        /// <returns>false</returns>
-        public override bool SupportsDirection()
-        {
-            return false;
-        }
-
-        /// <summary>
-        /// Start/Ziel - wählbar
-        /// </summary>
-        /// <returns>false</returns>
-        public override bool SupportsStartOrTarget()
-        {
-            return false;
-        }
-
-        /// <summary>
-        /// Beschriftung
-        /// </summary>
-        /// <returns></returns>
-        public override string GetLabel()
-        {
-            return T._("Text");
         }
 
         /// <summary>

@@ -6,39 +6,11 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Gleis
     /// </summary>
-    public class Track : Item
+    public partial class Track : Item
     {
         private readonly float Depth = 8;
         private readonly int Spacer = 15;
         private readonly int Starter = 10;
-
-        /// <summary>
-        /// Default constructor
-        /// </summary>
-        public Track()
-        {
-            Type = Track;
-        }
-
-        /// <summary>
-        /// Constructor
-        /// </summary>
-        /// <param name="parent">Workspace</param>
-        public Track(Workspace parent) : base(parent)
-        {
-            Type = Track;
-        }
-
-        /// <summary>
-        /// Constructor
-        /// </summary>
-        /// <param name="parent">Workspace</param>
-        /// <param name="clone">Original</param>
-        public Track(Workspace parent, Item clone) : base(parent)
-        {
-            Type = Track;
-            Assign(clone);
-        }
 
         /// <summary>
         /// Constructor
@@ -59,24 +31,6 @@ namespace SyveDex.ModelRail
         /// </summary>
         /// <returns>true</returns>
         public override bool SupportsRotation()
-        {
-            return true;
-        }
-
-        /// <summary>
-        /// Richung wählbar
-        /// </summary>
-        /// <returns>false</returns>
-        public override bool SupportsDirection()
-        {
-            return base.SupportsDirection();
-        }
-
-        /// <summary>
-        /// Start/Ziel - wählbar
-        /// </summary>
-        /// <returns>true</returns>
-        public override bool SupportsStartOrTarget()
         {
             return true;
         }
@@ -116,15 +70,6 @@ namespace SyveDex.ModelRail
                 Rotation = 0;
                 return;
             }
-        }
-
-        /// <summary>
-        /// Beschriftung
-        /// </summary>
-        /// <returns></returns>
-        public override string GetLabel()
-        {
-            return T._("Track");
         }
 
         /// <summary>

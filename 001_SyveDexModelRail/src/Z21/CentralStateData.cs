@@ -4,15 +4,7 @@
  */
 namespace SyveDex.ModelRail.Z21
 {
-    public class CentralStateData
+    public partial class CentralStateData
     {
-        public bool EmergencyStop;
-        public bool TrackVoltageOff;
-        public bool ShortCircuit;
-        public bool ProgrammingModeActive;
-        public bool HighTemperature;
-        public bool PowerLost;
-        public bool ShortCircuitExternal;
-        public bool ShortCircuitInternal;
     }
 }

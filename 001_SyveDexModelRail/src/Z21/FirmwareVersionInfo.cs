@@ -3,10 +3,7 @@
  */
 namespace SyveDex.ModelRail.Z21
 {
-    public class FirmwareVersionInfo
+    public partial class FirmwareVersionInfo
     {
-        public int Major;
-        public int Minor;
-        public string Firmware;
     }
 }

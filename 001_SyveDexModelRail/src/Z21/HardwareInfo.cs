@@ -3,9 +3,7 @@
  */
 namespace SyveDex.ModelRail.Z21
 {
-    public class HardwareInfo
+    public partial class HardwareInfo
     {
-        public HardwareTyp Hardware;
-        public int FirmwareVersion;
     }
 }

@@ -3,11 +3,7 @@
  */
 namespace SyveDex.ModelRail.Z21
 {
-    public class LokInfoData
+    public partial class LokInfoData
     {
-        public LokAdresse Adresse;
-        public bool Besetzt;
-        public RichtungsAngabe Richtung;
-        public byte Fahrstufe;
     }
 }

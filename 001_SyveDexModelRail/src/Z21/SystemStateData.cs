@@ -4,14 +4,7 @@
  */
 namespace SyveDex.ModelRail.Z21
 {
-    public class SystemStateData
+    public partial class SystemStateData
     {
-        public int MainCurrent;
-        public int ProgCurrent;
-        public int FilteredMainCurrent;
-        public int Temperature;
-        public int SupplyVoltage;
-        public int VCCVoltage;
-        public CentralStateData CentralState;
     }
 }

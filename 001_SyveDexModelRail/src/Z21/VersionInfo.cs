@@ -5,9 +5,7 @@ using System;
 
 namespace SyveDex.ModelRail.Z21
 {
-    public class VersionInfo
+    public partial class VersionInfo
     {
-        public int XBusVersion;
-        public VersionTyp Version;
     }
 }

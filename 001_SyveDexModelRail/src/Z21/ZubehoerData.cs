@@ -3,11 +3,7 @@
  */
 namespace SyveDex.ModelRail.Z21
 {
-    public class ZubehoerData
+    public partial class ZubehoerData
     {
-        public ZubehoerAdresse Adresse;
-        public ZubehoerPort Port;
-        public int Delay;
-        public bool Q1;
     }
 }

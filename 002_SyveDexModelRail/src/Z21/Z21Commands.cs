@@ -15,7 +15,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Data structure denoting Z21 Hardware-Type and Firmware-Version
     /// </summary>
-    public class HardwareInfo
+    public partial class HardwareInfo
     {
         /// <summary>
         /// Hardware Typ (z21, Z21XL, SmartRail....)
@@ -43,7 +43,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Version of Hardware and XBus
     /// </summary>
-    public class VersionInfo
+    public partial class VersionInfo
     {
         /// <summary>
         /// XBus Version
@@ -71,7 +71,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Firmware Version
     /// </summary>
-    public class FirmwareVersionInfo
+    public partial class FirmwareVersionInfo
     {
         /// <summary>
         /// Major version number
@@ -107,7 +107,7 @@ namespace SyveDex.ModelRail.Z21
     /// 
     /// <see cref="RequestLocoInfo"/> <see cref="SetLocoDrive"/> <seealso cref="SetLocoFunction"/>
     /// </summary>
-    public class LokInfoData
+    public partial class LokInfoData
     {
         /// <summary>
         /// Address of locomotive
@@ -130,7 +130,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Data object for the state of the central unit,  sent if a change occurs
     /// </summary>
-    public class CentralStateData
+    public partial class CentralStateData
     {
         /// <summary>
         /// The emergency stop switch is pressed/activated
@@ -170,7 +170,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Data object for the system state<see cref="RequestStatus"/>
     /// </summary>
-    public class SystemStateData
+    public partial class SystemStateData
     {
         /// <summary>
         /// Current state of the central unit
@@ -216,7 +216,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Accessory decoder
     /// </summary>
-    public class ZubehoerData
+    public partial class ZubehoerData
     {
         /// <summary>
         /// Address of the decoder for direct DCC command generation (according to the number of main track or service track)

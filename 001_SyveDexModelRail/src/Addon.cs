@@ -23,10 +23,6 @@ namespace SyveDex.ModelRail
         {
         }
 
-        // Create Defaults for new Item
-        public virtual void CreateDefaults()
-        { }
-
         // Assign clone to Item
         public void Assign(Addon clone)
         {

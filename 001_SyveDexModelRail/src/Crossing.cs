@@ -14,23 +14,6 @@ namespace SyveDex.ModelRail
     {
 
 
-        // Ctor
-        public Crossing(Workspace parent)
-        {
-            SetParent(parent);
-            Type = Item.Crossing;
-        }
-
-        // Ctor
-        public Crossing(Workspace parent, Item clone)
-        {
-            SetParent(parent);
-            // Assign chooses the add-on by the clone's Type, so Type is set to Crossing only
-            // afterwards.
-            Assign(clone);
-            Type = Item.Crossing;
-        }
-
         // Has rotation
         public override bool SupportsRotation()
         {
@@ -43,11 +26,6 @@ namespace SyveDex.ModelRail
             return false;
         }
 
-
-        public override bool SupportsStartOrTarget()
-        {
-            return false;
-        }
 
         // Label text
         public override string GetLabel()

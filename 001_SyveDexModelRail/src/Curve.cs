@@ -11,45 +11,5 @@ namespace SyveDex.ModelRail
     internal partial class Curve : Item
     {
 
-        // Ctor
-        public Curve(Workspace parent)
-        {
-            SetParent(parent);
-            Type = Item.Curve;
-        }
-
-        // Ctor
-        public Curve(Workspace parent, Item clone)
-        {
-            SetParent(parent);
-            // Type is set after Assign because Assign copies the clone's Type and picks the add-on
-            // from it.
-            Assign(clone);
-            Type = Item.Curve;
-        }
-
-        // Has rotation
-        public override bool SupportsRotation()
-        {
-            return false;
-        }
-
-        // Has no directions
-        public override bool SupportsDirection()
-        {
-            return false;
-        }
-
-        public override bool SupportsStartOrTarget()
-        {
-            return false;
-        }
-
-        // Label text
-        public override string GetLabel()
-        {
-            return State != ItemState.None || (Direction != ItemDirection.Unknown && Direction != ItemDirection.Normal) ? "Aktiv" : "Info";
-        }
-
     }
 }

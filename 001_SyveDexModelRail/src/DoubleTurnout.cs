@@ -14,21 +14,6 @@ namespace SyveDex.ModelRail
     internal partial class DoubleTurnout : Item
     {
 
-        // Ctor
-        public DoubleTurnout(Workspace parent)
-        {
-            // Neither constructor sets Type or calls CreateDefaults; Type comes only from a clone
-            // through Assign.
-            SetParent(parent);
-        }
-
-        // Ctor
-        public DoubleTurnout(Workspace parent, Item clone)
-        {
-            SetParent(parent);
-            Assign(clone);
-        }
-
 
         // Create default commands
         public override void CreateDefaults()
@@ -93,38 +78,6 @@ namespace SyveDex.ModelRail
             results[2] = "railtech/turnout/right.png";
             results[3] = "railtech/turnout/right-left.png";
             return results;
-        }
-
-        // Get commands by switch
-        public override int CommandsBySwitch()
-        {
-            // Reports 1, as Turnout does; the base Item reports 0.
-            return 1;
-        }
-
-        // No rotation support
-        public override bool SupportsRotation()
-        {
-            return false;
-        }
-
-        // No direction support
-        public override bool SupportsDirection()
-        {
-            return false;
-        }
-
-        // No start support
-        public override bool SupportsStartOrTarget()
-        {
-            return false;
-        }
-
-        // Label text
-        public override string GetLabel()
-        {
-            // Only State decides the label; direction is not considered here.
-            return State != ItemState.None ? "Aktiv" : "Info";
         }
 
         // Render item

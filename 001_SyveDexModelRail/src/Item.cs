@@ -17,46 +17,6 @@ namespace SyveDex.ModelRail
     public partial class Item
     {
 
-        // Object type
-        public static readonly string Track = "Track";
-        public static readonly string Turnout = "Turnout";
-        public static readonly string Curve = "Curve";
-        public static readonly string Crossing = "Crossing";
-        public static readonly string DoubleTurnout = "DoubleTurnout";
-        public static readonly string Image = "Image";
-        public static readonly string Text = "Text";
-
-        //Create Defaults
-        public virtual void CreateDefaults()
-        { }
-
-        // Create outputs
-        public virtual Dictionary<int, List<DigitalState>> GetOutputs()
-        {
-            Dictionary<int, List<DigitalState>> results = new Dictionary<int, List<DigitalState>>();
-            return results;
-        }
-
-        // Get functions
-        public virtual string[] GetFunctions()
-        {
-            string[] results = new string[0];
-            return results;
-        }
-
-
-        // Get resources
-        public virtual string[] GetResources()
-        {
-            string[] results = new string[0];
-            return results;
-        }
-
-        // Get commands by switch
-        public virtual int CommandsBySwitch()
-        {
-            return 0;
-        }
 
         // Exchange outputs
         public void ExchangeOutputs(int idx1, int idx2)
@@ -279,38 +239,6 @@ namespace SyveDex.ModelRail
             return true;
         }
 
-        // Addon
-        [JsonProperty(PropertyName = "addon")]
-        public Addon Addon { get; set; }
-
-        // Route index
-        [JsonIgnore]
-        public int RouteIndex { get; set; }
-
-        /// Type
-        [JsonProperty(PropertyName = "type")]
-        public string Type { get; set; }
-
-        // Storage
-        [JsonProperty(PropertyName = "storage")]
-        public Dictionary<string, string> Storage { get; set; }
-
-        // Commands
-        [JsonIgnore]
-        public List<Command> Commands { get; set; }
-
-        // Defaults
-        [JsonIgnore]
-        public List<Command> Defaults { get; set; }
-
-        // Slaves
-        [JsonIgnore]
-        public List<Command> Slaves { get; set; }
-
-        //Uid
-        [JsonProperty(PropertyName = "uid")]
-        public string Uid { get; set; }
-
         /// <summary>
         ///  Direction
         /// </summary>
@@ -324,21 +252,11 @@ namespace SyveDex.ModelRail
         public int Default { get; set; }
 
 
-        // Supports direction
-        public virtual bool SupportsDirection()
-        {
-            return true;
-        }
-
         /// <summary>
         /// Area
         /// </summary>
         [JsonProperty(PropertyName = "area")]
         public string Area { get; set; }
-
-        // Name
-        [JsonProperty(PropertyName = "name")]
-        public string Name { get; set; }
 
         /// <summary>
         /// Position
@@ -352,12 +270,6 @@ namespace SyveDex.ModelRail
         [JsonProperty(PropertyName = "rotation")]
         public int Rotation { get; set; }
 
-        // Supports rotation
-        public virtual bool SupportsRotation()
-        {
-            return true;
-        }
-
         /// <summary>
         /// Addresses
         /// </summary>
@@ -370,27 +282,11 @@ namespace SyveDex.ModelRail
         [JsonProperty(PropertyName = "commands")]
         public int[] Outputs { get; set; }
 
-        // State
-        [JsonIgnore]
-        public ItemState State { get; set; }
-
         /// <summary>
         /// Start or Target
         /// </summary>
         [JsonProperty(PropertyName = "startOrTarget")]
         public bool StartOrTarget { get; set; }
-
-        // Support start or target
-        public virtual bool SupportsStartOrTarget()
-        {
-            return true;
-        }
-
-        // Label text
-        public virtual string GetLabel()
-        {
-            return "";
-        }
 
     }
 

@@ -43,5 +43,10 @@ namespace SyveDex.ModelRail
             }
             return rotatedImage;
         }
+        /// <summary>
+        /// Fully opaque brush; a new one is created on every call.
+        /// </summary>
+        public static Brush FromRGB(byte r, byte g, byte b)
+        => new SolidBrush(Color.FromArgb(255, r, g, b));
     }
 }

@@ -18,13 +18,6 @@ namespace SyveDex.ModelRail
             Addon = new Signal(this);
         }
 
-        // Ctr
-        public Picture(Workspace parent)
-        {
-            SetParent(parent);
-            Addon = new Signal(this);
-        }
-
         // Ctor
         public Picture(Workspace parent, Item clone) :
             base()
@@ -33,24 +26,6 @@ namespace SyveDex.ModelRail
             Assign(clone);
             // Replaces the add-on copied by Assign with a new empty Signal.
             Addon = new Signal(this);
-        }
-
-        // Has no directions
-        public override bool SupportsDirection()
-        {
-            return false;
-        }
-
-        // Support start or target
-        public override bool SupportsStartOrTarget()
-        {
-            return false;
-        }
-
-        // Label text
-        public override string GetLabel()
-        {
-            return "";
         }
 
     }

@@ -11,14 +11,6 @@ namespace SyveDex.ModelRail
     {
 
 
-        // Uid
-        [JsonProperty(PropertyName = "uid")]
-        public string Uid { get; set; }
-
-        // Name
-        [JsonProperty(PropertyName = "name")]
-        public string Name { get; set; }
-
         // Address
         [JsonProperty(PropertyName = "address")]
         public int Address { get; set; }
@@ -42,10 +34,6 @@ namespace SyveDex.ModelRail
         // ShuntingOnly
         [JsonProperty(PropertyName = "shuntingOnly")]
         public bool ShuntingOnly { get; set; }
-
-        // Parent
-        [JsonIgnore]
-        public Workspace Parent { get; set; }
 
 
     }

@@ -12,18 +12,5 @@ namespace SyveDex.ModelRail
     public partial class Switch : Addon
     {
 
-        // Ctor
-        public Switch()
-        {
-            CreateDefaults();
-        }
-
-        // Ctor with parent
-        public Switch(Item parent)
-        {
-            CreateDefaults();
-            Parent = parent;
-        }
-
     }
 }

@@ -19,13 +19,6 @@ namespace SyveDex.ModelRail
             Addon = new Signal(this);
         }
 
-        // Ctr
-        public Text(Workspace parent)
-        {
-            SetParent(parent);
-            Addon = new Signal(this);
-        }
-
         // Ctor
         public Text(Workspace parent, Item clone) :
             base()
@@ -34,24 +27,6 @@ namespace SyveDex.ModelRail
             Assign(clone);
             // Replaces the add-on copied by Assign with a new empty Signal.
             Addon = new Signal(this);
-        }
-
-        // Has no directions
-        public override bool SupportsDirection()
-        {
-            return false;
-        }
-
-        // Support start or target
-        public override bool SupportsStartOrTarget()
-        {
-            return false;
-        }
-
-        // Label text
-        public override string GetLabel()
-        {
-            return "";
         }
 
     }

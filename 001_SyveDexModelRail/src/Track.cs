@@ -21,13 +21,6 @@ namespace SyveDex.ModelRail
             Addon = new Signal(this);
         }
 
-        // Ctr
-        public Track(Workspace parent)
-        {
-            SetParent(parent);
-            Addon = new Signal(this);
-        }
-
         // Ctor
         public Track(Workspace parent, Item clone) :
             base()
@@ -35,24 +28,6 @@ namespace SyveDex.ModelRail
             SetParent(parent);
             Assign(clone);
             Addon = new Signal(this);
-        }
-
-        // Has no directions
-        public override bool SupportsDirection()
-        {
-            return false;
-        }
-
-        // Support start or target
-        public override bool SupportsStartOrTarget()
-        {
-            return true;
-        }
-
-        // Label text
-        public override string GetLabel()
-        {
-            return State != ItemState.None ? "Aktiv" : "Info";
         }
 
     }

@@ -20,5 +20,10 @@ namespace SyveDex.ModelRail
             Slaves = new List<string>();
         }
 
+        public virtual void CreateDefaults()
+        {
+
+        }
+
     }
 }

@@ -10,6 +10,34 @@ namespace SyveDex.ModelRail
     {
         private readonly float Depth = 8f;
 
+        /// <summary>
+        /// Default constructor.
+        /// </summary>
+        /// <param name="parent">Parent workspace.</param>
+        public Crossing(Workspace parent) : base(parent)
+        {
+            Type = Item.Crossing;
+            // To avoid ItemDirection.NotAvailable
+            Direction = ItemDirection.Right;
+        }
+
+        /// <summary>
+        /// Copy item with specified workspace as parent.
+        /// </summary>
+        /// <param name="parent">Parent workspace.</param>
+        /// <param name="clone">Item to be cloned.</param>
+        public Crossing(Workspace parent, Item clone) : base(parent)
+        {
+            Type = Item.Crossing;
+            Assign(clone);
+        }
+
+        /// <inheritdoc/>
+        public override bool SupportsStartOrTarget()
+        {
+            return base.SupportsStartOrTarget();
+        }
+
         /// <inheritdoc/>
         public override void Rotate()
         {

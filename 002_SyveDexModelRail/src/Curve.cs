@@ -11,6 +11,54 @@ namespace SyveDex.ModelRail
         private readonly float Depth = 8;
 
         /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="parent">Workspace</param>
+        public Curve(Workspace parent) : base(parent)
+        {
+            Type = Curve;
+            Direction = ItemDirection.Right;
+        }
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="parent">Workspace</param>
+        /// <param name="clone">Original</param>
+        public Curve(Workspace parent, Item clone) : base(parent)
+        {
+            Type = Curve;
+            Assign(clone);
+        }
+
+        /// <summary>
+        /// Rotation an?
+        /// </summary>
+        /// <returns>true</returns>
+        public override bool SupportsRotation()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Richtung wählbar?
+        /// </summary>
+        /// <returns>false</returns>
+        public override bool SupportsDirection()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Start/Ziel oder ?
+        /// </summary>
+        /// <returns>Vorgabe der Basisklasse</returns>
+        public override bool SupportsStartOrTarget()
+        {
+            return base.SupportsStartOrTarget();
+        }
+
+        /// <summary>
         /// Rotation 
         /// </summary>
         public override void Rotate()
@@ -35,6 +83,15 @@ namespace SyveDex.ModelRail
                 Rotation = 0;
                 return;
             }
+        }
+
+        /// <summary>
+        /// Bezeichnung
+        /// </summary>
+        /// <returns>Bezeichnung</returns>
+        public override string GetLabel()
+        {
+            return T._("Curve");
         }
 
         /// <summary>

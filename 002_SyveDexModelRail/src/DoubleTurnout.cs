@@ -11,6 +11,26 @@ namespace SyveDex.ModelRail
         private readonly float Depth = 8;
 
         /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="parent">Workspace</param>
+        public DoubleTurnout(Workspace parent) : base(parent)
+        {
+            Type = DoubleTurnout;
+        }
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="parent">Workspace</param>
+        /// <param name="clone">Original</param>
+        public DoubleTurnout(Workspace parent, Item clone) : base(parent)
+        {
+            Type = DoubleTurnout;
+            Assign(clone);
+        }
+
+        /// <summary>
         /// Zustände und Ausgaben
         /// </summary>
         /// <returns>Ausgaben</returns>
@@ -61,6 +81,51 @@ namespace SyveDex.ModelRail
                 Outputs = new[] { 1, 2, 3, 4 };
             }
             return dictionary;
+        }
+
+        /// <summary>
+        /// Anzan der Befehle
+        /// </summary>
+        /// <returns>Anzahl</returns>
+        public override int CommandsBySwitch()
+        {
+            return 2;
+        }
+
+        /// <summary>
+        /// Rotation wählbar?
+        /// </summary>
+        /// <returns>false</returns>
+        public override bool SupportsRotation()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Richtung wählbar
+        /// </summary>
+        /// <returns>true</returns>
+        public override bool SupportsDirection()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Als Start oder Ziel wählbar
+        /// </summary>
+        /// <returns>Vorgabe der Basisklasse</returns>
+        public override bool SupportsStartOrTarget()
+        {
+            return base.SupportsStartOrTarget();
+        }
+
+        /// <summary>
+        /// Bezeichnung
+        /// </summary>
+        /// <returns>Bezeichnung</returns>
+        public override string GetLabel()
+        {
+            return T._("Double turnout");
         }
 
     }

@@ -46,6 +46,106 @@ namespace SyveDex.ModelRail
         }
 
         /// <summary>
+        /// Default erzeugen
+        /// </summary>
+        public virtual void CreateDefaults()
+        {
+        }
+
+        /// <summary>
+        /// Zustände und Ausgaben
+        /// </summary>
+        /// <returns>Ausgaben</returns>
+        public virtual Dictionary<int, List<DigitalState>>? GetOutputs()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Infos
+        /// </summary>
+        /// <returns>Info</returns>
+        public virtual string[] GetFunctions()
+        {
+            return Array.Empty<string>();
+        }
+
+        /// <summary>
+        /// Resources
+        /// </summary>
+        /// <returns>Resource</returns>
+        public virtual string[] GetResources()
+        {
+            return Array.Empty<string>();
+        }
+
+        /// <summary>
+        /// Anzan der Befehle
+        /// </summary>
+        /// <returns>Anzahl</returns>
+        public virtual int CommandsBySwitch()
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// Addon
+        /// </summary>
+        [JsonProperty(PropertyName = "addon")]
+        public Addon? Addon { get; set; }
+
+        /// <summary>
+        /// Routennummer
+        /// </summary>
+        [JsonIgnore]
+        public int RouteIndex { get; set; }
+
+        /// <summary>
+        /// Art des Items
+        /// </summary>
+        [JsonProperty(PropertyName = "type")]
+        public string Type { get; set; }
+
+        /// <summary>
+        /// Speicher
+        /// </summary>
+        [JsonProperty(PropertyName = "storage")]
+        public Dictionary<string, string> Storage { get; set; }
+
+        /// <summary>
+        /// Befehle
+        /// </summary>
+        [JsonIgnore]
+        public List<Command>? Commands { get; set; }
+
+        /// <summary>
+        /// Standard Befehle
+        /// </summary>
+        [JsonIgnore]
+        public List<Command>? Defaults { get; set; }
+
+        /// <summary>
+        /// Slaves
+        /// </summary>
+        [JsonIgnore]
+        public List<Command>? Slaves { get; set; }
+
+        /// <summary>
+        /// UID
+        /// </summary>
+        [JsonProperty(PropertyName = "uid")]
+        public string Uid { get; set; }
+
+        /// <summary>
+        /// Richtung anpassbar?
+        /// </summary>
+        /// <returns>false</returns>
+        public virtual bool SupportsDirection()
+        {
+            return false;
+        }
+
+        /// <summary>
         /// Item links?
         /// </summary>
         /// <returns>Item links</returns>
@@ -98,11 +198,26 @@ namespace SyveDex.ModelRail
         }
 
         /// <summary>
+        /// Name
+        /// </summary>
+        [JsonProperty(PropertyName = "name")]
+        public string Name { get; set; }
+
+        /// <summary>
         /// Rotation
         /// </summary>
         public virtual void Rotate()
         {
             _ = (Rotation == 0) ? Rotation = 180 : Rotation = 0;
+        }
+
+        /// <summary>
+        /// Rotation erlaubt ?
+        /// </summary>
+        /// <returns>false</returns>
+        public virtual bool SupportsRotation()
+        {
+            return false;
         }
 
         /// <summary>
@@ -213,5 +328,62 @@ namespace SyveDex.ModelRail
             FParent = parent;
         }
 
+        /// <summary>
+        /// Aktueller Zustand
+        /// </summary>
+        [JsonIgnore]
+        public ItemState State { get; set; }
+
+        /// <summary>
+        /// Wie auch mit default an True  => Start oder Ziel
+        /// </summary>
+        public virtual bool SupportsStartOrTarget()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Bezeichnung
+        /// </summary>
+        /// <returns>Bezeichnung</returns>
+        public virtual string GetLabel()
+        {
+            return Name;
+        }
+
+        /// <summary>
+        /// Typ Track
+        /// </summary>
+        public static readonly string Track = "TRACK";
+
+        /// <summary>
+        /// Typ Turnout
+        /// </summary>
+        public static readonly string Turnout = "TURNOUT";
+
+        /// <summary>
+        /// Typ Curve
+        /// </summary>
+        public static readonly string Curve = "CURVE";
+
+        /// <summary>
+        /// Typ Crossing
+        /// </summary>
+        public static readonly string Crossing = "CROSSING";
+
+        /// <summary>
+        /// Typ DoubleTurnout
+        /// </summary>
+        public static readonly string DoubleTurnout = "DOUBLE";
+
+        /// <summary>
+        /// Typ Image
+        /// </summary>
+        public static readonly string Image = "IMAGE";
+
+        /// <summary>
+        /// Typ Text
+        /// </summary>
+        public static readonly string Text = "TEXT";
     }
 }

@@ -87,9 +87,5 @@ namespace SyveDex.ModelRail
             return result.ToArray();
         }
 
-        public static Brush FromRGB(byte r, byte g, byte b)
-        {
-            return new SolidBrush(Color.FromArgb(255, (int)r, (int)g, (int)b));
-        }
     }
 }

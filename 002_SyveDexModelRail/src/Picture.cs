@@ -15,6 +15,15 @@ namespace SyveDex.ModelRail
         /// Constructor
         /// </summary>
         /// <param name="parent">Workspace</param>
+        public Picture(Workspace parent) : base(parent)
+        {
+            Type = Image;
+        }
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="parent">Workspace</param>
         /// <param name="clone">Original</param>
         /// <param name="addon">Addon</param>
         public Picture(Workspace parent, Item clone, Addon addon) : base(parent)
@@ -32,6 +41,33 @@ namespace SyveDex.ModelRail
         public override bool SupportsRotation()
         {
             return true;
+        }
+
+        /// <summary>
+        /// Richung wählbar
+        /// </summary>
+        /// <returns>false</returns>
+        public override bool SupportsDirection()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Start/Ziel - wählbar
+        /// </summary>
+        /// <returns>false</returns>
+        public override bool SupportsStartOrTarget()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Beschriftung
+        /// </summary>
+        /// <returns></returns>
+        public override string GetLabel()
+        {
+            return T._("Picture");
         }
 
         /// <summary>

@@ -34,5 +34,22 @@ namespace SyveDex.ModelRail
             ShuntingOnly = slave.ShuntingOnly;
         }
 
+        /// <summary>
+        /// UID, used for identification.
+        /// </summary>
+        [JsonProperty(PropertyName = "uid")]
+        public string Uid { get; set; }
+
+        /// <summary>
+        /// Entered name of the slave.
+        /// </summary>
+        [JsonProperty(PropertyName = "name")]
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Parent workspace.
+        /// </summary>
+        [JsonIgnore] // To avoid circular references
+        public Workspace Parent { get; set; }
     }
 }

@@ -9,6 +9,22 @@ namespace SyveDex.ModelRail
     /// </summary>
     public partial class Switch : Addon
     {
+        /// <summary>
+        /// Default constructor.
+        /// </summary>
+        public Switch()
+        {
+            Type = Addon.Switch;
+        }
+
+        /// <summary>
+        /// Creates a switch with its parent set.
+        /// </summary>
+        /// <param name="parent">Parent item.</param>
+        public Switch(Item parent) : base(parent)
+        {
+            Type = Addon.Switch;
+        }
 
         private Brush[] GetSwitchColor()
         {

@@ -16,6 +16,15 @@ namespace SyveDex.ModelRail
         /// Constructor
         /// </summary>
         /// <param name="parent">Workspace</param>
+        public Track(Workspace parent) : base(parent)
+        {
+            Type = Track;
+        }
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="parent">Workspace</param>
         /// <param name="clone">Original</param>
         /// <param name="addon">Addon</param>
         public Track(Workspace parent, Item clone, Addon addon) : base(parent)
@@ -31,6 +40,24 @@ namespace SyveDex.ModelRail
         /// </summary>
         /// <returns>true</returns>
         public override bool SupportsRotation()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Richung wählbar
+        /// </summary>
+        /// <returns>false</returns>
+        public override bool SupportsDirection()
+        {
+            return base.SupportsDirection();
+        }
+
+        /// <summary>
+        /// Start/Ziel - wählbar
+        /// </summary>
+        /// <returns>true</returns>
+        public override bool SupportsStartOrTarget()
         {
             return true;
         }
@@ -70,6 +97,15 @@ namespace SyveDex.ModelRail
                 Rotation = 0;
                 return;
             }
+        }
+
+        /// <summary>
+        /// Beschriftung
+        /// </summary>
+        /// <returns></returns>
+        public override string GetLabel()
+        {
+            return T._("Track");
         }
 
         /// <summary>

@@ -179,7 +179,8 @@ namespace SyveDex.ModelRail.Z21
             }
             DontLoseConnectionWorker = new(() =>
             {
-                Connect(Dns.GetHostEntry(Dns.GetHostName()).AddressList[0], 21106);
+                Connect(Globals.Url, Globals.Port);
+                StartReceiving();
                 GetSerialNumber();
                 GetVersion();
                 GetStatus();

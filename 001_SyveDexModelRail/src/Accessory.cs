@@ -15,6 +15,12 @@ namespace SyveDex.ModelRail
 
     public partial class Accessory
     {
+        // Port switched in the normal position: true for green
+        public bool Port { get; set; }
+        // Address the command station switches
+        public int DccAddress { get; set; }
+        // Delay time
+        public int DelayTime { get; set; }
 
         // Assign clone
         public void Assign(Accessory acc)

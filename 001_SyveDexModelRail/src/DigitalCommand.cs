@@ -6,6 +6,12 @@ namespace SyveDex.ModelRail
     public enum DigitalCommand
     {
         Green,
-        Red
+        Red,
+        TurnoutNormalN,
+        TurnoutReverseN,
+        DoubleTurnoutNormalE,
+        DoubleTurnoutNormalN,
+        DoubleTurnoutReverseE,
+        DoubleTurnoutReverseN
     }
 }

@@ -2,6 +2,8 @@
  * DriveCommand holds a drive command's id, text, speed and speed text, aliases, and visible and
  * default flags. FB0 to FB5 are fixed id strings equal to their own names.
  */
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace SyveDex.ModelRail
 {
@@ -20,6 +22,11 @@ namespace SyveDex.ModelRail
         public string[] Aliases { get; set; }
         public bool Visible { get; set; }
         public bool Default { get; set; }
- 
+
+        // Reads the members of one entry of the settings' DriveCommands array by name.
+        public DriveCommand(JObject json)
+        {
+            JsonConvert.PopulateObject(json.ToString(), this);
+        }
     }
 }

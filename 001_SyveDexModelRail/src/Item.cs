@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 
 namespace SyveDex.ModelRail
 {
@@ -287,6 +288,168 @@ namespace SyveDex.ModelRail
         /// </summary>
         [JsonProperty(PropertyName = "startOrTarget")]
         public bool StartOrTarget { get; set; }
+
+        /// <summary>
+        /// UID, the name the workspace reads for Uid
+        /// </summary>
+        [JsonIgnore]
+        public string UID { get => Uid; set => Uid = value; }
+
+        /// <summary>
+        /// Column of Position
+        /// </summary>
+        [JsonIgnore]
+        public int X { get => Position.X; set => Position = new Point(value, Position.Y); }
+
+        /// <summary>
+        /// Row of Position
+        /// </summary>
+        [JsonIgnore]
+        public int Y { get => Position.Y; set => Position = new Point(Position.X, value); }
+
+        /// <summary>
+        /// Connections by command ("straight", "revert", "signal", or a direction name) and
+        /// target key; FindRoutes fills the connections from the layout.
+        /// </summary>
+        [JsonProperty(PropertyName = "command")]
+        public Dictionary<string, CommandTargets> Command { get; set; } = new();
+
+        /// <summary>
+        /// The item's accessory as the workspace reads it: its first address, its port and delay
+        /// </summary>
+        [JsonIgnore]
+        public Accessory Accessory => new Accessory() { Address = Addresses.Length > 0 ? Addresses[0] : 0, DccAddress = Addresses.Length > 0 ? Addresses[0] : 0, Port = DccCommand != DigitalCommand.Red, DelayTime = DelayTime };
+
+        /// <summary>
+        /// Command whose port the accessory switches in its normal position
+        /// </summary>
+        [JsonProperty(PropertyName = "dccCommand")]
+        public DigitalCommand DccCommand { get; set; }
+
+        /// <summary>
+        /// Delay time of the item
+        /// </summary>
+        [JsonProperty(PropertyName = "delayTime")]
+        public int DelayTime { get; set; }
+
+        /// <summary>
+        /// Connects back to its master (slave items)
+        /// </summary>
+        [JsonProperty(PropertyName = "revert")]
+        public bool Revert { get; set; }
+
+        /// <summary>
+        /// Type name of older layouts; EnsureTypes moves it into Type
+        /// </summary>
+        [JsonProperty(PropertyName = "itemType")]
+        public string ItemType { get; set; }
+
+        /// <summary>
+        /// Command text shown while a route runs
+        /// </summary>
+        [JsonIgnore]
+        public string DisplayCommand { get; set; }
+
+        /// <summary>
+        /// Start and target items end a route search
+        /// </summary>
+        [JsonIgnore]
+        public bool Selectable => StartOrTarget;
+
+        /// <summary>
+        /// A route must begin and end at such an item
+        /// </summary>
+        [JsonIgnore]
+        public bool MustRoute => StartOrTarget;
+
+        /// <summary>
+        /// Pieces of track take part in routes, texts and pictures do not
+        /// </summary>
+        [JsonIgnore]
+        public bool RouteItem => Type != Text && Type != Image;
+
+        /// <summary>
+        /// Item from which the route search reached this one
+        /// </summary>
+        [JsonIgnore]
+        public Item ParentItem { get; set; }
+
+        /// <summary>
+        /// Cell of the item that the neighbours' Addons list
+        /// </summary>
+        [JsonIgnore]
+        public Point Offset => Position;
+
+        /// <summary>
+        /// Search direction of the item
+        /// </summary>
+        [JsonIgnore]
+        public RouteDirection Dir { get; set; }
+
+        /// <summary>
+        /// Which side of this item a search in Dir leaves by
+        /// </summary>
+        [JsonIgnore]
+        public RouteLink Value { get; } = new RouteLink();
+
+        /// <summary>
+        /// Cells this item connects to on each side; FindRoutes fills them
+        /// </summary>
+        [JsonIgnore]
+        public Dictionary<RouteDirection, List<Point>> Addons { get; } = new();
+
+        /// <summary>
+        /// Cells the item connects to: Left toward smaller, Right toward larger X (or Y when
+        /// upright). A turnout or double turnout also branches one row down on its Right side
+        /// (Rotation 0 or 90) or one row up on its Left side (180 or 270).
+        /// </summary>
+        public void Connect()
+        {
+            Addons.Clear();
+            int dx = 1, dy = 0;
+            if (Rotation == 90 || Rotation == 270)
+            {
+                dx = 0;
+                dy = 1;
+            }
+            else if (Rotation == 45 || Rotation == 225)
+                dy = 1;
+            else if (Rotation == 135 || Rotation == 315)
+                dy = -1;
+            Addons[RouteDirection.Left] = new List<Point>() { new Point(X - dx, Y - dy) };
+            Addons[RouteDirection.Right] = new List<Point>() { new Point(X + dx, Y + dy) };
+            if (this is Turnout || this is DoubleTurnout || Type == Turnout || Type == DoubleTurnout)
+            {
+                if (Rotation == 0)
+                    Addons[RouteDirection.Right].Add(new Point(X + 1, Y + 1));
+                else if (Rotation == 90)
+                    Addons[RouteDirection.Right].Add(new Point(X - 1, Y + 1));
+                else if (Rotation == 180)
+                    Addons[RouteDirection.Left].Add(new Point(X - 1, Y - 1));
+                else
+                    Addons[RouteDirection.Left].Add(new Point(X + 1, Y - 1));
+            }
+        }
+
+        /// <summary>
+        /// Draws the item into its cell of the workspace: renderers that draw at Position times
+        /// itemSize are moved into rect, the turnouts and the crossing, which draw around the
+        /// origin over twice the cell, are moved to its centre at half scale.
+        /// </summary>
+        public void Render(Graphics graphics, Rectangle rect, Workspace workspace, RenderMode mode, int activeRoute, int resetRoute, RouteState state, Rectangle screen, Rectangle[] area, int itemSize, bool editMode)
+        {
+            var saved = graphics.Save();
+            if (this is Turnout || this is DoubleTurnout || this is Crossing)
+            {
+                graphics.TranslateTransform(rect.X + rect.Width / 2f, rect.Y + rect.Height / 2f);
+                graphics.ScaleTransform(0.5f, 0.5f);
+            }
+            else
+                graphics.TranslateTransform(rect.X - X * itemSize, rect.Y - Y * itemSize);
+            int route = activeRoute != 0 && activeRoute != resetRoute && Command.Values.Any(c => c.Any(t => t.Value?.RouteIndex == activeRoute)) ? activeRoute : 0;
+            Render(graphics, mode, workspace.SelectedItem == this, itemSize, route, editMode);
+            graphics.Restore(saved);
+        }
 
     }
 

@@ -6,6 +6,9 @@ namespace SyveDex.ModelRail
     public enum ItemDirection
     {
         Left,
-        Right
+        Right,
+        Normal,
+        Unknown,
+        NotAvailable
     }
 }

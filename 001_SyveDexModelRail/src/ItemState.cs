@@ -7,6 +7,8 @@ namespace SyveDex.ModelRail
     {
         Normal,
         Start,
-        Target
+        Target,
+        None,
+        Used
     }
 }

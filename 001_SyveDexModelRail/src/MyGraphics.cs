@@ -12,7 +12,13 @@ namespace SyveDex.ModelRail
     {
         UI,
         Symbol,
-        Preview
+        Preview,
+        Active,
+        Edit,
+        Normal,
+        Print,
+        Scan,
+        View
     }
 
     public static partial class MyGraphics

@@ -25,6 +25,20 @@ namespace SyveDex.ModelRail
             Parent = parent;
         }
 
+        // Ctor with address, delay time and the UID of the item the signal guards
+        public Signal(int address, int delayTime, string linkedUid)
+            : this()
+        {
+            Addresses[0] = address;
+            Infos["delayTime"] = delayTime.ToString();
+            LinkedUid = linkedUid;
+        }
+        // Name
+        public string Name { get; set; }
+        // Label text
+        public string Label { get; set; }
+        // May stop on green
+        public bool CanStopOnGreen { get; set; }
         // Create defaults
         public override void CreateDefaults()
         {

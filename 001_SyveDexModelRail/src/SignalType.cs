@@ -7,6 +7,7 @@ namespace SyveDex.ModelRail
     {
         Main,
         Approach,
-        Shunting
+        Shunting,
+        None
     }
 }

@@ -13,5 +13,14 @@ namespace SyveDex.ModelRail
         public string Tip { get; set; }
         public string KnowlegdeBaseId { get; set; }
         public Point Position { get; set; }
+        // The finding about source, at the item's position when source is an item
+        public ValidatorResult(object source, ValidatorWeighting weighting, ValidatorReason reason, string tip)
+        {
+            Weighting = weighting;
+            Reason = reason;
+            Tip = tip;
+            if (source is Item item)
+                Position = item.Position;
+        }
     }
 }

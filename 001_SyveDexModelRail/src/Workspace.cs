@@ -91,7 +91,7 @@ namespace SyveDex.ModelRail
             };
 
             foreach (var item in Items)
-                if (item.Default)
+                if (item.Default > 0)
                     foreach (var command in item.Command)
                         foreach (var target in command.Value)
                             {
@@ -109,7 +109,7 @@ namespace SyveDex.ModelRail
         public List<Item> GetDefaultCommandsForLayout()
         {
             return (from c in Items
-                    where c.Default && (c.Type == "Switch" || c.Type == "DCCSwitch" || c.Type == "Signal" || c.Type == "DCCSignal")
+                    where c.Default > 0 && (c.Type == "Switch" || c.Type == "DCCSwitch" || c.Type == "Signal" || c.Type == "DCCSignal")
                     && c.Command.Any(t => t.Value.Any(e => e.Key == "1"))
                     select c).ToList<Item>();
         }
@@ -220,7 +220,7 @@ namespace SyveDex.ModelRail
                 if (!items.Contains(start) && !start.Selectable && !(start.Type == "DCCSignal" && isSignalStop))
                     items.Add(start);
 
-                item.Parent = start;
+                item.ParentItem = start;
 
                 // A selectable neighbour not yet marked Target ends the search here. One that
                 // connects back to start through non-selectable items is passed over unless it is
@@ -398,11 +398,10 @@ namespace SyveDex.ModelRail
         public Item GetEditItem(Item item)
         => Items.Where(i => i.UID == item.UID).First();
         /// <summary>
-        /// Returns the first addon stored under the item's Dir on the stored instance with the same
-        /// UID.
+        /// Returns the addon of the stored instance with the same UID.
         /// </summary>
         public Addon GetEditAddon(Item item)
-        => Items.Where(i => i.UID == item.UID).First().Addons[item.Dir][0];
+        => Items.Where(i => i.UID == item.UID).First().Addon;
         /// <summary>
         /// Paints each item into a Dpi-sized cell offset by Position. With Dpi 32 and Position (10,
         /// 20), an item at (3, 2) gets the 32-pixel square at (106, 84). Selectable items are
@@ -569,7 +568,7 @@ namespace SyveDex.ModelRail
                             // The route key is the lower-case direction followed by the target
                             // key, so Left with target "1" gives "left1"; the first slave entry
                             // with that Route supplies the values.
-                            string pref = command.Key == ItemDirection.Left ? "left" : "right";
+                            string pref = command.Key == ItemDirection.Left.ToString() ? "left" : "right";
                             pref += target.Key;
                             if (pref == e.Route)
                             {
@@ -965,6 +964,133 @@ namespace SyveDex.ModelRail
                 return i == item;
 
             return Items.Last(i => i.Selectable) == item;
+        }
+
+        /// <summary>
+        /// Number of the route that runs, 0 for none; a key of Routes.
+        /// </summary>
+        [JsonIgnore]
+        public int ActiveRoute { get; set; }
+        /// <summary>
+        /// Set by Stop.
+        /// </summary>
+        [JsonIgnore]
+        public bool Interrupted { get; set; }
+        /// <summary>
+        /// Links every item to its neighbours again: each item's Addons get the cells it connects
+        /// to, and its commands the UIDs of the items there. A turnout's branch is its "revert"
+        /// target, every other connection the "straight" one; RouteIndex and DelLimit stay.
+        /// </summary>
+        public void FindRoutes()
+        {
+            foreach (Item item in Items)
+                item.Connect();
+            foreach (Item item in Items.Where(i => i.RouteItem))
+            {
+                List<string> straight = new(), revert = new();
+                foreach (var side in item.Addons)
+                    foreach (Point cell in side.Value)
+                        foreach (Item other in Items.Where(o => o != item && o.RouteItem && o.Offset == cell))
+                            if (side.Value.IndexOf(cell) > 0)
+                                revert.Add(other.UID);
+                            else
+                                straight.Add(other.UID);
+                foreach (var (key, connects) in new[] { ("straight", straight), ("revert", revert) })
+                {
+                    if (connects.Count == 0)
+                    {
+                        item.Command.Remove(key);
+                        continue;
+                    }
+                    if (!item.Command.ContainsKey(key))
+                        item.Command[key] = new();
+                    if (item.Command[key].Find(e => e.Key == "1")?.Value is null)
+                        item.Command[key]["1"] = new();
+                    item.Command[key]["1"].Connects = connects;
+                }
+            }
+        }
+        /// <summary>
+        /// Selection steps through Items: with nothing selected, or with a selection that must be
+        /// routed, it starts at item; otherwise it moves on to the item after the selection,
+        /// after the last one to the first.
+        /// </summary>
+        public void SetSelectedItem(ref Item selected, Item item)
+        {
+            if (selected == null || selected.MustRoute || !Items.Contains(selected))
+                selected = item;
+            else
+                selected = Items[(Items.IndexOf(selected) + 1) % Items.Count];
+        }
+        /// <summary>
+        /// UID of the item from which the last route search reached item, or null when it was
+        /// not reached from one of items.
+        /// </summary>
+        public string GetParent(Item item, List<Item> items)
+        => item.ParentItem != null && items.Contains(item.ParentItem) ? item.ParentItem.UID : null;
+        /// <summary>
+        /// True when the route search went on from item to more than one of items.
+        /// </summary>
+        public bool CheckStateItemChilds(Item item, List<Item> items)
+        => items.Count(i => i.ParentItem == item) > 1;
+        /// <summary>
+        /// Finds the route from start to target, searching left when the target lies left of or
+        /// above the start, and stores it under the next number. Each item on it has its "revert"
+        /// target marked with that number when the route leaves it by its branch, otherwise its
+        /// "straight" one. Returns the number, or 0 when no route was found; nothing is selected
+        /// afterwards.
+        /// </summary>
+        public int AddRoute(Item start, Item target)
+        {
+            SelectedItem = null;
+            FindRoutes();
+            foreach (Item item in Items)
+            {
+                item.State = ItemState.Normal;
+                foreach (var command in item.Command)
+                    foreach (var t in command.Value.Where(t => t.Value != null))
+                        t.Value.RouteIndex = null;
+            }
+            List<Item> items = new();
+            bool found = false;
+            GetRoute(start, target, target.X < start.X || target.X == start.X && target.Y < start.Y ? RouteDirection.Left : RouteDirection.Right, ref items, ref found);
+            if (!found)
+                return 0;
+            int number = Routes.Count == 0 ? 1 : Routes.Keys.Max() + 1;
+            Routes[number] = new Route() { Items = items };
+            List<string> uids = items.Select(i => i.UID).Append(start.UID).Append(target.UID).ToList();
+            foreach (Item item in items)
+            {
+                string key = item.Command.ContainsKey("revert") && item.Command["revert"]["1"].Connects.Any(uids.Contains) ? "revert" : "straight";
+                if (item.Command.ContainsKey(key))
+                    item.Command[key]["1"].RouteIndex = number;
+            }
+            return number;
+        }
+        /// <summary>
+        /// Selects item, or nothing for null, without removing the former selection.
+        /// </summary>
+        public void Select(Item item)
+        {
+            SelectedItem = item;
+        }
+        /// <summary>
+        /// The layout as JSON.
+        /// </summary>
+        public string ToJson()
+        => JsonConvert.SerializeObject(this, Formatting.Indented);
+        /// <summary>
+        /// Reads a layout saved by ToJson, each item as the class its type names, and moves the
+        /// type names of older layouts into Type.
+        /// </summary>
+        public static Workspace FromJson(string json)
+        {
+            Workspace workspace = new();
+            JsonConvert.PopulateObject(json, workspace, new JsonSerializerSettings() { Converters = { new ItemConverter(workspace) }, ObjectCreationHandling = ObjectCreationHandling.Replace });
+            workspace.EnsureTypes();
+            foreach (Slave slave in workspace.Slaves)
+                slave.Parent = workspace;
+            return workspace;
         }
     }
 }

@@ -58,7 +58,7 @@ namespace SyveDex.ModelRail
                     {
                         JObject settings = (JObject)jsonobj["Settings"];
                         Globals.Home = settings.ContainsKey("Home") && !String.IsNullOrEmpty((String)settings["Home"]) ? (String)settings["Home"] : String.Empty;
-                        if (Globals.Home.Contains('%'))
+                        if (Globals.Home.Contains("%"))
                         {
                             Globals.Home = Environment.ExpandEnvironmentVariables(Globals.Home);
                         }
@@ -84,7 +84,6 @@ namespace SyveDex.ModelRail
             
             T dummy = new();
 
-            Application.SetHighDpiMode(HighDpiMode.SystemAware);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new MainDlg());

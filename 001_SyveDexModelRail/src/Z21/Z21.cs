@@ -171,7 +171,8 @@ namespace SyveDex.ModelRail.Z21
         /// </summary>
         public void Reconnect()
         {
-            Close();
+            Client?.Close();
+            Client = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
             if (DontLoseConnectionWorker is not null && DontLoseConnectionWorker.IsAlive)
             {
                 DontLoseConnectionWorker.Abort();

@@ -141,7 +141,8 @@ namespace SyveDex.ModelRail.Z21
                     break;
                 case Z21XHeader.LAN_X_TURNOUT_INFO when frame.Length >= 8:
                     var data = new ZubehoerData { Adresse = new ZubehoerAdresse { Value = (ushort)((frame[5] << 8) | frame[6]) } };
-                    ZubehoerState switched = (frame[7] & 0x03) switch { 0 => ZubehoerState.NotSwitched, 1 => ZubehoerState.Red, 2 => ZubehoerState.Green, _ => ZubehoerState.Error };
+                    // SendAccessoryCmd sends output bit 1 ^ port, so output 1 (state 1) is Green and output 2 Red.
+                    ZubehoerState switched = (frame[7] & 0x03) switch { 0 => ZubehoerState.NotSwitched, 1 => ZubehoerState.Green, 2 => ZubehoerState.Red, _ => ZubehoerState.Error };
                     data.Port = switched == ZubehoerState.Green ? ZubehoerPort.Green : ZubehoerPort.Red;
                     OnTrackOut?.Invoke(this, new TrackoutEventArgs { Received = frame, Data = data, State = switched });
                     break;

@@ -25,6 +25,8 @@ namespace SyveDex.ModelRail
         {
             components = new System.ComponentModel.Container();
             TableLayoutPanel table = DialogLayout.Begin(this, T._("Zubehör"));
+            AutoSize = false;
+            ClientSize = new System.Drawing.Size(360, 320);
             accessoryList = new ListBox() { Name = "accessoryList", Width = 320, Height = 200 };
             table.Controls.Add(accessoryList);
             table.SetColumnSpan(accessoryList, 2);

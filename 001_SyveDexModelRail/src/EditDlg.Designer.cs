@@ -32,7 +32,6 @@ namespace SyveDex.ModelRail
                 address2Box.Value = Item.Addresses.Length > 1 ? Item.Addresses[1] : 0;
                 defaultBox.Value = Item.Default;
                 startOrTargetBox.Checked = Item.StartOrTarget;
-                startOrTargetBox.Enabled = Item.SupportsStartOrTarget();
             };
             Globals.DCC.OnReceive += DCC_OnReceive;
             Globals.DCC.OnTrackOut += DCC_OnTrackOutAsync;

@@ -38,7 +38,7 @@ namespace SyveDex.ModelRail
             layout.DropDownItems.Add(T._("Prüfen"), null, (s, e) => ShowValidation()).Name = "validateMenu";
             layout.DropDownItems.Add(T._("Zubehör..."), null, (s, e) => ShowAccessories()).Name = "accessoriesMenu";
             ToolStripMenuItem station = new(T._("Zentrale"));
-            station.DropDownItems.Add(T._("Verbinden"), null, (s, e) => Globals.DCC.Reconnect()).Name = "connectMenu";
+            station.DropDownItems.Add(T._("Verbinden"), null, (s, e) => Connect()).Name = "connectMenu";
             station.DropDownItems.Add(T._("Gleisspannung ein"), null, (s, e) => Globals.DCC.SetTrackPowerON()).Name = "powerOnMenu";
             station.DropDownItems.Add(T._("Gleisspannung aus"), null, (s, e) => Globals.DCC.SetTrackPowerOFF()).Name = "powerOffMenu";
             station.DropDownItems.Add(T._("Nothalt"), null, (s, e) => Globals.DCC.Nothalt()).Name = "emergencyMenu";

@@ -30,9 +30,7 @@ namespace SyveDex.ModelRail
                 SetLocation(null);
                 if (!string.IsNullOrEmpty(Settings.Default.Filename) && File.Exists(Settings.Default.Filename))
                     OpenLayout(Settings.Default.Filename);
-                Globals.DCC.OnReceive += DCC_OnReceive;
-                Globals.DCC.OnTrackOut += DCC_OnTrackOutAsync;
-                Globals.DCC.Reconnect();
+                Connect();
             };
             FormClosing += (s, e) =>
             {
@@ -44,6 +42,21 @@ namespace SyveDex.ModelRail
                 }
                 Settings.Default.Save();
             };
+        }
+
+        /// <summary>
+        /// Connects to the command station; the item editors dispose the shared connection when
+        /// they close, so the window then opens a new one.
+        /// </summary>
+        private void Connect()
+        {
+            if (Globals.DCC.Client == null)
+                Globals.DCC = new Z21.Z21();
+            Globals.DCC.OnReceive -= DCC_OnReceive;
+            Globals.DCC.OnTrackOut -= DCC_OnTrackOutAsync;
+            Globals.DCC.OnReceive += DCC_OnReceive;
+            Globals.DCC.OnTrackOut += DCC_OnTrackOutAsync;
+            Globals.DCC.Reconnect();
         }
 
         /// <summary>
@@ -245,6 +258,7 @@ namespace SyveDex.ModelRail
                     item.CreateDefaults();
                 }
             }
+            Connect();
             view.Invalidate();
         }
 

@@ -1034,8 +1034,8 @@ namespace SyveDex.ModelRail
         public bool CheckStateItemChilds(Item item, List<Item> items)
         => items.Count(i => i.ParentItem == item) > 1;
         /// <summary>
-        /// Finds the route from start to target, searching left when the target lies left of or
-        /// above the start, and stores it under the next number. Each item on it has its "revert"
+        /// Finds the route between start and target, searching left from whichever lies further
+        /// right (or lower), and stores it under the next number. Each item on it has its "revert"
         /// target marked with that number when the route leaves it by its branch, otherwise its
         /// "straight" one. Returns the number, or 0 when no route was found; nothing is selected
         /// afterwards.
@@ -1053,7 +1053,8 @@ namespace SyveDex.ModelRail
             }
             List<Item> items = new();
             bool found = false;
-            GetRoute(start, target, target.X < start.X || target.X == start.X && target.Y < start.Y ? RouteDirection.Left : RouteDirection.Right, ref items, ref found);
+            bool left = target.X < start.X || target.X == start.X && target.Y < start.Y;
+            GetRoute(left ? start : target, left ? target : start, RouteDirection.Left, ref items, ref found);
             if (!found)
                 return 0;
             int number = Routes.Count == 0 ? 1 : Routes.Keys.Max() + 1;

@@ -55,6 +55,8 @@ namespace SyveDex.ModelRail
             JObject json = JObject.Load(reader);
             Item item = Create(workspace, (string)json["type"] ?? (string)json["itemType"]);
             serializer.Populate(json.CreateReader(), item);
+            if (json["type"] == null)
+                item.Type = null;
             return item;
         }
 

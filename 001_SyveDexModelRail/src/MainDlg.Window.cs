@@ -195,6 +195,7 @@ namespace SyveDex.ModelRail
             {
                 addon.Parent = item;
                 item.Addon = addon;
+                addon.CreateDefaults();
             }
             item.CreateDefaults();
             Workspace.Items.Add(item);
@@ -231,10 +232,11 @@ namespace SyveDex.ModelRail
             }
             else if (item.Addon is Switch @switch)
             {
+                // A switch holds one address, while Addon.Assign copies two
                 using EditSwitch dlg = new();
-                dlg.Switch.Assign(@switch);
+                dlg.Switch.Addresses = (int[])@switch.Addresses.Clone();
                 if (dlg.ShowDialog(this) == DialogResult.OK)
-                    @switch.Assign(dlg.Switch);
+                    @switch.Addresses = dlg.Switch.Addresses;
             }
             else if (item.Type == Item.Text)
             {

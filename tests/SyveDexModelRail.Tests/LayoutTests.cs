@@ -36,7 +36,74 @@ namespace SyveDex.ModelRail.Tests
             Assert.That(number, Is.EqualTo(1));
             Assert.That(workspace.Routes[1].Items, Is.EqualTo(new[] { workspace.Items[1] }));
             var commands = workspace.GetCommands()[1];
-            Assert.That(commands.Select(c => (c.Action, c.Adresse)), Is.EqualTo(new[] { ("straight", 5) }));
+            Assert.That(commands.Select(c => (c.Action, c.Adresse, c.New)), Is.EqualTo(new[] { ("straight", 5, 1) }));
+        }
+
+        [Test]
+        public void RouteOntoTheBranchTakesRevertAndUnconnectedEndsGiveNone()
+        {
+            Workspace workspace = BuildLayout();
+            workspace.Items[3].StartOrTarget = true;
+            // Upright at rotation 0 the branch track does not reach the turnout.
+            Assert.That(workspace.AddRoute(workspace.Items[0], workspace.Items[3]), Is.EqualTo(0));
+            workspace.Items[3].Rotation = 45;
+            int number = workspace.AddRoute(workspace.Items[0], workspace.Items[3]);
+            Assert.That(workspace.GetCommands()[number].Single().Action, Is.EqualTo("revert"));
+            Assert.That(workspace.GetItemRoute(workspace.Items[1]), Is.EqualTo(number));
+        }
+
+        [Test]
+        public void SavedLayoutLoadsBackEqualAsItsClasses()
+        {
+            Workspace workspace = BuildLayout();
+            workspace.AddRoute(workspace.Items[0], workspace.Items[2]);
+            Workspace loaded = Workspace.FromJson(workspace.ToJson());
+            Assert.That(loaded.Items.Select(i => i.GetType()), Is.EqualTo(new[] { typeof(Track), typeof(Turnout), typeof(Track), typeof(Track) }));
+            for (int i = 0; i < workspace.Items.Count; i++)
+            {
+                Assert.That(loaded.Items[i].EqualsItem(workspace.Items[i]), Is.True);
+                Assert.That(loaded.Items[i].Uid, Is.EqualTo(workspace.Items[i].Uid));
+                Assert.That(loaded.Items[i].Parent, Is.SameAs(loaded));
+            }
+            Assert.That(loaded.Items[1].Command["straight"]["1"].RouteIndex, Is.EqualTo(1));
+        }
+
+        [Test]
+        public void OlderTypeNamesMoveIntoType()
+        {
+            string json = "{\"items\":[{\"itemType\":\"Turnout\",\"position\":\"2, 3\",\"addresses\":[4,0]},{\"type\":\"DoubleTurnout\",\"addresses\":[1,2]}]}";
+            Workspace loaded = Workspace.FromJson(json);
+            Assert.That(loaded.Items[0], Is.TypeOf<Turnout>());
+            Assert.That(loaded.Items[0].Type, Is.EqualTo("Turnout"));
+            Assert.That(loaded.Items[0].ItemType, Is.Null);
+            Assert.That(loaded.Items[0].Position, Is.EqualTo(new Point(2, 3)));
+            Assert.That(loaded.Items[1], Is.TypeOf<DoubleTurnout>());
+        }
+
+        [Test]
+        public void ValidationReportsAddressFaults()
+        {
+            Workspace workspace = new();
+            Item Add(string type, int address)
+            {
+                Item item = new Item(workspace) { Type = type, Addresses = new[] { address, 0 } };
+                workspace.Items.Add(item);
+                return item;
+            }
+            Add("Start", 0);
+            Add("Start", 3);
+            Add("DCCSignal", 5);
+            Add("DCCSignal", 5);
+            Add("Signal", 6);
+            var findings = workspace.Validate().Select(r => (r.Weighting, r.Reason)).ToList();
+            Assert.That(findings, Is.EqualTo(new[]
+            {
+                (ValidatorWeighting.Warning, ValidatorReason.NoDccAddress),
+                (ValidatorWeighting.Note, ValidatorReason.ToFewStartOrEnds),
+                (ValidatorWeighting.Error, ValidatorReason.MutipleDccAddress),
+                (ValidatorWeighting.Error, ValidatorReason.MutipleDccAddress)
+            }));
+            Assert.That(new Workspace().Validate(), Is.Empty);
         }
     }
 }

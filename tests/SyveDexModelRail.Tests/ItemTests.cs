@@ -1,0 +1,113 @@
+using NUnit.Framework;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+
+namespace SyveDex.ModelRail.Tests
+{
+    public class ItemTests
+    {
+        private static Item Turnout(Workspace workspace)
+        {
+            Item item = ItemConverter.Create(workspace, Item.Turnout);
+            item.Name = "W1";
+            item.Position = new Point(2, 3);
+            item.Addresses = new[] { 5, 6 };
+            item.Outputs = new[] { 1, 2, 3, 4, 5, 6, 7, 8 };
+            item.Direction = ItemDirection.Normal;
+            item.Default = 1;
+            item.CreateDefaults();
+            return item;
+        }
+
+        [Test]
+        public void AssignCopiesUnderANewUidAndEqualsItemCompares()
+        {
+            Workspace workspace = new();
+            Item item = Turnout(workspace);
+            Item copy = new Turnout(workspace, item);
+            Assert.That(copy.Uid, Is.Not.EqualTo(item.Uid));
+            Assert.That(copy.EqualsItem(item), Is.True);
+            copy.Position = new Point(4, 3);
+            Assert.That(copy.EqualsItem(item), Is.False);
+            copy.Position = item.Position;
+            copy.Rotate();
+            Assert.That(copy.Rotation, Is.EqualTo(90));
+            Assert.That(copy.EqualsItem(item), Is.False);
+        }
+
+        [Test]
+        public void ExchangeOutputsSwapsSlotsDefaultAndCommands()
+        {
+            Item item = Turnout(new Workspace());
+            Command first = item.Commands[0], second = item.Commands[1];
+            item.ExchangeOutputs(0, 1);
+            Assert.That(item.Outputs.Take(2), Is.EqualTo(new[] { 2, 1 }));
+            Assert.That(item.Default, Is.EqualTo(2));
+            Assert.That(item.Commands, Is.EqualTo(new[] { second, first }));
+            item.Direction = ItemDirection.Right;
+            item.ExchangeOutputs(0, 1);
+            Assert.That(item.Outputs.Skip(4).Take(2), Is.EqualTo(new[] { 6, 5 }));
+            Assert.That(item.Default, Is.EqualTo(2));
+        }
+
+        [Test]
+        public void TurnoutRotatesThroughThreeSteps()
+        {
+            Item item = Turnout(new Workspace());
+            item.Rotate();
+            item.Rotate();
+            Assert.That(item.Rotation, Is.EqualTo(180));
+            Assert.That(item.GetResources(), Is.EqualTo(new[] { "railtech/turnout/normal-90.png", "railtech/turnout/reverse-90.png" }));
+            item.Rotate();
+            Assert.That(item.Rotation, Is.EqualTo(0));
+        }
+
+        [Test]
+        public void TryParseReadsPointText()
+        {
+            Assert.That(" 3, 7".TryParse(), Is.EqualTo(new Point(3, 7)));
+            Assert.That("3".TryParse(), Is.EqualTo(new Point(0, 0)));
+        }
+
+        [Test]
+        public void ConsoleWriterRaisesItsEvents()
+        {
+            ConsoleWriter writer = new();
+            System.Collections.Generic.List<string> written = new();
+            string line = null;
+            writer.WriteEvent += (s, e) => written.Add(e.Value);
+            writer.WriteLineEvent += (s, e) => line = e.Value;
+            writer.Write("a");
+            writer.WriteLine("b");
+            Assert.That(written[0], Is.EqualTo("a"));
+            Assert.That(line, Is.EqualTo("b" + System.Environment.NewLine));
+        }
+
+        [Test]
+        public void AccessoriesStoredAsCsvAreReadBack()
+        {
+            Globals.Home = Path.Combine(Path.GetTempPath(), "syvedex-test-" + System.Guid.NewGuid());
+            Accessories accessories = new();
+            accessories.Items.Add(new Accessory() { Name = "Weiche", Description = "Nord", Address = 3 });
+            accessories.Items.Add(new Accessory() { Name = "Signal", Address = 4, States = { new AccessoryState("Halt", DigitalCommand.Red, false) } });
+            accessories.StoreCsv();
+            Accessories read = new();
+            read.ReadCsv();
+            Assert.That(read.Items.Select(a => (a.Name, a.Address)), Is.EqualTo(new[] { ("Weiche", 3), ("Signal", 4) }));
+            Assert.That(read.Items[1].States.Select(s => s.Used), Is.EqualTo(new[] { true, true }));
+            Directory.Delete(Globals.Home, true);
+            Globals.Home = null;
+        }
+
+        [Test]
+        public void SettingsSurviveASave()
+        {
+            Properties.Settings.Default.Filename = "/tmp/layout.json";
+            Properties.Settings.Default.Save();
+            Properties.Settings.Default.Filename = "";
+            Properties.Settings.Default.Reload();
+            Assert.That(Properties.Settings.Default.Filename, Is.EqualTo("/tmp/layout.json"));
+        }
+    }
+}

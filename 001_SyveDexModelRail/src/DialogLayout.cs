@@ -55,5 +55,13 @@ namespace SyveDex.ModelRail
             form.CancelButton = cancel;
             return ok;
         }
+
+        // Shows on label the state the command station reports for address
+        public static void ShowState(Form form, Label label, decimal address, Z21.TrackoutEventArgs e)
+        {
+            if (!form.IsHandleCreated || e.Data?.Adresse == null || e.Data.Adresse.Value != (int)address)
+                return;
+            form.BeginInvoke((MethodInvoker)(() => label.Text = e.State.ToString()));
+        }
     }
 }

@@ -71,9 +71,7 @@ namespace SyveDex.ModelRail
         // Shows the state the command station reports for the first address
         private void DCC_OnTrackOutAsync(object sender, TrackoutEventArgs e)
         {
-            if (!IsHandleCreated || e.Data?.Adresse == null || e.Data.Adresse.Value != (int)address1Box.Value)
-                return;
-            BeginInvoke((MethodInvoker)(() => stateLabel.Text = e.State.ToString()));
+            DialogLayout.ShowState(this, stateLabel, address1Box.Value, e);
         }
 
         private void CancelEsssentialWorker()

@@ -44,9 +44,8 @@ namespace SyveDex.ModelRail
         // Shows the state the command station reports for the switch's address
         private void DCC_OnTrackOutAsync(object sender, TrackoutEventArgs e)
         {
-            if (CancelTheWorker || !IsHandleCreated || e.Data?.Adresse == null || e.Data.Adresse.Value != (int)addressBox.Value)
-                return;
-            BeginInvoke((MethodInvoker)(() => stateLabel.Text = e.State.ToString()));
+            if (!CancelTheWorker)
+                DialogLayout.ShowState(this, stateLabel, addressBox.Value, e);
         }
 
         private void TriggerWorker()

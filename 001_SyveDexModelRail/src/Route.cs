@@ -19,10 +19,16 @@ namespace SyveDex.ModelRail
         // port opposite to the item's normal one, and shows the command on the item.
         public void Start(List<Item> items)
         {
+            if (Items.Count == 0)
+                return;
+            // The route's number and the layout's command lists are the same for every item.
+            Workspace workspace = Items[0].Parent;
+            int number = workspace.Routes.First(r => r.Value == this).Key;
+            if (!workspace.GetCommands().TryGetValue(number, out var commands))
+                return;
             foreach (Item item in Items)
             {
-                int number = item.Parent.Routes.First(r => r.Value == this).Key;
-                foreach (Command command in item.Parent.GetCommands().TryGetValue(number, out var commands) ? commands.Where(c => c.UID == item.UID && c.Adresse > 0) : new List<Command>())
+                foreach (Command command in commands.Where(c => c.UID == item.UID && c.Adresse > 0))
                 {
                     var port = command.Action == "revert" ? (command.Off == ZubehoerPort.Green ? ZubehoerPort.Red : ZubehoerPort.Green) : command.Off;
                     item.DisplayCommand = command.Action;

@@ -103,9 +103,9 @@ class Station:
             return [], [x_frame(0x81, 0x00)]
         if x == 0xF1:
             return [x_frame(0xF3, 0x0A, FIRMWARE[0], FIRMWARE[1])], []
-        if x == 0x53 and len(db) >= 2:
-            # flags, address low byte: output in bit 0, activation in bit 3
-            flags, address = db[0], db[1]
+        if x == 0x53 and len(db) >= 3:
+            # address high byte, flags, address low byte: output in bit 0, activation in bit 3
+            flags, address = db[1], db[0] << 8 | db[2]
             if flags & 0x08:
                 self.turnouts[address] = flags & 0x01
                 return [], [self.turnout_frame(address)]
@@ -118,6 +118,11 @@ class Station:
         if x == 0xE4 and len(db) >= 4:
             address = (db[1] & 0x3F) << 8 | db[2]
             speed = db[3]
+            if address == 0 and speed & 0x7F == 1:
+                # an emergency stop to the broadcast address 0 stops every loco
+                for loco in self.locos:
+                    self.locos[loco] &= 0x80
+                return [], [self.loco_frame(loco) for loco in self.locos]
             # speed step 1 is the emergency stop of that loco: it keeps its direction
             self.locos[address] = (self.locos.get(address, 0) & 0x80) if speed & 0x7F == 1 else speed
             return [], [self.loco_frame(address)]

@@ -75,7 +75,7 @@ namespace SyveDex.ModelRail.Z21
                     OnGetSerialNumber?.Invoke(this, new GetSerialNumberEventArgs { SerialNumber = BitConverter.ToInt32(frame, 4) });
                     break;
                 case Z21Header.LAN_GET_HWINFO when frame.Length >= 12:
-                    OnGetHardwareInfo?.Invoke(this, new HardwareInfoEventArgs { Data = new HardwareInfo((HardwareTyp)BitConverter.ToInt32(frame, 4), BitConverter.ToInt32(frame, 8)) });
+                    OnGetHardwareInfo?.Invoke(this, new HardwareInfoEventArgs { Data = new HardwareInfo(Hardware(BitConverter.ToInt32(frame, 4)), BitConverter.ToInt32(frame, 8)) });
                     break;
                 case Z21Header.LAN_SYSTEMSTATE_DATACHANGED when frame.Length >= 17:
                     var state = new SystemStateData
@@ -86,7 +86,7 @@ namespace SyveDex.ModelRail.Z21
                         Temperature = BitConverter.ToInt16(frame, 10),
                         SupplyVoltage = BitConverter.ToUInt16(frame, 12),
                         VCCVoltage = BitConverter.ToUInt16(frame, 14),
-                        CentralState = CentralState(frame[16])
+                        CentralState = CentralState(frame[16], frame.Length > 17 ? frame[17] : (byte)0)
                     };
                     OnSystemStateDataChanged?.Invoke(this, new SystemStateEventArgs { Data = state });
                     break;
@@ -149,12 +149,24 @@ namespace SyveDex.ModelRail.Z21
             }
         }
 
-        private static CentralStateData CentralState(byte flags) => new()
+        /// <summary>
+        /// Status byte and extended status byte; a frame without the extended byte reports no fault there.
+        /// </summary>
+        private static CentralStateData CentralState(byte flags, byte extended = 0) => new()
         {
             EmergencyStop = (flags & 0x01) != 0,
             TrackVoltageOff = (flags & 0x02) != 0,
             ShortCircuit = (flags & 0x04) != 0,
-            ProgrammingModeActive = (flags & 0x20) != 0
+            ProgrammingModeActive = (flags & 0x20) != 0,
+            HighTemperature = (extended & 0x01) != 0,
+            PowerLost = (extended & 0x02) != 0,
+            ShortCircuitExternal = (extended & 0x04) != 0,
+            ShortCircuitInternal = (extended & 0x08) != 0
         };
+
+        /// <summary>
+        /// The station's hardware codes 0x200 to 0x203 in the order of HardwareTyp; any other is None.
+        /// </summary>
+        private static HardwareTyp Hardware(int code) => code >= 0x200 && code <= 0x203 ? (HardwareTyp)(code - 0x200) : HardwareTyp.None;
     }
 }

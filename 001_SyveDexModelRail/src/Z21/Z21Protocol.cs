@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace SyveDex.ModelRail.Z21
 {
@@ -100,9 +101,10 @@ namespace SyveDex.ModelRail.Z21
         public Z21SendData(Z21Header header, Z21XHeader xHeader, params byte[] values) => Data = Build(header, XBytes(xHeader, values));
 
         /// <summary>
-        /// The leading byte is the caller's tag (address high byte or zero) and is not sent.
+        /// The leading byte is DB0 (an accessory address high byte) after a one-byte X-header; a
+        /// two-byte X-header already carries its DB0, so there the leading byte is not sent.
         /// </summary>
-        public Z21SendData(byte tag, Z21Header header, Z21XHeader xHeader, params byte[] values) : this(header, xHeader, values) { }
+        public Z21SendData(byte tag, Z21Header header, Z21XHeader xHeader, params byte[] values) : this(header, xHeader, (ushort)xHeader > 0xFF ? values : values.Prepend(tag).ToArray()) { }
 
         public Z21SendData(byte tag, byte subTag, Z21Header header, params byte[] values) => Data = Build(header, new byte[0]);
 

@@ -1,7 +1,8 @@
 /*
  * Reads a layout item as the class its type names, with the type names of both parts ("Track" and
  * "TRACK", "DoubleTurnout" and "DOUBLE", "Image" and "IMAGE"); an item of older layouts that has
- * only an itemType is read by that, and EnsureTypes then moves it into Type.
+ * only an itemType is read by that, and EnsureTypes then moves it into Type. An add-on is read as
+ * the class named in its saved $type and gets the item as its Parent.
  */
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -55,6 +56,8 @@ namespace SyveDex.ModelRail
             JObject json = JObject.Load(reader);
             Item item = Create(workspace, (string)json["type"] ?? (string)json["itemType"]);
             serializer.Populate(json.CreateReader(), item);
+            if (item.Addon != null)
+                item.Addon.Parent = item;
             if (json["type"] == null)
                 item.Type = null;
             return item;

@@ -545,8 +545,8 @@ namespace SyveDex.ModelRail
         /// Lists the master's targets in slave.Commands as (direction, target key, value) entries.
         /// It then selects the slave's own item, moves it to slave.X and slave.Y, and gives its
         /// targets the matching Connects, DelLimit and Actions. First throws if either UID is
-        /// missing, and slave.Commands is emptied before the slave joins Slaves and the item goes
-        /// to AddItem.
+        /// missing, and slave.Commands is emptied before the item goes to AddItem; the slave then
+        /// joins Slaves.
         /// </summary>
         public void SetSlave(Slave slave)
         {
@@ -582,8 +582,8 @@ namespace SyveDex.ModelRail
             // if the master produced no entries.
             SelectedItem.Revert = slave.Commands.First().Object.Connects[0] == master.UID;
             slave.Commands.Clear();
-            Slaves.Add(slave);
             AddItem(SelectedItem);
+            Slaves.Add(slave);
         }
         /// <summary>
         /// Removes the first slave whose Uid matches; First throws when none does.
@@ -810,8 +810,8 @@ namespace SyveDex.ModelRail
         /// <summary>
         /// Detaches and deletes SelectedItem, and does nothing when nothing is selected. For each
         /// item that its targets connect to, the selected UID is dropped only from the first target
-        /// under each of that item's commands. A Slaves record for the item is removed through
-        /// RemoveSlave before the item leaves Items.
+        /// under each of that item's commands. The item's Slaves record is dropped before the item
+        /// leaves Items.
         /// </summary>
         public void Remove()
         {
@@ -834,7 +834,7 @@ namespace SyveDex.ModelRail
                 {
                     Slave st = Slaves.Where(i => i.Uid == SelectedItem.UID).FirstOrDefault();
                     if (st != null)
-                        RemoveSlave(st);
+                        Slaves.Remove(st);
                 }
                 Items.Remove(SelectedItem);
                 SelectedItem = null;

@@ -91,7 +91,7 @@ namespace SyveDex.ModelRail
         /// <summary>
         /// Addon
         /// </summary>
-        [JsonProperty(PropertyName = "addon")]
+        [JsonProperty(PropertyName = "addon", TypeNameHandling = TypeNameHandling.Objects)]
         public Addon? Addon { get; set; }
 
         /// <summary>

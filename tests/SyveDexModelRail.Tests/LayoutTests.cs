@@ -69,6 +69,39 @@ namespace SyveDex.ModelRail.Tests
         }
 
         [Test]
+        public void DeletingAnItemWithASlaveDropsItAndItsSlave()
+        {
+            // As the window's Slave... and Löschen do it
+            Workspace workspace = BuildLayout();
+            Item item = workspace.Items[0];
+            Slave slave = workspace.AddSlave();
+            slave.Uid = slave.MasterUid = item.UID;
+            workspace.Slaves.Add(slave);
+            workspace.Select(item);
+            workspace.Remove();
+            Assert.That(workspace.Items, Does.Not.Contain(item));
+            Assert.That(Workspace.FromJson(workspace.ToJson()).Slaves, Is.Empty);
+        }
+
+        [Test]
+        public void SignalAndSwitchLoadBackAsTheirClasses()
+        {
+            Workspace workspace = BuildLayout();
+            foreach ((Item item, Addon addon) in new (Item, Addon)[] { (workspace.Items[2], new Signal()), (workspace.Items[3], new Switch()) })
+            {
+                addon.Parent = item;
+                item.Addon = addon;
+                addon.CreateDefaults();
+            }
+            ((Signal)workspace.Items[2].Addon).SignalType = SignalType.Main;
+            Workspace loaded = Workspace.FromJson(workspace.ToJson());
+            Assert.That(loaded.Items[2].Addon, Is.TypeOf<Signal>());
+            Assert.That(loaded.Items[2].Addon.SignalType, Is.EqualTo(SignalType.Main));
+            Assert.That(loaded.Items[3].Addon, Is.TypeOf<Switch>());
+            Assert.That(loaded.Items[3].Addon.Parent, Is.SameAs(loaded.Items[3]));
+        }
+
+        [Test]
         public void OlderTypeNamesMoveIntoType()
         {
             string json = "{\"items\":[{\"itemType\":\"Turnout\",\"position\":\"2, 3\",\"addresses\":[4,0]},{\"type\":\"DoubleTurnout\",\"addresses\":[1,2]}]}";

@@ -1,6 +1,6 @@
 /*
- * Designer half of the signal editor: kind, address and aspect count of Signal, and the main
- * signal an approach signal repeats.
+ * Designer half of the signal editor: kind, address and aspect count of Signal, the main signal
+ * an approach signal repeats, and a preview of the signal.
  */
 using SyveDex.ModelRail.Z21;
 using System;
@@ -16,6 +16,7 @@ namespace SyveDex.ModelRail
         private NumericUpDown functionsBox;
         private TextBox linkedBox;
         private Label stateLabel;
+        private Panel preview;
         private bool AccessoriesDlgSrc;
         private bool CancelTheWorker;
 
@@ -44,6 +45,11 @@ namespace SyveDex.ModelRail
             functionsBox = DialogLayout.Add(table, T._("Signalbilder"), new NumericUpDown() { Name = "functionsBox", Maximum = 8 });
             linkedBox = DialogLayout.Add(table, T._("Hauptsignal"), new TextBox() { Name = "linkedBox" });
             stateLabel = DialogLayout.Add(table, T._("Zustand"), new Label() { Name = "stateLabel" });
+            // The signal as the dialog's fields stand, in the large picture of its own renderer
+            preview = DialogLayout.Add(table, T._("Vorschau"), new Panel() { Name = "preview", Height = 420 });
+            preview.Paint += (s, e) => new Signal() { SignalType = typeBox.SelectedItem is SignalType type ? type : SignalType.None, Functions = (int)functionsBox.Value, Infos = Signal.Infos }.Render(e.Graphics, RenderMode.Preview, preview.ClientRectangle, 0);
+            typeBox.SelectedIndexChanged += (s, e) => preview.Invalidate();
+            functionsBox.ValueChanged += (s, e) => preview.Invalidate();
             DialogLayout.End(this, table, () =>
             {
                 Signal.SignalType = typeBox.SelectedItem is SignalType type ? type : SignalType.None;

@@ -1,6 +1,6 @@
 /*
  * Designer half of the text editor: text, font, size and colour that Result keeps in its storage.
- * An empty text is refused.
+ * An empty text is refused; the colour is one of a fixed choice of named colours.
  */
 using System.Windows.Forms;
 
@@ -12,7 +12,9 @@ namespace SyveDex.ModelRail
         private TextBox textBox;
         private TextBox fontBox;
         private NumericUpDown sizeBox;
-        private TextBox colorBox;
+        private ComboBox colorBox;
+        // Named colours the text renderer reads
+        private static readonly string[] Colors = { "White", "Black", "Red", "Green", "Blue", "Yellow", "Orange", "Gray" };
 
         public EditText()
         {
@@ -22,7 +24,7 @@ namespace SyveDex.ModelRail
                 textBox.Text = Result.Storage.TryGetValue("TEXT", out string text) ? text : "";
                 fontBox.Text = Result.Storage.TryGetValue("FONT", out string font) ? font : "Courier New";
                 sizeBox.Value = Result.Storage.TryGetValue("SIZE", out string size) && int.TryParse(size, out int value) ? value : 10;
-                colorBox.Text = Result.Storage.TryGetValue("COLOR", out string color) ? color : "#FFFFFF";
+                colorBox.SelectedItem = Result.Storage.TryGetValue("COLOR", out string color) && colorBox.Items.Contains(color) ? color : "White";
             };
         }
 
@@ -33,7 +35,8 @@ namespace SyveDex.ModelRail
             textBox = DialogLayout.Add(table, T._("Text"), new TextBox() { Name = "textBox" });
             fontBox = DialogLayout.Add(table, T._("Schrift"), new TextBox() { Name = "fontBox" });
             sizeBox = DialogLayout.Add(table, T._("Größe"), new NumericUpDown() { Name = "sizeBox", Minimum = 4, Maximum = 72 });
-            colorBox = DialogLayout.Add(table, T._("Farbe"), new TextBox() { Name = "colorBox" });
+            colorBox = DialogLayout.Add(table, T._("Farbe"), new ComboBox() { Name = "colorBox", DropDownStyle = ComboBoxStyle.DropDownList });
+            colorBox.Items.AddRange(Colors);
             DialogLayout.End(this, table, () =>
             {
                 if (textBox.Text.Trim().Length == 0)

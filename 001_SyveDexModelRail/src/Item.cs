@@ -434,7 +434,8 @@ namespace SyveDex.ModelRail
         /// <summary>
         /// Draws the item into its cell of the workspace: renderers that draw at Position times
         /// itemSize are moved into rect, the turnouts and the crossing, which draw around the
-        /// origin over twice the cell, are moved to its centre at half scale.
+        /// origin over twice the cell, are moved to its centre at half scale. The item's add-on then
+        /// draws itself in the cell in View mode.
         /// </summary>
         public void Render(Graphics graphics, Rectangle rect, Workspace workspace, RenderMode mode, int activeRoute, int resetRoute, RouteState state, Rectangle screen, Rectangle[] area, int itemSize, bool editMode)
         {
@@ -449,6 +450,7 @@ namespace SyveDex.ModelRail
             int route = activeRoute != 0 && activeRoute != resetRoute && Command.Values.Any(c => c.Any(t => t.Value?.RouteIndex == activeRoute)) ? activeRoute : 0;
             Render(graphics, mode, workspace.SelectedItem == this, itemSize, route, editMode);
             graphics.Restore(saved);
+            Addon?.Render(graphics, RenderMode.View, rect, route);
         }
 
     }

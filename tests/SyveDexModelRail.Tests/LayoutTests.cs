@@ -28,6 +28,41 @@ namespace SyveDex.ModelRail.Tests
             return workspace;
         }
 
+        // A main signal on the target track and a switch on the branch track, as the window adds them
+        internal static Workspace WithSignalAndSwitch(Workspace workspace)
+        {
+            foreach ((Item item, Addon addon) in new (Item, Addon)[] { (workspace.Items[2], new Signal()), (workspace.Items[3], new Switch()) })
+            {
+                addon.Parent = item;
+                item.Addon = addon;
+                addon.CreateDefaults();
+            }
+            ((Signal)workspace.Items[2].Addon).SignalType = SignalType.Main;
+            return workspace;
+        }
+
+        [Test]
+        public void SignalAndSwitchDrawInTheirCells()
+        {
+            Bitmap Draw(Workspace workspace)
+            {
+                Bitmap bitmap = new(160, 120);
+                using Graphics graphics = Graphics.FromImage(bitmap);
+                workspace.Render(graphics, new Rectangle(0, 0, 160, 120), new Rectangle[0], 0, 0, RouteState.Execute, false);
+                return bitmap;
+            }
+            Bitmap plain = Draw(BuildLayout()), added = Draw(WithSignalAndSwitch(BuildLayout()));
+            foreach (Point cell in new[] { new Point(3, 1), new Point(3, 2) })
+            {
+                int differing = 0;
+                for (int x = cell.X * Globals.Dpi; x < (cell.X + 1) * Globals.Dpi; x++)
+                    for (int y = cell.Y * Globals.Dpi; y < (cell.Y + 1) * Globals.Dpi; y++)
+                        if (plain.GetPixel(x, y) != added.GetPixel(x, y))
+                            differing++;
+                Assert.That(differing, Is.GreaterThan(20), "cell " + cell);
+            }
+        }
+
         [Test]
         public void RouteAcrossTurnoutTakesItsStraightCommand()
         {
@@ -86,14 +121,7 @@ namespace SyveDex.ModelRail.Tests
         [Test]
         public void SignalAndSwitchLoadBackAsTheirClasses()
         {
-            Workspace workspace = BuildLayout();
-            foreach ((Item item, Addon addon) in new (Item, Addon)[] { (workspace.Items[2], new Signal()), (workspace.Items[3], new Switch()) })
-            {
-                addon.Parent = item;
-                item.Addon = addon;
-                addon.CreateDefaults();
-            }
-            ((Signal)workspace.Items[2].Addon).SignalType = SignalType.Main;
+            Workspace workspace = WithSignalAndSwitch(BuildLayout());
             Workspace loaded = Workspace.FromJson(workspace.ToJson());
             Assert.That(loaded.Items[2].Addon, Is.TypeOf<Signal>());
             Assert.That(loaded.Items[2].Addon.SignalType, Is.EqualTo(SignalType.Main));

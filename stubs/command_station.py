@@ -52,6 +52,11 @@ class Station:
     def status_flags(self):
         return (0x01 if self.stopped else 0) | (0x00 if self.power else 0x02)
 
+    def stop_locos(self):
+        """Stops every loco; each keeps its direction."""
+        for address in self.locos:
+            self.locos[address] &= 0x80
+
     def power_frame(self):
         return x_frame(0x61, 0x01 if self.power else 0x00)
 
@@ -98,8 +103,7 @@ class Station:
             return [], [self.power_frame()]
         if x == 0x80:
             self.stopped = True
-            for address in self.locos:
-                self.locos[address] &= 0x80
+            self.stop_locos()
             return [], [x_frame(0x81, 0x00)]
         if x == 0xF1:
             return [x_frame(0xF3, 0x0A, FIRMWARE[0], FIRMWARE[1])], []
@@ -120,8 +124,7 @@ class Station:
             speed = db[3]
             if address == 0 and speed & 0x7F == 1:
                 # an emergency stop to the broadcast address 0 stops every loco
-                for loco in self.locos:
-                    self.locos[loco] &= 0x80
+                self.stop_locos()
                 return [], [self.loco_frame(loco) for loco in self.locos]
             # speed step 1 is the emergency stop of that loco: it keeps its direction
             self.locos[address] = (self.locos.get(address, 0) & 0x80) if speed & 0x7F == 1 else speed

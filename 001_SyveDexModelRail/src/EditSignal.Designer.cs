@@ -18,6 +18,8 @@ namespace SyveDex.ModelRail
         private Label stateLabel;
         private Panel preview;
         private bool AccessoriesDlgSrc;
+        // The kind chosen in typeBox, None while nothing is chosen
+        private SignalType SelectedType => typeBox.SelectedItem is SignalType type ? type : SignalType.None;
         private bool CancelTheWorker;
 
         public EditSignal()
@@ -47,12 +49,12 @@ namespace SyveDex.ModelRail
             stateLabel = DialogLayout.Add(table, T._("Zustand"), new Label() { Name = "stateLabel" });
             // The signal as the dialog's fields stand, in the large picture of its own renderer
             preview = DialogLayout.Add(table, T._("Vorschau"), new Panel() { Name = "preview", Height = 420 });
-            preview.Paint += (s, e) => new Signal() { SignalType = typeBox.SelectedItem is SignalType type ? type : SignalType.None, Functions = (int)functionsBox.Value, Infos = Signal.Infos }.Render(e.Graphics, RenderMode.Preview, preview.ClientRectangle, 0);
+            preview.Paint += (s, e) => new Signal() { SignalType = SelectedType, Functions = (int)functionsBox.Value, Infos = Signal.Infos }.Render(e.Graphics, RenderMode.Preview, preview.ClientRectangle, 0);
             typeBox.SelectedIndexChanged += (s, e) => preview.Invalidate();
             functionsBox.ValueChanged += (s, e) => preview.Invalidate();
             DialogLayout.End(this, table, () =>
             {
-                Signal.SignalType = typeBox.SelectedItem is SignalType type ? type : SignalType.None;
+                Signal.SignalType = SelectedType;
                 Signal.Addresses[0] = (int)addressBox.Value;
                 Signal.Functions = (int)functionsBox.Value;
                 Signal.LinkedUid = linkedBox.Text.Trim().Length == 0 ? null : linkedBox.Text.Trim();

@@ -1,7 +1,7 @@
 /*
  * Edit dialog part exposing the edited Item. Disposing detaches its DCC handlers and sets
  * AccessoriesDlgSrc and CancelTriggerWorker. It then calls CancelEsssentialWorker and
- * TriggerWorker, and finally logs off and disposes the shared Globals.DCC connection.
+ * TriggerWorker, and leaves the shared Globals.DCC connection open for the main window.
  */
 using SyveDex.ModelRail.Z21;
 using System;
@@ -26,8 +26,6 @@ namespace SyveDex.ModelRail
                 CancelTriggerWorker = true;
                 CancelEsssentialWorker();
                 TriggerWorker();
-                Globals.DCC.LogOFF();
-                Globals.DCC.Dispose();
                 GC.Collect();
             }
             base.Dispose(disposing);

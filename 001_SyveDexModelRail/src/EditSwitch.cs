@@ -1,7 +1,7 @@
 /*
  * Switch edit dialog part exposing the edited Switch. Disposing detaches its DCC handlers and sets
- * CancelTheWorker before calling TriggerWorker, then logs off and disposes the shared Globals.DCC
- * connection.
+ * CancelTheWorker before calling TriggerWorker, and leaves the shared Globals.DCC connection open
+ * for the main window.
  */
 using SyveDex.ModelRail.Z21;
 using System;
@@ -25,8 +25,6 @@ namespace SyveDex.ModelRail
                 Globals.DCC.OnTrackOut -= DCC_OnTrackOutAsync;
                 CancelTheWorker = true;
                 TriggerWorker();
-                Globals.DCC.LogOFF();
-                Globals.DCC.Dispose();
                 GC.Collect();
             }
             base.Dispose(disposing);

@@ -1,8 +1,9 @@
 /*
  * Process-wide state shared through static fields: display switches, the station host and port,
  * the cell size, accessory switching times, brushes, and one shared Z21 connection in DCC. The
- * dialogs detach from DCC and several of them dispose it. All three brushes are built from
- * ColorBack when the class initializes, so changing ColorBack later leaves them unchanged.
+ * dialogs detach from DCC and leave it open; the main window disposes it. All three brushes are
+ * built from ColorBack when the class initializes, so changing ColorBack later leaves them
+ * unchanged.
  */
 using SyveDex.ModelRail.Z21;
 using System.Collections.Generic;
@@ -56,11 +57,10 @@ namespace SyveDex.ModelRail
         /// </summary>
         public static void OpenUrl(string url)
         {
-            Url = url;
-            if (!Url.StartsWith("http"))
-                Process.Start(new ProcessStartInfo(Path.Combine(Home, "Translation", Url)) { UseShellExecute = true });
+            if (!url.StartsWith("http"))
+                Process.Start(new ProcessStartInfo(Path.Combine(Home, "Translation", url)) { UseShellExecute = true });
             else
-                Process.Start(new ProcessStartInfo(Url) { UseShellExecute = true });
+                Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
         }
     }
 }

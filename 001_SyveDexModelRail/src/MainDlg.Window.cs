@@ -45,8 +45,7 @@ namespace SyveDex.ModelRail
         }
 
         /// <summary>
-        /// Connects to the command station; the item editors dispose the shared connection when
-        /// they close, so the window then opens a new one.
+        /// Connects to the command station, with a new connection where the old one was disposed.
         /// </summary>
         private void Connect()
         {
@@ -260,7 +259,6 @@ namespace SyveDex.ModelRail
                     item.CreateDefaults();
                 }
             }
-            Connect();
             view.Invalidate();
         }
 

@@ -164,8 +164,8 @@ namespace SyveDex.ModelRail.Z21
             ((Z21Traits.X_NICHT_AKTIVIEREN ^ (byte)data.Port) << (int)Z21Traits.X_N_POSITION_LOC) | ((Z21Traits.X_DE_AKTIVIEREN ^ (byte)data.Port) << (int)Z21Traits.X_ON_PORT_LOC)), BitConverter.GetBytes(data.Adresse.Value)[1], BitConverter.GetBytes(data.Adresse.Value)[0])));
         }
         /// <summary>
-        /// Closes the socket, aborts a running connection thread, and starts a new one. That thread
-        /// connects to the first address this host's own name resolves to, on port 21106, and sends
+        /// Closes the socket for a new one, aborts a running connection thread, and starts a new
+        /// one. That thread connects to Globals.Url on Globals.Port, starts receiving, and sends
         /// the start-up requests in order. Track power is switched off on every reconnect, and the
         /// waits inside GetVersion and SetBroadcastFlags fall on this thread, not the caller's.
         /// </summary>
@@ -196,10 +196,11 @@ namespace SyveDex.ModelRail.Z21
         /// <summary>
         /// Hides UdpClient.Dispose with new, so only calls through a Z21-typed reference send the
         /// log-off; a call through a UdpClient or IDisposable reference runs the base Dispose
-        /// alone.
+        /// alone. A running connection thread is stopped first.
         /// </summary>
         public new void Dispose()
         {
+            Disconnect();
             Console.WriteLine("Sending LogOff on Dispose");
 
             LogOFF();

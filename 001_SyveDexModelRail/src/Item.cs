@@ -56,18 +56,20 @@ namespace SyveDex.ModelRail
                 if (Direction != ItemDirection.Normal && Commands[idx].Address == Addresses[1])
                     commands.Add(Commands[idx]);
             }
-            // Puts each matching command at its partner position in the other half of Commands.
-            // For a turnout with two commands, Count/2 is 1: position 0 takes commands[1], then
-            // position 1 takes commands[0], so the two swap. Command objects are moved, not
-            // edited, so each keeps its Action and State.
+            // Puts each matching command at its partner position in the other half of the
+            // matching ones, counted in pos. For a turnout with two commands, Count/2 is 1: the
+            // first takes commands[1], then the second takes commands[0], so the two swap; other
+            // commands keep their places. Command objects are moved, not edited, so each keeps its
+            // Action and State.
+            int pos = -1;
             for (int idx = 0; idx < Commands.Count; idx++)
             {
                 if (Commands[idx].Type != "Accessory")
                     continue;
                 if (Direction == ItemDirection.Normal && Commands[idx].Address == Addresses[0])
-                    Commands[idx] = commands[idx < Commands.Count / 2 ? Commands.Count / 2 + idx : idx - Commands.Count / 2];
+                    Commands[idx] = commands[++pos < commands.Count / 2 ? commands.Count / 2 + pos : pos - commands.Count / 2];
                 if (Direction != ItemDirection.Normal && Commands[idx].Address == Addresses[1])
-                    Commands[idx] = commands[idx < Commands.Count / 2 ? Commands.Count / 2 + idx : idx - Commands.Count / 2];
+                    Commands[idx] = commands[++pos < commands.Count / 2 ? commands.Count / 2 + pos : pos - commands.Count / 2];
             }
         }
 

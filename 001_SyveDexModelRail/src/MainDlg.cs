@@ -1,5 +1,5 @@
 /*
- * Main form part: EditAddon scripts a start-then-edit sequence on a background task, and Dispose
+ * Main form part: EditAddon scripts a start-then-edit sequence on the window's thread, and Dispose
  * shuts the whole program down.
  */
 using SyveDex.ModelRail.Z21;
@@ -18,16 +18,17 @@ namespace SyveDex.ModelRail
     public partial class MainDlg : Form
     {
         /// <summary>
-        /// Clicks start, waits 200 ms on the task's thread, clicks edit and undocks the form. A 50
-        /// ms timer then calls SetLocation(null) once and disposes itself.
+        /// Clicks start, waits 200 ms without blocking the window's thread, clicks edit and undocks
+        /// the form. A 50 ms timer then calls SetLocation(null) once and disposes itself. All of it
+        /// runs on the window's thread, so its errors reach the window.
         /// </summary>
         public void EditAddon()
-        => Task.Factory.StartNew(async () =>
+        => BeginInvoke((MethodInvoker)(async () =>
         {
             await Task.Delay(0);
             var res = gameBoystyleControl.Parent;
             res.StartButton_Click(null, null);
-            Task.Delay(200).Wait();
+            await Task.Delay(200);
             res.EditButton_Click(null, null);
             Dock = DockStyle.None;
             var t = new Timer
@@ -40,7 +41,7 @@ namespace SyveDex.ModelRail
                 t.Dispose();
             };
             t.Start();
-        });
+        }));
         protected override void Dispose(bool disposing)
         {
             if (disposing)

@@ -182,12 +182,11 @@ namespace SyveDex.ModelRail
                     graphics.DrawLine(GlobalSettings.LinePen2, 0, 0, Rotation == 90 ? itemSize / 2 : -itemSize, Rotation == 90 ? -itemSize / 2 : itemSize / 2);
                 else
                     graphics.DrawLine(GlobalSettings.LinePen, 0, 0, Rotation == 90 ? itemSize / 2 : -itemSize, Rotation == 90 ? -itemSize / 2 : itemSize / 2);
-                // Both conditions test route 0, so the last segment is highlighted on route 0 at
-                // rotations 0, 90, 180 and 270. For example, route 0 at Rotation 90 highlights the
-                // last two segments and route 1 at Rotation 90 highlights none.
+                // Route 0 highlights the last segment at Rotation 0 or 180, and route 1 at 90 or
+                // 270, so each route highlights one of the two branches.
                 if (route == 0 && (Rotation == 0 || Rotation == 180))
                     graphics.DrawLine(GlobalSettings.LinePen2, Rotation == 90 ? 0 : itemSize, Rotation == 90 ? itemSize : 0, 0, 0);
-                else if (route == 0 && (Rotation == 90 || Rotation == 270))
+                else if (route == 1 && (Rotation == 90 || Rotation == 270))
                     graphics.DrawLine(GlobalSettings.LinePen2, Rotation == 90 ? 0 : itemSize, Rotation == 90 ? itemSize : 0, 0, 0);
                 else
                     graphics.DrawLine(GlobalSettings.LinePen, Rotation == 90 ? 0 : itemSize, Rotation == 90 ? itemSize : 0, 0, 0);

@@ -271,9 +271,9 @@ namespace SyveDex.ModelRail
         /// Collects UIDs of items tied to father and follows each chain recursively until an item
         /// with the given DCC address ends it. For every other item only its first non-null target
         /// is examined. A first connection equal to father (or to source when both are the same)
-        /// adds the item. Unless the item's address matches, its straight/1 connection becomes the
-        /// father for the next level, so items on that path need a straight/1 target with a
-        /// connection or the indexer throws.
+        /// adds the item. Unless the item's address matches, the straight/1 connection of an item
+        /// so tied becomes the father for the next level where it leads to another item than
+        /// father, so tied items need a straight/1 target with a connection or the indexer throws.
         /// </summary>
         public List<string> GetAllItemsWithAddress(int address, string father, string source)
         {
@@ -293,23 +293,23 @@ namespace SyveDex.ModelRail
                         // the whole result holds fewer than DelLimit entries, with DelLimit 0 or
                         // below meaning no limit: DelLimit 1 with one UID already collected skips
                         // it. Duplicates are filtered on this path only.
-                        if (target.Value.Connects.Count != 0)
-                            if (target.Value.Connects[0] == (source == father ? source : father))
-                                if (child.Type == "DCCSignal")
-                                {
-                                    childs.Add(child.UID);
-                                    done = true;
-                                    break;
-                                }
-                                else
-                                {
-                                    if (childs.Count < target.Value.DelLimit || target.Value.DelLimit <= 0)
-                                        if (!childs.Contains(child.UID))
-                                            childs.Add(child.UID);
-                                }
+                        bool tied = target.Value.Connects.Count != 0 && target.Value.Connects[0] == (source == father ? source : father);
+                        if (tied)
+                            if (child.Type == "DCCSignal")
+                            {
+                                childs.Add(child.UID);
+                                done = true;
+                                break;
+                            }
+                            else
+                            {
+                                if (childs.Count < target.Value.DelLimit || target.Value.DelLimit <= 0)
+                                    if (!childs.Contains(child.UID))
+                                        childs.Add(child.UID);
+                            }
                         // Unless a DCCSignal matched above, an item holding the wanted address
-                        // ends its branch here; any other address continues the chain from the
-                        // item's straight/1 connection.
+                        // ends its branch here; a tied item with any other address continues the
+                        // chain from its straight/1 connection, unless that leads back to father.
                         if (child.Accessory.DccAddress == address)
                         {
                             done = true;
@@ -317,7 +317,8 @@ namespace SyveDex.ModelRail
                         }
                         else
                         {
-                            childs.AddRange(GetAllItemsWithAddress(address, child.Command["straight"]["1"].Connects[0], child.UID));
+                            if (tied && child.Command["straight"]["1"].Connects[0] != father)
+                                childs.AddRange(GetAllItemsWithAddress(address, child.Command["straight"]["1"].Connects[0], child.UID));
                             done = true;
                             break;
                         }
@@ -645,9 +646,11 @@ namespace SyveDex.ModelRail
 
             List<(Item Item, Point Pos)> prior()
             {
-                // Maps each cell to its item; Dictionary.Add throws if two items share a cell, and
-                // the Min and Max calls below throw on an empty list.
+                // Maps each cell to its item; Dictionary.Add throws if two items share a cell. An
+                // empty layout has no ring, so the grid below places the item.
                 Dictionary<Point, Item> debug = new();
+                if (Items.Count == 0)
+                    return new();
                 foreach (Item i in Items)
                     debug.Add(new(i.X, i.Y), i);
                 Point minPos = new(-1, -1), maxPos = new(-1, -1);
@@ -766,9 +769,7 @@ namespace SyveDex.ModelRail
                 {
                     // A DCCSignal whose parent is its own straight/1 connection gets 1014.
                     // Otherwise it gets 1, and so does the revert/1 target of the first item
-                    // connected to that parent. The break after this branch leaves the whole loop
-                    // over Items, so later items are not processed here, though those already in
-                    // passed still are.
+                    // connected to that parent. The loop then goes on with the next item.
                     if (item.Type == "DCCSignal")
                     {
                         if (parent == item.Command["straight"]["1"].Connects[0])
@@ -784,7 +785,7 @@ namespace SyveDex.ModelRail
                                 }
 
                         }
-                        break;
+                        continue;
                     }
                     item.Command["straight"]["1"].DelLimit = 1;
                     // Reading every item's revert/1 first connection means each item needs that
@@ -809,9 +810,8 @@ namespace SyveDex.ModelRail
         }
         /// <summary>
         /// Detaches and deletes SelectedItem, and does nothing when nothing is selected. For each
-        /// item that its targets connect to, the selected UID is dropped only from the first target
-        /// under each of that item's commands. The item's Slaves record is dropped before the item
-        /// leaves Items.
+        /// item that its targets connect to first, the selected UID is dropped from every target
+        /// of that item. The item's Slaves record is dropped before the item leaves Items.
         /// </summary>
         public void Remove()
         {
@@ -827,7 +827,6 @@ namespace SyveDex.ModelRail
                                         {
                                             if (t.Value.Connects.Contains(SelectedItem.UID))
                                                 t.Value.Connects.Remove(SelectedItem.UID);
-                                            break;
                                         }
                 SelectedItem.DisplayCommand = "";
                 if (Slaves.Count > 0)
@@ -842,8 +841,8 @@ namespace SyveDex.ModelRail
         }
         /// <summary>
         /// Lists distinct Area values in first-seen order, without null. With more than one area
-        /// the last one is also inserted at position 1, and "Alle" goes first, so areas A, B, C
-        /// give [Alle, A, C, B, C]. An empty layout, or one with only null areas, gives an empty
+        /// the last one moves to position 1, and "Alle" goes first, so areas A, B, C give
+        /// [Alle, A, C, B]. An empty layout, or one with only null areas, gives an empty
         /// array.
         /// </summary>
         public string[] GetAreas()
@@ -856,7 +855,10 @@ namespace SyveDex.ModelRail
             if (Areas.Contains(null)) // löschen von fehlenden Nullwerten
                 Areas.Remove(null);
             if (Areas.Count > 1) // Einträg für Groß/Klein vor Zahlenwerten in die Liste zurücksetzen
+            {
                 Areas.Insert(1, Areas[^1]);
+                Areas.RemoveAt(Areas.Count - 1);
+            }
             if (Areas.Count > 0) // Eintrag für "alle anzeigen" wiedereinfügen
                 Areas.Insert(0, "Alle");
 
@@ -864,7 +866,8 @@ namespace SyveDex.ModelRail
         }
         /// <summary>
         /// Returns two numbers as a Point's X and Y. The reference is the item holding the lowest
-        /// used address, or the next item at that address when the selection holds it. If the
+        /// used address, or the next item at that address when the selection holds it, else the
+        /// item at the next used address, and address 0 when there is none. If the
         /// selection has a non-zero address, X is its distance above the reference and Y is
         /// MaxAccessories minus X, so 12 against 4 gives X 8. A Start item with an address gets (0,
         /// 1). SelectedItem must be set.
@@ -875,7 +878,7 @@ namespace SyveDex.ModelRail
             for (int i = 1; i < Z21.Z21.MaxAccessories; i++)
             {
                 if (Items.Where(e => e.Accessory.DccAddress == i).Any())
-                    addr = Items.Where(e => e.Accessory.DccAddress == i).First().UID == SelectedItem.UID ? Items.Where(e => e.Accessory.DccAddress == i).Select(t => t.UID).Skip(1).First() : Items.Where(e => e.Accessory.DccAddress == i).First().UID;
+                    addr = Items.Where(e => e.Accessory.DccAddress == i).First().UID == SelectedItem.UID ? Items.Where(e => e.Accessory.DccAddress == i).Select(t => t.UID).Skip(1).FirstOrDefault() ?? "" : Items.Where(e => e.Accessory.DccAddress == i).First().UID;
                 if (addr.Length != 0)
                     break;
             }
@@ -883,8 +886,8 @@ namespace SyveDex.ModelRail
             // For an unaddressed selection, X is 2 when the highest even non-zero address belongs
             // to the selection and 3 otherwise; Y is 1 when the third-highest does and 4
             // otherwise.
-            var neg = Items.Where(e => e.Accessory.DccAddress % 2 == 0 && e.Accessory.DccAddress != 0).OrderByDescending(e => e.Accessory.DccAddress).ToArray()[0].UID == SelectedItem.UID ? 2 : 3;
-            var pos = Items.Where(e => e.Accessory.DccAddress % 2 == 0 && e.Accessory.DccAddress != 0).Count() > 1 ?
+            var neg = Items.Where(e => e.Accessory.DccAddress % 2 == 0 && e.Accessory.DccAddress != 0).OrderByDescending(e => e.Accessory.DccAddress).FirstOrDefault()?.UID == SelectedItem.UID ? 2 : 3;
+            var pos = Items.Where(e => e.Accessory.DccAddress % 2 == 0 && e.Accessory.DccAddress != 0).Count() > 2 ?
                       Items.Where(e => e.Accessory.DccAddress % 2 == 0 && e.Accessory.DccAddress != 0).OrderByDescending(e => e.Accessory.DccAddress).ToArray()[2].UID == SelectedItem.UID ? 1 : 4 : 4;
 
             if ((int)SelectedItem.Accessory.DccAddress != 0)
@@ -895,7 +898,7 @@ namespace SyveDex.ModelRail
                 }
                 else
                 {
-                    neg = (int)SelectedItem.Accessory.DccAddress - (int)Items.Where(e => e.UID == addr).First().Accessory.DccAddress;
+                    neg = (int)SelectedItem.Accessory.DccAddress - (Items.Where(e => e.UID == addr).FirstOrDefault()?.Accessory.DccAddress ?? 0);
                     pos = Z21.Z21.MaxAccessories - neg;
                 }
 

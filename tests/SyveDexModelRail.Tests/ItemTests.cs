@@ -49,6 +49,35 @@ namespace SyveDex.ModelRail.Tests
             item.ExchangeOutputs(0, 1);
             Assert.That(item.Outputs.Skip(4).Take(2), Is.EqualTo(new[] { 6, 5 }));
             Assert.That(item.Default, Is.EqualTo(2));
+            // A double turnout's first two commands are on its first address, the other two on its second.
+            Item doubleTurnout = ItemConverter.Create(new Workspace(), Item.DoubleTurnout);
+            doubleTurnout.Addresses = new[] { 12, 13 };
+            doubleTurnout.Outputs = new int[8];
+            doubleTurnout.Direction = ItemDirection.Normal;
+            doubleTurnout.CreateDefaults();
+            var commands = doubleTurnout.Commands.ToArray();
+            doubleTurnout.ExchangeOutputs(0, 1);
+            Assert.That(doubleTurnout.Commands, Is.EqualTo(new[] { commands[1], commands[0], commands[2], commands[3] }));
+        }
+
+        [Test]
+        public void ActiveTurnoutHighlightsOneBranchPerRoute()
+        {
+            Color Pixel(int rotation, int route, int x, int y)
+            {
+                Item item = Turnout(new Workspace());
+                item.Rotation = rotation;
+                using Bitmap bitmap = new(100, 100);
+                using Graphics graphics = Graphics.FromImage(bitmap);
+                graphics.TranslateTransform(50, 50);
+                item.Render(graphics, RenderMode.Active, false, 20, route, false);
+                return bitmap.GetPixel(50 + x, 50 + y);
+            }
+            // At 90 the third segment runs to (10, -10) and the last one to (0, 20).
+            Assert.That(Pixel(90, 0, 6, -6).ToArgb(), Is.EqualTo(GlobalSettings.LinePen2.Color.ToArgb()));
+            Assert.That(Pixel(90, 0, 0, 15).ToArgb(), Is.EqualTo(GlobalSettings.LinePen.Color.ToArgb()));
+            Assert.That(Pixel(90, 1, 6, -6).ToArgb(), Is.EqualTo(GlobalSettings.LinePen.Color.ToArgb()));
+            Assert.That(Pixel(90, 1, 0, 15).ToArgb(), Is.EqualTo(GlobalSettings.LinePen2.Color.ToArgb()));
         }
 
         [Test]

@@ -119,6 +119,71 @@ namespace SyveDex.ModelRail.Tests
         }
 
         [Test]
+        public void AddedItemsFindAPlaceFromAnEmptyLayoutOn()
+        {
+            Workspace workspace = new();
+            Item first = ItemConverter.Create(workspace, Item.Track);
+            first.Position = new Point(5, 5);
+            workspace.AddItem(first);
+            Assert.That(workspace.Items, Is.EqualTo(new[] { first }));
+            Assert.That(first.Position, Is.EqualTo(new Point(0, 0)));
+        }
+
+        [Test]
+        public void ItemsWithAnAddressAreFoundAlongTheirChainOnly()
+        {
+            // Three tracks in a row, none at address 9; both outer ones are tied to the middle one.
+            Workspace workspace = BuildLayout();
+            workspace.Items.RemoveAt(3);
+            workspace.Items[1] = ItemConverter.Create(workspace, Item.Track);
+            workspace.Items[1].Position = new Point(2, 1);
+            workspace.FindRoutes();
+            Item left = workspace.Items[0], middle = workspace.Items[1], right = workspace.Items[2];
+            Assert.That(workspace.GetAllItemsWithAddress(9, middle.UID, middle.UID), Is.EqualTo(new[] { left.UID, right.UID }));
+        }
+
+        [Test]
+        public void DccSignalsAfterOneWithAParentGetTheirLimits()
+        {
+            Workspace workspace = new();
+            Item Add(string name)
+            {
+                Item item = new(workspace) { Type = "DCCSignal", Name = name };
+                foreach (string key in new[] { "straight", "revert" })
+                {
+                    item.Command[key] = new();
+                    item.Command[key]["1"] = new CommandTarget() { Connects = { "none" } };
+                }
+                workspace.Items.Add(item);
+                return item;
+            }
+            Item first = Add("first"), second = Add("second");
+            first.ParentItem = second;
+            second.ParentItem = first;
+            workspace.SetParent();
+            Assert.That(first.Command["straight"]["1"].DelLimit, Is.EqualTo(1));
+            Assert.That(second.Command["straight"]["1"].DelLimit, Is.EqualTo(1));
+        }
+
+        [Test]
+        public void AddressRangeOfTheSelection()
+        {
+            Workspace workspace = BuildLayout();
+            Item[] items = workspace.Items.ToArray();
+            // The turnout alone holds the lowest address, 5: the track at 8 is the reference.
+            items[0].Addresses[0] = 8;
+            workspace.Select(items[1]);
+            Assert.That(workspace.GetMaxRange(), Is.EqualTo(new Point(-3, Z21.Z21.MaxAccessories + 3)));
+            // An unaddressed selection in a layout with no even address, then with two.
+            items[0].Addresses[0] = 0;
+            workspace.Select(items[2]);
+            Assert.That(workspace.GetMaxRange(), Is.EqualTo(new Point(3, 4)));
+            items[0].Addresses[0] = 8;
+            items[1].Addresses[0] = 4;
+            Assert.That(workspace.GetMaxRange(), Is.EqualTo(new Point(3, 4)));
+        }
+
+        [Test]
         public void SignalAndSwitchLoadBackAsTheirClasses()
         {
             Workspace workspace = WithSignalAndSwitch(BuildLayout());

@@ -65,6 +65,11 @@ namespace SyveDex.ModelRail
         {
             if (Rotation == 0)
             {
+                Rotation = 45;
+                return;
+            }
+            if (Rotation == 45)
+            {
                 Rotation = 90;
                 return;
             }
@@ -79,6 +84,21 @@ namespace SyveDex.ModelRail
                 return;
             }
             if (Rotation == 180)
+            {
+                Rotation = 225;
+                return;
+            }
+            if (Rotation == 225)
+            {
+                Rotation = 270;
+                return;
+            }
+            if (Rotation == 270)
+            {
+                Rotation = 315;
+                return;
+            }
+            if (Rotation == 315)
             {
                 Rotation = 0;
                 return;

@@ -121,7 +121,7 @@ namespace SyveDex.ModelRail
 
             if (!string.IsNullOrEmpty(imgsrc) && File.Exists(imgsrc))
             {
-                Bitmap image = new Bitmap(imgsrc);
+                using Bitmap image = new Bitmap(imgsrc);
                 switch (Rotation)
                 {
                     case 90:

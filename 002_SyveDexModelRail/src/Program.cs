@@ -27,59 +27,66 @@ namespace SyveDex.ModelRail
             //
             String l_configFilePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             l_configFilePath = Path.Combine(l_configFilePath, "appsettings.json");
-            if (File.Exists(l_configFilePath))
+            try
             {
-                // scan the received string for Z21 and the drive commandos
-                JObject? jsonobj = JsonConvert.DeserializeObject<JObject>(File.ReadAllText(l_configFilePath));
-                if (null != jsonobj)
+                if (File.Exists(l_configFilePath))
                 {
-                    // scan for Z21
-                    if (jsonobj.ContainsKey("Z21"))
+                    // scan the received string for Z21 and the drive commandos
+                    JObject? jsonobj = JsonConvert.DeserializeObject<JObject>(File.ReadAllText(l_configFilePath));
+                    if (null != jsonobj)
                     {
-                        JObject l_jotemp = (JObject)jsonobj["Z21"];
-                        Globals.Url = l_jotemp.ContainsKey("Address") ? (String)l_jotemp["Address"] : Globals.Url;
-                        Globals.Port = l_jotemp.ContainsKey("Port") ? (int)l_jotemp["Port"] : Globals.Port;
-                        Globals.Q1 = l_jotemp.ContainsKey("Q1") ? (Boolean)l_jotemp["Q1"] : Globals.Q1;
-                    }
+                        // scan for Z21
+                        if (jsonobj.ContainsKey("Z21"))
+                        {
+                            JObject l_jotemp = (JObject)jsonobj["Z21"];
+                            Globals.Url = l_jotemp.ContainsKey("Address") ? (String)l_jotemp["Address"] : Globals.Url;
+                            Globals.Port = l_jotemp.ContainsKey("Port") ? (int)l_jotemp["Port"] : Globals.Port;
+                            Globals.Q1 = l_jotemp.ContainsKey("Q1") ? (Boolean)l_jotemp["Q1"] : Globals.Q1;
+                        }
 
-                    // scan for drive commands
-                    if (jsonobj.ContainsKey("DriveCommands"))
-                    {
-                        JArray jc = (JArray)jsonobj["DriveCommands"];
-                        for (int i = 0; i < jc.Count; i++)
+                        // scan for drive commands
+                        if (jsonobj.ContainsKey("DriveCommands"))
                         {
-                            DriveCommand dc = new DriveCommand((JObject)jc[i]);
-                            Globals.DriveCommands.Add(dc);
+                            JArray jc = (JArray)jsonobj["DriveCommands"];
+                            for (int i = 0; i < jc.Count; i++)
+                            {
+                                DriveCommand dc = new DriveCommand((JObject)jc[i]);
+                                Globals.DriveCommands.Add(dc);
+                            }
                         }
-                    }
 
-                    // scan for settings
-                    if (jsonobj.ContainsKey("Settings"))
-                    {
-                        JObject settings = (JObject)jsonobj["Settings"];
-                        Globals.Home = settings.ContainsKey("Home") && !String.IsNullOrEmpty((String)settings["Home"]) ? (String)settings["Home"] : String.Empty;
-                        if (Globals.Home.Contains("%"))
+                        // scan for settings
+                        if (jsonobj.ContainsKey("Settings"))
                         {
-                            Globals.Home = Environment.ExpandEnvironmentVariables(Globals.Home);
-                        }
-                        if (settings.ContainsKey("Language"))
-                        {
-                            Globals.Language = (String)settings["Language"];
-                        }
-                        if (settings.ContainsKey("Delay"))
-                        {
-                            Globals.Delay = (int)settings["Delay"];
-                        }
-                        if (settings.ContainsKey("AccessoriesTime"))
-                        {
-                            Globals.AccessorySwitchTime = (int)settings["AccessoriesTime"];
-                        }
-                        if (settings.ContainsKey("DefaultTime"))
-                        {
-                            Globals.DefaultSwitchTime = (int)settings["DefaultTime"];
+                            JObject settings = (JObject)jsonobj["Settings"];
+                            Globals.Home = settings.ContainsKey("Home") && !String.IsNullOrEmpty((String)settings["Home"]) ? (String)settings["Home"] : String.Empty;
+                            if (Globals.Home.Contains("%"))
+                            {
+                                Globals.Home = Environment.ExpandEnvironmentVariables(Globals.Home);
+                            }
+                            if (settings.ContainsKey("Language"))
+                            {
+                                Globals.Language = (String)settings["Language"];
+                            }
+                            if (settings.ContainsKey("Delay"))
+                            {
+                                Globals.Delay = (int)settings["Delay"];
+                            }
+                            if (settings.ContainsKey("AccessoriesTime"))
+                            {
+                                Globals.AccessorySwitchTime = (int)settings["AccessoriesTime"];
+                            }
+                            if (settings.ContainsKey("DefaultTime"))
+                            {
+                                Globals.DefaultSwitchTime = (int)settings["DefaultTime"];
+                            }
                         }
                     }
                 }
+            }
+            catch (Exception)
+            {
+                // A settings file that cannot be read keeps the defaults from the failing value on
             }
             
             T dummy = new();

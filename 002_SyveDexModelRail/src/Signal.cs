@@ -140,6 +140,9 @@ namespace SyveDex.ModelRail
                 }
             }
 
+            // Lamps that the action gives no colour stay dark
+            while (signalColors.Count < 4)
+                signalColors.Add(Brushes.Black);
             return signalColors.ToArray();
         }
 
@@ -567,22 +570,22 @@ namespace SyveDex.ModelRail
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 1, backY + 2, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[2], lightboxPathAlt);
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 4, backY + 9, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[3], lightboxPathAlt);
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 11, backY + 2, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[0], lightboxPathAlt);
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 11, backY + 9, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[1], lightboxPathAlt);
                     }
 
                     if (Parent.Rotation == 135)
@@ -612,22 +615,22 @@ namespace SyveDex.ModelRail
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 1, backY + 2, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[2], lightboxPathAlt);
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 4, backY + 9, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[3], lightboxPathAlt);
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 11, backY + 2, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[0], lightboxPathAlt);
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 11, backY + 9, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[1], lightboxPathAlt);
                     }
 
                     if (Parent.Rotation == 180)
@@ -672,27 +675,28 @@ namespace SyveDex.ModelRail
                         lightboxMatrix.Translate(-2, -2);
                         lightboxMatrix.RotateAt(45, new PointF(centerX, backY));
 
+                        Brush[] signalColors = GetSignalColors(route);
                         GraphicsPath lightboxPathAlt;
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 1, backY + 10, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[0], lightboxPathAlt);
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 1, backY + 3, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[1], lightboxPathAlt);
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 11, backY + 10, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[2], lightboxPathAlt);
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 8, backY + 3, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[3], lightboxPathAlt);
                     }
 
                     if (Parent.Rotation == 315)
@@ -716,27 +720,28 @@ namespace SyveDex.ModelRail
                         lightboxMatrix.Translate(11, -9);
                         lightboxMatrix.RotateAt(135, new PointF(centerX, backY));
 
+                        Brush[] signalColors = GetSignalColors(route);
                         GraphicsPath lightboxPathAlt;
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 1, backY + 10, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[0], lightboxPathAlt);
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 1, backY + 3, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[1], lightboxPathAlt);
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 11, backY + 10, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[2], lightboxPathAlt);
 
                         lightboxPathAlt = new GraphicsPath();
                         lightboxPathAlt.AddEllipse(new Rectangle(centerX + 8, backY + 3, 6, 6));
                         lightboxPathAlt.Transform(lightboxMatrix);
-                        graphics.FillPath(Brushes.Black, lightboxPathAlt);
+                        graphics.FillPath(signalColors[3], lightboxPathAlt);
                     }
                 }
 

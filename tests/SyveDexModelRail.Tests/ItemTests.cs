@@ -93,6 +93,44 @@ namespace SyveDex.ModelRail.Tests
         }
 
         [Test]
+        public void SignalLampsShowTheRouteAtEveryRotation()
+        {
+            Workspace workspace = LayoutTests.WithSignalAndSwitch(LayoutTests.BuildLayout());
+            Item track = workspace.Items[2];
+            Signal signal = (Signal)track.Addon;
+            int Lit(int rotation, SignalType type, string action)
+            {
+                track.Rotation = rotation;
+                signal.SignalType = type;
+                track.Commands = action == null ? null : new() { new Command() { Action = action } };
+                // Some rotations draw the signal beside its cell, so the cell lies in the middle.
+                using Bitmap bitmap = new(96, 96);
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                    signal.Render(graphics, RenderMode.View, new Rectangle(32, 32, 32, 32), 1);
+                int lit = 0;
+                for (int x = 0; x < 96; x++)
+                    for (int y = 0; y < 96; y++)
+                        if (bitmap.GetPixel(x, y).R > 128)
+                            lit++;
+                return lit;
+            }
+            // On a route without an action the approach signal shows two yellow lamps.
+            foreach (int rotation in new[] { 0, 45, 135, 180, 225, 315 })
+                Assert.That(Lit(rotation, SignalType.Approach, null), Is.GreaterThan(10), "rotation " + rotation);
+            // An action the signal has no aspect for leaves its lamps dark.
+            Assert.That(Lit(0, SignalType.Main, "STRAIGHT"), Is.EqualTo(0));
+            Assert.That(Lit(0, SignalType.Shunting, "FB2"), Is.EqualTo(0));
+        }
+
+        [Test]
+        public void CurveRotatesThroughEightSteps()
+        {
+            Item curve = ItemConverter.Create(new Workspace(), Item.Curve);
+            var rotations = Enumerable.Range(0, 8).Select(i => { curve.Rotate(); return curve.Rotation; });
+            Assert.That(rotations, Is.EqualTo(new[] { 45, 90, 135, 180, 225, 270, 315, 0 }));
+        }
+
+        [Test]
         public void TryParseReadsPointText()
         {
             Assert.That(" 3, 7".TryParse(), Is.EqualTo(new Point(3, 7)));

@@ -1,8 +1,8 @@
 /*
  * Accessories is the catalogue list, stored as indented JSON in accessories/accessory.json. Each
- * method first checks whether the base directory ends in a debug build folder. If it does, that
- * tail is swapped for the project folder path; otherwise the path is resolved under the base
- * directory.
+ * method first checks whether the base directory, read with forward slashes, ends in a debug build
+ * folder. If it does, that tail is swapped for the project folder path; otherwise the path is
+ * resolved under the base directory.
  */
 using Newtonsoft.Json;
 using System;
@@ -17,9 +17,9 @@ namespace SyveDex.ModelRail
         // Store
         public void Store()
         {
-            if (AppContext.BaseDirectory.EndsWith(@"bin/Debug/"))
+            if (AppContext.BaseDirectory.Replace('\\', '/').EndsWith(@"bin/Debug/"))
             {
-                string path = AppContext.BaseDirectory.Replace(@"bin/Debug/", @"ModelRailWorkspace/accessories/accessory.json");
+                string path = AppContext.BaseDirectory.Replace('\\', '/').Replace(@"bin/Debug/", @"ModelRailWorkspace/accessories/accessory.json");
                 string json = JsonConvert.SerializeObject(this, Formatting.Indented);
                 // Overwrites any existing file; the folder must already exist.
                 File.WriteAllText(path, json);
@@ -35,9 +35,9 @@ namespace SyveDex.ModelRail
         // Read
         public void Read()
         {
-            if (AppContext.BaseDirectory.EndsWith(@"bin/Debug/"))
+            if (AppContext.BaseDirectory.Replace('\\', '/').EndsWith(@"bin/Debug/"))
             {
-                string path = AppContext.BaseDirectory.Replace(@"bin/Debug/", @"ModelRailWorkspace/accessories/accessory.json");
+                string path = AppContext.BaseDirectory.Replace('\\', '/').Replace(@"bin/Debug/", @"ModelRailWorkspace/accessories/accessory.json");
                 // A missing file leaves Items as it was.
                 if (File.Exists(path))
                 {

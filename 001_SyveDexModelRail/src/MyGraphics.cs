@@ -35,7 +35,8 @@ namespace SyveDex.ModelRail
             Bitmap rotatedImage;
             using (Graphics gfx = Graphics.FromImage(bmp))
             {
-                SizeF size = gfx.MeasureString("00 00", new Font(FontFamily.GenericMonospace, 8, FontStyle.Bold, GraphicsUnit.Pixel));
+                using Font font = new(FontFamily.GenericMonospace, 8, FontStyle.Bold, GraphicsUnit.Pixel);
+                SizeF size = gfx.MeasureString("00 00", font);
                 rotatedImage = new(Math.Abs((int)size.Width) * 4, Math.Abs((int)size.Width) * 4);
 
                 rotatedImage.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);

@@ -127,7 +127,7 @@ namespace SyveDex.ModelRail
         {
             Rectangle bounds = new Rectangle(Position.X * itemSize, Position.Y * itemSize, itemSize, itemSize);
             Point[] points = Array.Empty<Point>();
-            Pen pen1 = new Pen(Brushes.Black)
+            using Pen pen1 = new Pen(Brushes.Black)
             {
                 Width = Depth
             };

@@ -262,8 +262,8 @@ namespace SyveDex.ModelRail
                         }
                     }
 
-                    Font drawFont1 = new Font("Courier New", 8);
-                    SolidBrush drawBrush1 = new SolidBrush(Color.Red);
+                    using Font drawFont1 = new Font("Courier New", 8);
+                    using SolidBrush drawBrush1 = new SolidBrush(Color.Red);
                     graphics.DrawString(formText, drawFont1, drawBrush1, posx1, posy1);
                 }
 
@@ -271,8 +271,8 @@ namespace SyveDex.ModelRail
                 {
                     var posx1 = px + 2;
                     var posy1 = py + itemSize - 15;
-                    Font drawFont1 = new Font("Courier New", 8);
-                    SolidBrush drawBrush1 = new SolidBrush(Color.Red);
+                    using Font drawFont1 = new Font("Courier New", 8);
+                    using SolidBrush drawBrush1 = new SolidBrush(Color.Red);
                     var formText = Convert.ToString(route);
 
                     formText += "*" + Convert.ToString(Commands[0].Address);
@@ -300,7 +300,7 @@ namespace SyveDex.ModelRail
                 if (selected && editMode)
                 {
                     var p = new Rectangle(px, py, itemSize, itemSize);
-                    var pen = new Pen(Brushes.Green)
+                    using var pen = new Pen(Brushes.Green)
                     {
                         Width = 0.5f,
                         DashStyle = DashStyle.Solid

@@ -140,7 +140,7 @@ namespace SyveDex.ModelRail
             {
                 graphics.FillRectangle(Brushes.White, bounds);
                 // Visualize missing image
-                Pen pen1 = new(Brushes.Red)
+                using Pen pen1 = new(Brushes.Red)
                 {
                     DashStyle = DashStyle.Dash,
                     Width = 2

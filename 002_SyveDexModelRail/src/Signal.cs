@@ -900,7 +900,7 @@ namespace SyveDex.ModelRail
                 if (Globals.ShowSignalLabels)
                 {
                     TextFormatFlags flags = TextFormatFlags.Left | TextFormatFlags.Bottom;
-                    Font font = new Font("Courier New", 8);
+                    using Font font = new Font("Courier New", 8);
                     string label = Infos != null && Infos.ContainsKey("LABEL") ? Infos["LABEL"] : "";
                     if (Parent.Rotation == 315)
                         flags = TextFormatFlags.Right | TextFormatFlags.Bottom;
@@ -915,7 +915,7 @@ namespace SyveDex.ModelRail
                 if (route > 0 && Globals.ShowSpeedLabels)
                 {
                     TextFormatFlags flags = TextFormatFlags.Left | TextFormatFlags.Bottom;
-                    Font font = new Font("Courier New", 8);
+                    using Font font = new Font("Courier New", 8);
                     string label = Parent.Commands != null && Parent.Commands.Count > 0 ? Parent.Commands[0].Action : "";
                     if (Parent.Rotation == 315)
                         flags = TextFormatFlags.Right | TextFormatFlags.Bottom;

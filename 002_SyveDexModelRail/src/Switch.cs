@@ -85,7 +85,7 @@ namespace SyveDex.ModelRail
                 {
                     // #176
                     TextFormatFlags textFormatFlags = TextFormatFlags.Bottom;
-                    Font f = new Font("Courier New", 8);
+                    using Font f = new Font("Courier New", 8);
                     string name = Parent.Name;
 
                     // Check for a special rotation

@@ -120,8 +120,8 @@ namespace SyveDex.ModelRail
 
             if (!string.IsNullOrEmpty(text))
             {
-                GraphicsPath graphicsPath = new GraphicsPath();
-                FontFamily family = new FontFamily((Storage.ContainsKey("FONT")) ? Storage["FONT"] : "Courier New");
+                using GraphicsPath graphicsPath = new GraphicsPath();
+                using FontFamily family = new FontFamily((Storage.ContainsKey("FONT")) ? Storage["FONT"] : "Courier New");
                 int emSize = 0;
                 int size = (Storage.ContainsKey("SIZE")) ? Convert.ToInt32(Storage["SIZE"]) : 10;
                 StringFormat format = StringFormat.GenericDefault;
@@ -129,7 +129,7 @@ namespace SyveDex.ModelRail
 
                 if (Rotation != 0)
                 {
-                    Matrix matrix = new Matrix();
+                    using Matrix matrix = new Matrix();
                     matrix.RotateAt(Rotation, new Point(point.X, point.Y));
                     graphicsPath.Transform(matrix);
                 }
@@ -140,12 +140,13 @@ namespace SyveDex.ModelRail
                     color = ColorTranslator.FromHtml(Storage["COLOR"]);
                 }
 
-                graphics.FillPath(new SolidBrush(color), graphicsPath);
+                using SolidBrush brush = new SolidBrush(color);
+                graphics.FillPath(brush, graphicsPath);
             }
             else
             {
                 // Visualize missing text
-                Pen pen1 = new Pen(Brushes.Black)
+                using Pen pen1 = new Pen(Brushes.Black)
                 {
                     DashStyle = DashStyle.DashDotDot,
                     Width = 1

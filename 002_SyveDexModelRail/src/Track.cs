@@ -123,7 +123,7 @@ namespace SyveDex.ModelRail
             Rectangle bounds = new Rectangle(Position.X * itemSize, Position.Y * itemSize, itemSize, itemSize);
             var sp1 = new Point(bounds.X, bounds.Y + itemSize / 2);
             var sp2 = new Point(bounds.X + itemSize, bounds.Y + itemSize / 2);
-            Pen pen1 = new Pen(Brushes.Black)
+            using Pen pen1 = new Pen(Brushes.Black)
             {
                 Width = Depth
             };
@@ -159,16 +159,18 @@ namespace SyveDex.ModelRail
             Pen pen2 = new Pen((Globals.ColorRouteOff));
             if (route > 0)
             {
+                pen2.Dispose();
                 pen2 = new Pen(Globals.ColorRouteOn);
             }
             pen2.Width = Depth / 2;
             graphicsPath1.AddLine(sp1, sp2);
-            Matrix matrix = new Matrix();
+            using Matrix matrix = new Matrix();
             matrix.RotateAt(Rotation, new PointF(bounds.X + itemSize / 2, bounds.Y + itemSize / 2));
             graphicsPath1.Transform(matrix);
 
             graphics.DrawPath(pen2, graphicsPath1);
             graphicsPath1.Dispose();
+            pen2.Dispose();
 
             // Starter
             if (StartOrTarget)
@@ -176,15 +178,18 @@ namespace SyveDex.ModelRail
                 SolidBrush brush = new SolidBrush(Color.White);
                 if (State == ItemState.Start)
                 {
+                    brush.Dispose();
                     brush = new SolidBrush(Color.Green);
                 }
                 if (State == ItemState.Target)
                 {
+                    brush.Dispose();
                     brush = new SolidBrush(Color.Red);
                 }
                 var p = new Rectangle(new Point(bounds.X + itemSize / 2 - Starter / 2, bounds.Y + itemSize / 2 - Starter / 2), new Size(Starter, Starter));
                 graphics.FillEllipse(brush, p);
-                Pen pen3 = new Pen(Brushes.DarkGray)
+                brush.Dispose();
+                using Pen pen3 = new Pen(Brushes.DarkGray)
                 {
                     Width = 1
                 };

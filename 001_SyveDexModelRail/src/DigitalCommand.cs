@@ -1,5 +1,6 @@
 /*
- * Two digital command states for accessory outputs: green and red.
+ * Digital command states for accessory outputs: green and red, and the normal and reverse
+ * positions of turnouts and double turnouts.
  */
 namespace SyveDex.ModelRail
 {

@@ -7,12 +7,6 @@ using System.Collections.Generic;
 
 namespace SyveDex.ModelRail
 {
-
-    // Accessory state
-    public partial class AccessoryState
-    {
-    }
-
     public partial class Accessory
     {
         // Port switched in the normal position: true for green

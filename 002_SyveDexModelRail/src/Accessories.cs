@@ -11,7 +11,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Data type to handle with accessory states.
     /// </summary>
-    public partial class AccessoryState
+    public class AccessoryState
     {
         /// <summary>
         /// Text that shows the function state.

@@ -2,7 +2,7 @@ using System;
 
 namespace SyveDex.ModelRail
 {
-    public partial class ConsoleWriterEventArgs : EventArgs
+    public class ConsoleWriterEventArgs : EventArgs
     {
         public string Value
         {

@@ -1,3 +1,8 @@
+/*
+ * Curve draws a quarter circle of radius itemSize around the origin. Like the crossing, it cannot
+ * be rotated, given a direction or used as start or target. Pens follow mode, selection and route,
+ * and edit mode adds the same eight-point outline used by the straight pieces.
+ */
 using System;
 using System.Drawing;
 
@@ -6,7 +11,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Gleisbogen / Weiche am Änderungspunkt
     /// </summary>
-    internal partial class Curve : Item
+    internal class Curve : Item
     {
         private readonly float Depth = 8;
 

@@ -1,3 +1,8 @@
+/*
+ * DigitalState names one selectable output of an item: a number, the accessory address, the
+ * digital command to send, a display name and an image resource path, saved under lower-case JSON
+ * names.
+ */
 using Newtonsoft.Json;
 
 namespace SyveDex.ModelRail
@@ -5,7 +10,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Digitaler Zustand
     /// </summary>
-    public partial class DigitalState
+    public class DigitalState
     {
         /// <summary>
         /// Nummer

@@ -1,11 +1,13 @@
-
+/*
+ * Event data for OnExecute, handing a speed value to handlers.
+ */
 namespace SyveDex.ModelRail
 {
     /// <summary>
     /// Definition of event arguments for excecution passed to OnCommand, OnAction or OnThreadChange
     /// in a Route. Mainly for experimental uses, maybe to be used for DCC speed if all DCC-addresses are known.
     /// </summary>
-    public partial class EExecuteArguments
+    public class EExecuteArguments
     {
         /// <summary>
         /// Drive speed from 0 .. 127.

@@ -1,3 +1,6 @@
+/*
+ * Event data for OnMessage, carrying the message text to handlers.
+ */
 using System;
 
 namespace SyveDex.ModelRail
@@ -5,7 +8,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Definition of event arguments to be used for text messages which shall be passed between a thread and it's calling main window.
     /// </summary>
-    public partial class EMessageArguments
+    public class EMessageArguments
     {
         /// <summary>
         /// Text of the message.

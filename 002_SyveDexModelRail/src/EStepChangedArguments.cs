@@ -1,10 +1,12 @@
-
+/*
+ * Event data holding the RouteState that a step change moves to.
+ */
 namespace SyveDex.ModelRail
 {
     /// <summary>
     /// Definition of event arguments for route steps passed to OnThreadChange in a Route.
     /// </summary>
-    public partial class EStepChangedArguments
+    public class EStepChangedArguments
     {
         /// <summary>
         /// New state of the route.

@@ -1,3 +1,6 @@
+/*
+ * TryParse turns Point text such as "3,7" into a Point.
+ */
 using System.Drawing;
 
 namespace SyveDex.ModelRail
@@ -5,7 +8,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Some extensions to simplify the usage of basic access methods of .NET.
     /// </summary>
-    public static partial class StringExtensions
+    public static class StringExtensions
     {
         /// <summary>
         /// Converts a comma separated string into a point.

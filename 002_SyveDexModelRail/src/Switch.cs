@@ -1,3 +1,8 @@
+/*
+ * Switch add-on that draws a slash and a circle in the given rectangle. Edit mode uses the edit
+ * pen; otherwise the pen is chosen by route. Both constructors run CreateDefaults so the
+ * collections exist before use.
+ */
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -7,7 +12,7 @@ namespace SyveDex.ModelRail
     /// <summary>
     /// Provides a switch where the two routes are represented with switches on the end of the element direction.
     /// </summary>
-    public partial class Switch : Addon
+    public class Switch : Addon
     {
         /// <summary>
         /// Default constructor.

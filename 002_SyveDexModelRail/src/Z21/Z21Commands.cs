@@ -7,6 +7,17 @@
  * SystemStateData builds its own CentralStateData in its constructor. LokInfoData and ZubehoerData
  * have no constructor, so their address and port fields keep their type defaults until a caller
  * sets them.
+ *
+ * Each object in the order below:
+ * Hardware type and firmware version delivered through OnGetHardwareInfo.
+ * XBusVersion number and station type from a version reply.
+ * Firmware version as major and minor numbers plus a text form.
+ * Locomotive address, busy flag, direction and speed step for loco requests and replies.
+ * Central state flags such as emergency stop, track voltage off, short circuits, high temperature
+ * and lost power.
+ * System readings: main, programming and filtered currents, temperature, supply and VCC voltages,
+ * plus the central state flags.
+ * Input to SendAccessoryCmd: address, output port, milliseconds between frames, Q1 bit.
  */
 using System;
 
@@ -15,7 +26,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Data structure denoting Z21 Hardware-Type and Firmware-Version
     /// </summary>
-    public partial class HardwareInfo
+    public class HardwareInfo
     {
         /// <summary>
         /// Hardware Typ (z21, Z21XL, SmartRail....)
@@ -43,7 +54,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Version of Hardware and XBus
     /// </summary>
-    public partial class VersionInfo
+    public class VersionInfo
     {
         /// <summary>
         /// XBus Version
@@ -71,7 +82,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Firmware Version
     /// </summary>
-    public partial class FirmwareVersionInfo
+    public class FirmwareVersionInfo
     {
         /// <summary>
         /// Major version number
@@ -107,7 +118,7 @@ namespace SyveDex.ModelRail.Z21
     /// 
     /// <see cref="RequestLocoInfo"/> <see cref="SetLocoDrive"/> <seealso cref="SetLocoFunction"/>
     /// </summary>
-    public partial class LokInfoData
+    public class LokInfoData
     {
         /// <summary>
         /// Address of locomotive
@@ -130,7 +141,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Data object for the state of the central unit,  sent if a change occurs
     /// </summary>
-    public partial class CentralStateData
+    public class CentralStateData
     {
         /// <summary>
         /// The emergency stop switch is pressed/activated
@@ -170,7 +181,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Data object for the system state<see cref="RequestStatus"/>
     /// </summary>
-    public partial class SystemStateData
+    public class SystemStateData
     {
         /// <summary>
         /// Current state of the central unit
@@ -216,7 +227,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Accessory decoder
     /// </summary>
-    public partial class ZubehoerData
+    public class ZubehoerData
     {
         /// <summary>
         /// Address of the decoder for direct DCC command generation (according to the number of main track or service track)

@@ -74,7 +74,7 @@ namespace SyveDex.ModelRail
             DialogLayout.ShowState(this, stateLabel, address1Box.Value, e);
         }
 
-        private void CancelEsssentialWorker()
+        private void CancelEssentialWorker()
         {
         }
 

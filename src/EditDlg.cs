@@ -1,6 +1,6 @@
 /*
  * Edit dialog part exposing the edited Item. Disposing detaches its DCC handlers and sets
- * AccessoriesDlgSrc and CancelTriggerWorker. It then calls CancelEsssentialWorker and
+ * AccessoriesDlgSrc and CancelTriggerWorker. It then calls CancelEssentialWorker and
  * TriggerWorker, and leaves the shared Globals.DCC connection open for the main window.
  */
 using SyveDex.ModelRail.Z21;
@@ -24,7 +24,7 @@ namespace SyveDex.ModelRail
                 AccessoriesDlgSrc = true;
                 Globals.DCC.OnTrackOut -= DCC_OnTrackOutAsync;
                 CancelTriggerWorker = true;
-                CancelEsssentialWorker();
+                CancelEssentialWorker();
                 TriggerWorker();
                 GC.Collect();
             }

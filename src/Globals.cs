@@ -28,7 +28,7 @@ namespace SyveDex.ModelRail
         /// Side of one layout cell in pixels; Workspace multiplies each item's X and Y by it and
         /// sizes the layout with it.
         /// </summary>
-        public static int Dpi = 32;
+        public static int ItemSize = 32;
         private static List<DriveCommand> driveCommands = new();
         public static byte[] ColorBack = 
         { 

@@ -377,12 +377,6 @@ namespace SyveDex.ModelRail
         public Item ParentItem { get; set; }
 
         /// <summary>
-        /// Cell of the item that the neighbours' Addons list
-        /// </summary>
-        [JsonIgnore]
-        public Point Offset => Position;
-
-        /// <summary>
         /// Search direction of the item
         /// </summary>
         [JsonIgnore]
@@ -392,13 +386,13 @@ namespace SyveDex.ModelRail
         /// Which side of this item a search in Dir leaves by
         /// </summary>
         [JsonIgnore]
-        public RouteLink Value { get; } = new RouteLink();
+        public RouteLink Link { get; } = new RouteLink();
 
         /// <summary>
         /// Cells this item connects to on each side; FindRoutes fills them
         /// </summary>
         [JsonIgnore]
-        public Dictionary<RouteDirection, List<Point>> Addons { get; } = new();
+        public Dictionary<RouteDirection, List<Point>> ConnectedCells { get; } = new();
 
         /// <summary>
         /// Cells the item connects to: Left toward smaller, Right toward larger X (or Y when
@@ -407,7 +401,7 @@ namespace SyveDex.ModelRail
         /// </summary>
         public void Connect()
         {
-            Addons.Clear();
+            ConnectedCells.Clear();
             int dx = 1, dy = 0;
             if (Rotation == 90 || Rotation == 270)
             {
@@ -418,18 +412,18 @@ namespace SyveDex.ModelRail
                 dy = 1;
             else if (Rotation == 135 || Rotation == 315)
                 dy = -1;
-            Addons[RouteDirection.Left] = new List<Point>() { new Point(X - dx, Y - dy) };
-            Addons[RouteDirection.Right] = new List<Point>() { new Point(X + dx, Y + dy) };
+            ConnectedCells[RouteDirection.Left] = new List<Point>() { new Point(X - dx, Y - dy) };
+            ConnectedCells[RouteDirection.Right] = new List<Point>() { new Point(X + dx, Y + dy) };
             if (this is Turnout || this is DoubleTurnout || Type == Turnout || Type == DoubleTurnout)
             {
                 if (Rotation == 0)
-                    Addons[RouteDirection.Right].Add(new Point(X + 1, Y + 1));
+                    ConnectedCells[RouteDirection.Right].Add(new Point(X + 1, Y + 1));
                 else if (Rotation == 90)
-                    Addons[RouteDirection.Right].Add(new Point(X - 1, Y + 1));
+                    ConnectedCells[RouteDirection.Right].Add(new Point(X - 1, Y + 1));
                 else if (Rotation == 180)
-                    Addons[RouteDirection.Left].Add(new Point(X - 1, Y - 1));
+                    ConnectedCells[RouteDirection.Left].Add(new Point(X - 1, Y - 1));
                 else
-                    Addons[RouteDirection.Left].Add(new Point(X + 1, Y - 1));
+                    ConnectedCells[RouteDirection.Left].Add(new Point(X + 1, Y - 1));
             }
         }
 

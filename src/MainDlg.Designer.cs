@@ -14,7 +14,7 @@ namespace SyveDex.ModelRail
         private MenuStrip menu;
         private LayoutView view;
         private ContextMenuStrip itemMenu;
-        private GameBoyStyleControl gameBoystyleControl;
+        private GameBoyStyleControl gameBoyStyleControl;
         private StatusStrip status;
         private ToolStripStatusLabel statusLabel;
         private bool AccessoriesDlgSrc;
@@ -65,14 +65,14 @@ namespace SyveDex.ModelRail
             view.MouseDown += View_MouseDown;
             view.MouseDoubleClick += (s, e) => EditSelected();
 
-            gameBoystyleControl = new GameBoyStyleControl() { Name = "gameBoystyleControl", Dock = DockStyle.Top };
+            gameBoyStyleControl = new GameBoyStyleControl() { Name = "gameBoyStyleControl", Dock = DockStyle.Top };
 
             status = new StatusStrip() { Name = "status" };
             statusLabel = new ToolStripStatusLabel() { Name = "statusLabel", Text = T._("Bereit") };
             status.Items.Add(statusLabel);
 
             Controls.Add(view);
-            Controls.Add(gameBoystyleControl);
+            Controls.Add(gameBoyStyleControl);
             Controls.Add(menu);
             Controls.Add(status);
             MainMenuStrip = menu;

@@ -175,7 +175,7 @@ namespace SyveDex.ModelRail
 
         private void View_MouseDown(object sender, MouseEventArgs e)
         {
-            clickedCell = new Point((e.X - Workspace.Position.X) / Globals.Dpi, (e.Y - Workspace.Position.Y) / Globals.Dpi);
+            clickedCell = new Point((e.X - Workspace.Position.X) / Globals.ItemSize, (e.Y - Workspace.Position.Y) / Globals.ItemSize);
             Workspace.Select(Workspace.Items.FirstOrDefault(i => i.Position == clickedCell));
             view.Invalidate();
         }

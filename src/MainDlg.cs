@@ -26,7 +26,7 @@ namespace SyveDex.ModelRail
         => BeginInvoke((MethodInvoker)(async () =>
         {
             await Task.Delay(0);
-            var res = gameBoystyleControl.Parent;
+            var res = gameBoyStyleControl.Parent;
             res.StartButton_Click(null, null);
             await Task.Delay(200);
             res.EditButton_Click(null, null);

@@ -33,25 +33,25 @@ namespace SyveDex.ModelRail
             return path;
         }
 
-        public static GraphicsPath RoundedCrazyRect(Rectangle bounds, int radius, int crazy)
+        public static GraphicsPath RoundedChamferedRect(Rectangle bounds, int radius, int chamfer)
         {
             int diameter = radius * 2;
             Size size = new Size(diameter, diameter);
             Rectangle arc = new Rectangle(bounds.Location, size);
             GraphicsPath path = new GraphicsPath();
             
-            if (radius == 0 || crazy == 0)
+            if (radius == 0 || chamfer == 0)
             {
                 path.AddRectangle(bounds);
                 return path;
             }
             path.AddArc(arc, 180, 90);
 
-            arc.X = bounds.Right - diameter - crazy;
+            arc.X = bounds.Right - diameter - chamfer;
             path.AddArc(arc, 270, 45);
 
             arc.X = bounds.Right - diameter;
-            arc.Y = bounds.Bottom - diameter - crazy / 2;
+            arc.Y = bounds.Bottom - diameter - chamfer / 2;
             path.AddArc(arc, 315, 45);
 
             arc.Y = bounds.Bottom - diameter;

@@ -298,7 +298,7 @@ namespace SyveDex.ModelRail
                     int height = (int)Math.Round(width * 1.0625);
                     Rectangle shuntingRect = new Rectangle(centerX - width / 2, area.Height - height - 200, width, height);
                     Pen borderPen = new Pen(Brushes.DarkGray) { Width = 4f };
-                    GraphicsPath borderShuntingRect = MyGraphics.RoundedCrazyRect(shuntingRect, 8, (int)Math.Round(width / 1.75));
+                    GraphicsPath borderShuntingRect = MyGraphics.RoundedChamferedRect(shuntingRect, 8, (int)Math.Round(width / 1.75));
                     graphics.FillPath(Brushes.Black, borderShuntingRect);
                     graphics.DrawPath(borderPen, borderShuntingRect);
 

@@ -1,5 +1,5 @@
 /*
- * ValidatorResult holds one validation finding: reason, weighting, tip text, KnowlegdeBaseId and
+ * ValidatorResult holds one validation finding: reason, weighting, tip text, KnowledgeBaseId and
  * the position concerned.
  */
 using System.Drawing;
@@ -11,7 +11,7 @@ namespace SyveDex.ModelRail
         public ValidatorReason Reason { get; set; }
         public ValidatorWeighting Weighting { get; set; }
         public string Tip { get; set; }
-        public string KnowlegdeBaseId { get; set; }
+        public string KnowledgeBaseId { get; set; }
         public Point Position { get; set; }
         // The finding about source, at the item's position when source is an item
         public ValidatorResult(object source, ValidatorWeighting weighting, ValidatorReason reason, string tip)

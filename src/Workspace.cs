@@ -4,7 +4,7 @@
  * PartRouteHasConnection into the recursive GetRoute, while GetCommands and GetDefaults turn item
  * commands into accessory command lists grouped by route. Editing goes through SelectedItem:
  * Remove deletes whatever is selected, and AddItem, SetSlave and RemoveSlave each call it first,
- * so the selection at call time decides what leaves the layout. Render paints every item on a Dpi
+ * so the selection at call time decides what leaves the layout. Render paints every item on an ItemSize
  * grid with selectable items last, and Validate reports address problems.
  */
 using Newtonsoft.Json;
@@ -143,28 +143,28 @@ namespace SyveDex.ModelRail
         [JsonProperty(PropertyName = "position")]
         public Point Position { get; set; } = new(0, 0);
         /// <summary>
-        /// Layout width in pixels, three cells beyond the largest X: with largest X 10 and Dpi 32
+        /// Layout width in pixels, three cells beyond the largest X: with largest X 10 and ItemSize 32
         /// it is (4 + 10 - 1) * 32 = 416. Max throws on an empty Items list, and Render reads this
         /// property.
         /// </summary>
         [JsonProperty(PropertyName = "maxX")]
-        public int MaxX => (4 + Items.Select(t => t.X).Max() - 1) * Globals.Dpi;
+        public int MaxX => (4 + Items.Select(t => t.X).Max() - 1) * Globals.ItemSize;
         [JsonProperty(PropertyName = "maxY")]
-        public int MaxY => (4 + Items.Select(t => t.Y).Max() - 1) * Globals.Dpi;
+        public int MaxY => (4 + Items.Select(t => t.Y).Max() - 1) * Globals.ItemSize;
         [JsonProperty(PropertyName = "itemSize")]
-        public int ItemSize => Globals.Dpi;
+        public int ItemSize => Globals.ItemSize;
         [JsonProperty(PropertyName = "slaves")]
         public List<Slave> Slaves { get; set; } = new();
 
         /// <summary>
-        /// A route item counts as a neighbour when its Offset appears in item.Addons under a key
-        /// taken from the candidate itself: its Value.Right.Dir when its Value.Dir equals dir,
-        /// otherwise its Value.Left.Dir. A missing key means no connection, and results keep Items
+        /// A route item counts as a neighbour when its Position appears in item.ConnectedCells under
+        /// a key taken from the candidate itself: its Link.Right.Dir when its Link.Dir equals dir,
+        /// otherwise its Link.Left.Dir. A missing key means no connection, and results keep Items
         /// order.
         /// </summary>
         public Item[] Neighbours(Item item, RouteDirection dir)
         {
-            return Items.Where(n => n.RouteItem).Where(e => item.Addons.ContainsKey(e.Value.Dir == dir ? e.Value.Right.Dir : e.Value.Left.Dir) ? item.Addons[e.Value.Dir == dir ? e.Value.Right.Dir : e.Value.Left.Dir].Contains(e.Offset) : false).ToArray();
+            return Items.Where(n => n.RouteItem).Where(e => item.ConnectedCells.ContainsKey(e.Link.Dir == dir ? e.Link.Right.Dir : e.Link.Left.Dir) && item.ConnectedCells[e.Link.Dir == dir ? e.Link.Right.Dir : e.Link.Left.Dir].Contains(e.Position)).ToArray();
         }
         /// <summary>
         /// Depth-first walk through non-selectable neighbours only, returning true once target is
@@ -404,7 +404,7 @@ namespace SyveDex.ModelRail
         public Addon GetEditAddon(Item item)
         => Items.Where(i => i.UID == item.UID).First().Addon;
         /// <summary>
-        /// Paints each item into a Dpi-sized cell offset by Position. With Dpi 32 and Position (10,
+        /// Paints each item into an ItemSize-sized cell offset by Position. With ItemSize 32 and Position (10,
         /// 20), an item at (3, 2) gets the 32-pixel square at (106, 84). Selectable items are
         /// deferred and painted after all others, so they end up on top. mode is always UI here, so
         /// anti-aliasing and ClearType grid fitting are switched on for the drawing.
@@ -431,7 +431,7 @@ namespace SyveDex.ModelRail
             {
                 new Rectangle(new Point(Position.X, Position.Y), new Size(MaxX, MaxY))
             };
-            Point size = new(Globals.Dpi, Globals.Dpi);
+            Point size = new(Globals.ItemSize, Globals.ItemSize);
 
             // render
             List<(Item, Rectangle)> onTop = new();
@@ -980,7 +980,7 @@ namespace SyveDex.ModelRail
         [JsonIgnore]
         public bool Interrupted { get; set; }
         /// <summary>
-        /// Links every item to its neighbours again: each item's Addons get the cells it connects
+        /// Links every item to its neighbours again: each item's ConnectedCells get the cells it connects
         /// to, and its commands the UIDs of the items there. A turnout's branch is its "revert"
         /// target, every other connection the "straight" one; RouteIndex and DelLimit stay.
         /// </summary>
@@ -991,9 +991,9 @@ namespace SyveDex.ModelRail
             foreach (Item item in Items.Where(i => i.RouteItem))
             {
                 List<string> straight = new(), revert = new();
-                foreach (var side in item.Addons)
+                foreach (var side in item.ConnectedCells)
                     foreach (Point cell in side.Value)
-                        foreach (Item other in Items.Where(o => o != item && o.RouteItem && o.Offset == cell))
+                        foreach (Item other in Items.Where(o => o != item && o.RouteItem && o.Position == cell))
                             if (side.Value.IndexOf(cell) > 0)
                                 revert.Add(other.UID);
                             else

@@ -116,14 +116,14 @@ namespace SyveDex.ModelRail.Z21
             switch (data.Richtung)
             {
                 case RichtungsAngabe.Forward:
-                    Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB, SpringStepDB3.ZDB3_18, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB), SpringStepDB3.ZDB3_18))));
+                    Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB, SpeedStepDB3.ZDB3_18, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB), SpeedStepDB3.ZDB3_18))));
                     break;
                 case RichtungsAngabe.Backward:
-                    Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB, SpringStepDB3.ZDB3_0, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB), SpringStepDB3.ZDB3_0))));
+                    Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB, SpeedStepDB3.ZDB3_0, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB), SpeedStepDB3.ZDB3_0))));
                     break;
                 default:
                     if (data.Besetzt)
-                        Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB, SpringStepDB3.ZDB3_18, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB), SpringStepDB3.ZDB3_18)), (byte)0));
+                        Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB, SpeedStepDB3.ZDB3_18, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB), SpeedStepDB3.ZDB3_18)), (byte)0));
                     else
                         Nothalt();
                     break;
@@ -135,7 +135,7 @@ namespace SyveDex.ModelRail.Z21
         /// </summary>
         public void Nothalt()
         {
-            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)Z21Traits.X_HEADER, (byte)0x00, SpringStepDB3.ZDB3_1, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)Z21Traits.X_HEADER, (byte)0x00), SpringStepDB3.ZDB3_1))));
+            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)Z21Traits.X_HEADER, (byte)0x00, SpeedStepDB3.ZDB3_1, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)Z21Traits.X_HEADER, (byte)0x00), SpeedStepDB3.ZDB3_1))));
         }
         /// <summary>
         /// Writes a console line and sends the log-off frame; Dispose calls this before closing.

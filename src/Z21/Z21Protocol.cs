@@ -77,7 +77,7 @@ namespace SyveDex.ModelRail.Z21
     /// <summary>
     /// Speed step byte DB3 of LAN_X_SET_LOCO_DRIVE: direction bit 7 and speed.
     /// </summary>
-    public static class SpringStepDB3
+    public static class SpeedStepDB3
     {
         public const byte ZDB3_0 = 0x00;
         public const byte ZDB3_1 = 0x01;

@@ -55,8 +55,8 @@ namespace SyveDex.ModelRail.Tests
             foreach (Point cell in new[] { new Point(3, 1), new Point(3, 2) })
             {
                 int differing = 0;
-                for (int x = cell.X * Globals.Dpi; x < (cell.X + 1) * Globals.Dpi; x++)
-                    for (int y = cell.Y * Globals.Dpi; y < (cell.Y + 1) * Globals.Dpi; y++)
+                for (int x = cell.X * Globals.ItemSize; x < (cell.X + 1) * Globals.ItemSize; x++)
+                    for (int y = cell.Y * Globals.ItemSize; y < (cell.Y + 1) * Globals.ItemSize; y++)
                         if (plain.GetPixel(x, y) != added.GetPixel(x, y))
                             differing++;
                 Assert.That(differing, Is.GreaterThan(20), "cell " + cell);

@@ -168,7 +168,7 @@ namespace SyveDex.ModelRail
             using (var csv = new CsvWriter(writer, config))
             {
                 csv.WriteRecords(records);
-                var records2 = writer.ToString();
+                var text = writer.ToString();
                 string filepath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "syvedex", "accessories.csv");
                 if (!string.IsNullOrEmpty(Globals.Home))
                 {
@@ -178,7 +178,7 @@ namespace SyveDex.ModelRail
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(filepath));
                 }
-                System.IO.File.WriteAllText(filepath, records2);
+                System.IO.File.WriteAllText(filepath, text);
             }
         }
 

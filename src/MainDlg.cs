@@ -26,21 +26,21 @@ namespace SyveDex.ModelRail
         => BeginInvoke((MethodInvoker)(async () =>
         {
             await Task.Delay(0);
-            var res = gameBoyStyleControl.Parent;
-            res.StartButton_Click(null, null);
+            var window = gameBoyStyleControl.Parent;
+            window.StartButton_Click(null, null);
             await Task.Delay(200);
-            res.EditButton_Click(null, null);
+            window.EditButton_Click(null, null);
             Dock = DockStyle.None;
-            var t = new Timer
+            var timer = new Timer
             {
                 Interval = 50
             };
-            t.Tick += (s, e) =>
+            timer.Tick += (s, e) =>
             {
-                res.SetLocation(null);
-                t.Dispose();
+                window.SetLocation(null);
+                timer.Dispose();
             };
-            t.Start();
+            timer.Start();
         }));
         protected override void Dispose(bool disposing)
         {

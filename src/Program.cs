@@ -38,20 +38,20 @@ namespace SyveDex.ModelRail
                         // scan for Z21
                         if (jsonobj.ContainsKey("Z21"))
                         {
-                            JObject l_jotemp = (JObject)jsonobj["Z21"];
-                            Globals.Url = l_jotemp.ContainsKey("Address") ? (String)l_jotemp["Address"] : Globals.Url;
-                            Globals.Port = l_jotemp.ContainsKey("Port") ? (int)l_jotemp["Port"] : Globals.Port;
-                            Globals.Q1 = l_jotemp.ContainsKey("Q1") ? (Boolean)l_jotemp["Q1"] : Globals.Q1;
+                            JObject z21 = (JObject)jsonobj["Z21"];
+                            Globals.Url = z21.ContainsKey("Address") ? (String)z21["Address"] : Globals.Url;
+                            Globals.Port = z21.ContainsKey("Port") ? (int)z21["Port"] : Globals.Port;
+                            Globals.Q1 = z21.ContainsKey("Q1") ? (Boolean)z21["Q1"] : Globals.Q1;
                         }
 
                         // scan for drive commands
                         if (jsonobj.ContainsKey("DriveCommands"))
                         {
-                            JArray jc = (JArray)jsonobj["DriveCommands"];
-                            for (int i = 0; i < jc.Count; i++)
+                            JArray driveCommands = (JArray)jsonobj["DriveCommands"];
+                            for (int i = 0; i < driveCommands.Count; i++)
                             {
-                                DriveCommand dc = new DriveCommand((JObject)jc[i]);
-                                Globals.DriveCommands.Add(dc);
+                                DriveCommand driveCommand = new DriveCommand((JObject)driveCommands[i]);
+                                Globals.DriveCommands.Add(driveCommand);
                             }
                         }
 

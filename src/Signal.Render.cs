@@ -151,8 +151,8 @@ namespace SyveDex.ModelRail
             if (mode == RenderMode.Preview)
             {
                 graphics.FillRectangle(Brushes.White, area);
-                Pen b = new Pen(Brushes.DarkGray) { Width = 1.5f };
-                graphics.DrawRectangle(b, area);
+                Pen framePen = new Pen(Brushes.DarkGray) { Width = 1.5f };
+                graphics.DrawRectangle(framePen, area);
 
                 int centerX = area.X + area.Width / 2;
 

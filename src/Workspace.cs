@@ -198,7 +198,7 @@ namespace SyveDex.ModelRail
             start.State = ItemState.Start;
 
             Item[] neighbours = Neighbours(start, dir);
-            List<Item> pot = new();
+            List<Item> pending = new();
 
             // With a route active, its SignalStopList can override the target: any neighbour
             // listed there becomes the target, the last listed one winning. A start that is listed
@@ -249,12 +249,12 @@ namespace SyveDex.ModelRail
                 }
                 else
                     if (!item.Selectable && !items.Contains(item) && !(item.Type == "DCCSignal" && isSignalStop))
-                        pot.Add(item);
+                        pending.Add(item);
 
-                // pot is not emptied between neighbours, so items queued for an earlier neighbour
+                // pending is not emptied between neighbours, so items queued for an earlier neighbour
                 // are searched again on later iterations.
-                foreach (Item pitem in pot)
-                    GetRoute(start: pitem, target: target, dir, items: ref items, found: ref found);
+                foreach (Item next in pending)
+                    GetRoute(start: next, target: target, dir, items: ref items, found: ref found);
             }
 
             // When this level ends with found still false, Remove deletes the current
@@ -333,8 +333,8 @@ namespace SyveDex.ModelRail
                 {
                     child.DelayTime = Slaves.Find(i => i.Uid == child.UID)?.DelayTime ?? child.DelayTime;
                     if (child.DelayTime > 0)
-                        foreach (Slave slav in Slaves.Where(i => i.Uid == child.UID && i.DelayTime > 0))
-                            childs.Add(slav.Uid);
+                        foreach (Slave slave in Slaves.Where(i => i.Uid == child.UID && i.DelayTime > 0))
+                            childs.Add(slave.Uid);
                 }
             }
             return childs;
@@ -415,12 +415,12 @@ namespace SyveDex.ModelRail
 
             // On screen, the Graphics' own smoothing and text settings are saved and restored
             // afterwards; off screen, they are left at anti-aliasing and ClearType grid fitting.
-            var im = SmoothingMode.AntiAlias;
-            var tm = TextRenderingHint.ClearTypeGridFit;
+            var smoothing = SmoothingMode.AntiAlias;
+            var textHint = TextRenderingHint.ClearTypeGridFit;
             if (!offScreen)
             {
-                im = graphics.SmoothingMode;
-                tm = graphics.TextRenderingHint;
+                smoothing = graphics.SmoothingMode;
+                textHint = graphics.TextRenderingHint;
             }
 
             graphics.SmoothingMode = mode == RenderMode.Symbol ? SmoothingMode.Default : SmoothingMode.AntiAlias;
@@ -457,8 +457,8 @@ namespace SyveDex.ModelRail
                     pair.Item1.Render(graphics, pair.Item2, this, mode, activeRoute, resetRoute, state, screen, area, ItemSize, editMode);
             }
 
-            graphics.SmoothingMode = im;
-            graphics.TextRenderingHint = tm;
+            graphics.SmoothingMode = smoothing;
+            graphics.TextRenderingHint = textHint;
         }
         /// <summary>
         /// Clears every item's DisplayCommand and starts the route stored under ActiveRoute with
@@ -615,21 +615,21 @@ namespace SyveDex.ModelRail
                     slave.Commands.AddRange(from target in command.Value select (command.Key, target.Key, target.Value));
             // A JSON round trip yields an independent Item, so clearing its targets below leaves
             // the original values referenced by slave.Commands intact.
-            var seria = JsonConvert.SerializeObject(item, Formatting.Indented);
-            var desrl = JsonConvert.DeserializeObject<Item>(seria);
-            slave.Object = desrl;
+            var json = JsonConvert.SerializeObject(item, Formatting.Indented);
+            var copy = JsonConvert.DeserializeObject<Item>(json);
+            slave.Object = copy;
             // Every target on the copy gets an empty value, so the copy re-enters the layout
             // unconnected, at (0, 0) and in Normal state.
             if (item.Command.Count > 0)
-                foreach (var command in desrl.Command)
+                foreach (var command in copy.Command)
                     foreach (var target in command.Value)
                         target.Value = new();
             Items.Remove(item);
             Items.Add(slave.Object);
-            desrl.State = ItemState.Normal;
-            desrl.X = 0;
-            desrl.Y = 0;
-            SelectedItem = desrl;
+            copy.State = ItemState.Normal;
+            copy.X = 0;
+            copy.Y = 0;
+            SelectedItem = copy;
             AddItem(SelectedItem);
         }
         /// <summary>
@@ -644,18 +644,18 @@ namespace SyveDex.ModelRail
             Remove();
             SelectedItem = item;
 
-            List<(Item Item, Point Pos)> prior()
+            List<(Item Item, Point Pos)> ringItems()
             {
                 // Maps each cell to its item; Dictionary.Add throws if two items share a cell. An
                 // empty layout has no ring, so the grid below places the item.
-                Dictionary<Point, Item> debug = new();
+                Dictionary<Point, Item> cells = new();
                 if (Items.Count == 0)
                     return new();
                 foreach (Item i in Items)
-                    debug.Add(new(i.X, i.Y), i);
+                    cells.Add(new(i.X, i.Y), i);
                 Point minPos = new(-1, -1), maxPos = new(-1, -1);
                 int minY = Items.Select(t => t.Y).Min(), maxY = Items.Select(t => t.Y).Max();
-                List<Point> fSet = new();
+                List<Point> ring = new();
 
                 // minPos.Y becomes the first occupied row and maxPos.Y the last occupied row after
                 // it; with a single row maxPos.Y stays -1.
@@ -672,24 +672,24 @@ namespace SyveDex.ModelRail
                 // when maxPos.X, minPos.Y and maxPos.Y are all above 0, so a layout starting at
                 // row 0 has no top row in the ring.
                 for (int i = maxPos.X; i >= minPos.X && maxPos.X > 0 && minPos.Y > 0 && maxPos.Y > 0; --i)
-                    fSet.Add(new Point(i, minPos.Y));
+                    ring.Add(new Point(i, minPos.Y));
                 for (int i = minPos.Y + 1; i <= maxPos.Y; ++i)
-                    fSet.Add(new Point(minPos.X, i));
+                    ring.Add(new Point(minPos.X, i));
                 for (int i = minPos.X + 1; i < maxPos.X; ++i)
-                    fSet.Add(new Point(i, maxPos.Y));
+                    ring.Add(new Point(i, maxPos.Y));
                 for (int i = maxPos.Y; i >= minPos.Y + 1; --i)
-                    fSet.Add(new Point(maxPos.X, i));
+                    ring.Add(new Point(maxPos.X, i));
 
                 List<(Item, Point)> toReturn = new();
 
-                foreach (Point pos in fSet)
-                    if (debug.ContainsKey(pos))
-                        toReturn.Add(new(debug[pos], pos));
+                foreach (Point pos in ring)
+                    if (cells.ContainsKey(pos))
+                        toReturn.Add(new(cells[pos], pos));
 
                 return toReturn;
             }
 
-            List<(Item Item, Point Pos)> items = prior();
+            List<(Item Item, Point Pos)> items = ringItems();
             bool placed = false;
             foreach (var tuple in items)
                 if (SelectedItem.Type == tuple.Item.Type)
@@ -831,9 +831,9 @@ namespace SyveDex.ModelRail
                 SelectedItem.DisplayCommand = "";
                 if (Slaves.Count > 0)
                 {
-                    Slave st = Slaves.Where(i => i.Uid == SelectedItem.UID).FirstOrDefault();
-                    if (st != null)
-                        Slaves.Remove(st);
+                    Slave slave = Slaves.Where(i => i.Uid == SelectedItem.UID).FirstOrDefault();
+                    if (slave != null)
+                        Slaves.Remove(slave);
                 }
                 Items.Remove(SelectedItem);
                 SelectedItem = null;
@@ -874,12 +874,12 @@ namespace SyveDex.ModelRail
         /// </summary>
         public Point GetMaxRange()
         {
-            string addr = "";
+            string referenceUid = "";
             for (int i = 1; i < Z21.Z21.MaxAccessories; i++)
             {
                 if (Items.Where(e => e.Accessory.DccAddress == i).Any())
-                    addr = Items.Where(e => e.Accessory.DccAddress == i).First().UID == SelectedItem.UID ? Items.Where(e => e.Accessory.DccAddress == i).Select(t => t.UID).Skip(1).FirstOrDefault() ?? "" : Items.Where(e => e.Accessory.DccAddress == i).First().UID;
-                if (addr.Length != 0)
+                    referenceUid = Items.Where(e => e.Accessory.DccAddress == i).First().UID == SelectedItem.UID ? Items.Where(e => e.Accessory.DccAddress == i).Select(t => t.UID).Skip(1).FirstOrDefault() ?? "" : Items.Where(e => e.Accessory.DccAddress == i).First().UID;
+                if (referenceUid.Length != 0)
                     break;
             }
 
@@ -898,7 +898,7 @@ namespace SyveDex.ModelRail
                 }
                 else
                 {
-                    neg = (int)SelectedItem.Accessory.DccAddress - (Items.Where(e => e.UID == addr).FirstOrDefault()?.Accessory.DccAddress ?? 0);
+                    neg = (int)SelectedItem.Accessory.DccAddress - (Items.Where(e => e.UID == referenceUid).FirstOrDefault()?.Accessory.DccAddress ?? 0);
                     pos = Z21.Z21.MaxAccessories - neg;
                 }
 

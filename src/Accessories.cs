@@ -178,7 +178,7 @@ namespace SyveDex.ModelRail
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(filepath));
                 }
-                System.IO.File.WriteAllText(filepath, text);
+                File.WriteAllText(filepath, text);
             }
         }
 

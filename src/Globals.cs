@@ -36,11 +36,11 @@ namespace SyveDex.ModelRail
             0x24, 
             0x24 
         };
-        public static Brush ColorRouteOff = new SolidBrush(Color.FromArgb((int)ColorBack[0], (int)ColorBack[1], (int)ColorBack[2]));
+        public static Brush ColorRouteOff = new SolidBrush(Color.FromArgb(ColorBack[0], ColorBack[1], ColorBack[2]));
 
-        public static Brush ColorRouteOn = new SolidBrush(Color.FromArgb((int)ColorBack[0], (int)ColorBack[1], (int)ColorBack[2]));
+        public static Brush ColorRouteOn = new SolidBrush(Color.FromArgb(ColorBack[0], ColorBack[1], ColorBack[2]));
 
-        public static Brush SignalBack = new SolidBrush(Color.FromArgb((int)ColorBack[0], (int)ColorBack[1], (int)ColorBack[2]));
+        public static Brush SignalBack = new SolidBrush(Color.FromArgb(ColorBack[0], ColorBack[1], ColorBack[2]));
         public static Z21.Z21 DCC = new();
         public static bool DccCentralOn = false;
         public static bool DccTrackVoltageOn = false;

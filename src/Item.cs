@@ -208,7 +208,7 @@ namespace SyveDex.ModelRail
         /// </summary>
         public virtual void Rotate()
         {
-            _ = (Rotation == 0) ? Rotation = 180 : Rotation = 0;
+            Rotation = Rotation == 0 ? 180 : 0;
         }
 
         /// <summary>

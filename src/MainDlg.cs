@@ -25,7 +25,6 @@ namespace SyveDex.ModelRail
         public void EditAddon()
         => BeginInvoke((MethodInvoker)(async () =>
         {
-            await Task.Delay(0);
             var window = gameBoyStyleControl.Parent;
             window.StartButton_Click(null, null);
             await Task.Delay(200);

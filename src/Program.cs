@@ -89,8 +89,6 @@ namespace SyveDex.ModelRail
                 // A settings file that cannot be read keeps the defaults from the failing value on
             }
             
-            T dummy = new();
-
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new MainDlg());

@@ -330,7 +330,7 @@ namespace SyveDex.ModelRail
 
                         GraphicsPath roundRect;
 
-                        roundRect = MyGraphics.RoundedRect(new Rectangle(centerX + 0, backY + 0, width - 0, height - 0), 2);
+                        roundRect = MyGraphics.RoundedRect(new Rectangle(centerX, backY, width, height), 2);
                         graphics.FillPath(Globals.SignalBack, roundRect);
 
                         Brush[] signalColors = GetSignalColors(route);
@@ -429,7 +429,7 @@ namespace SyveDex.ModelRail
 
                         GraphicsPath roundRect;
 
-                        roundRect = MyGraphics.RoundedRect(new Rectangle(centerX + 0, backY + 0, width - 0, height - 0), 2);
+                        roundRect = MyGraphics.RoundedRect(new Rectangle(centerX, backY, width, height), 2);
                         graphics.FillPath(Globals.SignalBack, roundRect);
 
                         Brush[] signalColors = GetSignalColors(route);
@@ -531,7 +531,7 @@ namespace SyveDex.ModelRail
 
                         GraphicsPath roundRect;
 
-                        roundRect = MyGraphics.RoundedRect(new Rectangle(centerX + 0, backY + 0, width - 0, height - 0), 2);
+                        roundRect = MyGraphics.RoundedRect(new Rectangle(centerX, backY, width, height), 2);
                         graphics.FillPath(Globals.SignalBack, roundRect);
 
                         Brush[] signalColors = GetSignalColors(route);
@@ -642,7 +642,7 @@ namespace SyveDex.ModelRail
 
                         GraphicsPath roundRect;
 
-                        roundRect = MyGraphics.RoundedRect(new Rectangle(centerX + 0, backY + 0, width - 0, height - 0), 2);
+                        roundRect = MyGraphics.RoundedRect(new Rectangle(centerX, backY, width, height), 2);
                         graphics.FillPath(Globals.SignalBack, roundRect);
 
                         Brush[] signalColors = GetSignalColors(route);

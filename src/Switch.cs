@@ -88,7 +88,6 @@ namespace SyveDex.ModelRail
 
                 if (Globals.ShowSignalLabels)
                 {
-                    // #176
                     TextFormatFlags textFormatFlags = TextFormatFlags.Bottom;
                     using Font f = new Font("Courier New", 8);
                     string name = Parent.Name;

@@ -156,7 +156,7 @@ namespace SyveDex.ModelRail
             sp1 = new Point(bounds.X + Spacer, bounds.Y + itemSize / 2);
             sp2 = new Point(bounds.X + itemSize - Spacer, bounds.Y + itemSize / 2);
 
-            Pen pen2 = new Pen((Globals.ColorRouteOff));
+            Pen pen2 = new Pen(Globals.ColorRouteOff);
             if (route > 0)
             {
                 pen2.Dispose();

@@ -539,8 +539,7 @@ namespace SyveDex.ModelRail
         /// </summary>
         public Slave AddSlave()
         {
-            Slave item = new(this);
-            return item;
+            return new(this);
         }
         /// <summary>
         /// Lists the master's targets in slave.Commands as (direction, target key, value) entries.
@@ -890,7 +889,7 @@ namespace SyveDex.ModelRail
             var pos = Items.Where(e => e.Accessory.DccAddress % 2 == 0 && e.Accessory.DccAddress != 0).Count() > 2 ?
                       Items.Where(e => e.Accessory.DccAddress % 2 == 0 && e.Accessory.DccAddress != 0).OrderByDescending(e => e.Accessory.DccAddress).ToArray()[2].UID == SelectedItem.UID ? 1 : 4 : 4;
 
-            if ((int)SelectedItem.Accessory.DccAddress != 0)
+            if (SelectedItem.Accessory.DccAddress != 0)
                 if (SelectedItem.Type is "Start")
                 {
                     neg = 0;
@@ -898,7 +897,7 @@ namespace SyveDex.ModelRail
                 }
                 else
                 {
-                    neg = (int)SelectedItem.Accessory.DccAddress - (Items.Where(e => e.UID == referenceUid).FirstOrDefault()?.Accessory.DccAddress ?? 0);
+                    neg = SelectedItem.Accessory.DccAddress - (Items.Where(e => e.UID == referenceUid).FirstOrDefault()?.Accessory.DccAddress ?? 0);
                     pos = Z21.Z21.MaxAccessories - neg;
                 }
 

@@ -54,7 +54,7 @@ namespace SyveDex.ModelRail.Z21
         /// </summary>
         public void GetVersion()
         {
-            Send(new Z21SendData((byte)0, Z21Header.LAN_X, Z21XHeader.LAN_X_GET_VERSION, (byte)0x00));
+            Send(new Z21SendData((byte)0, Z21Header.LAN_X, Z21XHeader.LAN_X_GET_VERSION, 0x00));
             Thread.Sleep(150);
             Send(new Z21SendData(Z21Header.LAN_SYSTEM_STATE_GETDATA));
             Thread.Sleep(150);
@@ -62,23 +62,23 @@ namespace SyveDex.ModelRail.Z21
         }
         public void GetStatus()
         {
-            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_GET_STATUS, (byte)0x00));
+            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_GET_STATUS, 0x00));
         }
         public void SetTrackPowerOFF()
         {
-            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_TRACK_POWER_OFF, (byte)Z21Traits.X_HEADER));
+            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_TRACK_POWER_OFF, Z21Traits.X_HEADER));
         }
         public void SetTrackPowerON()
         {
-            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_TRACK_POWER_ON, (byte)Z21Traits.X_HEADER));
+            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_TRACK_POWER_ON, Z21Traits.X_HEADER));
         }
         public void SetStop()
         {
-            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_STOP, (byte)Z21Traits.X_HEADER));
+            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_STOP, Z21Traits.X_HEADER));
         }
         public void GetFirmwareVersion()
         {
-            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_GET_FIRMWARE_VERSION, (byte)Z21Traits.X_DB0, (byte)Z21Traits.X_HEADER));
+            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_GET_FIRMWARE_VERSION, Z21Traits.X_DB0, Z21Traits.X_HEADER));
         }
         /// <summary>
         /// Sends the broadcast flag mask as a single integer value, then waits 150 ms on the
@@ -104,7 +104,7 @@ namespace SyveDex.ModelRail.Z21
         /// </summary>
         public void GetLocoInfo(LokAdresse adresse)
         {
-            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_GET_LOCO_INFO, (byte)((adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), adresse.ValueBytes.Adr_LSB, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)(((adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER)), (byte)adresse.ValueBytes.Adr_LSB)))));
+            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_GET_LOCO_INFO, (byte)((adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), adresse.ValueBytes.Adr_LSB, Z21Traits.Xor(Z21Traits.Xor((byte)((adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), adresse.ValueBytes.Adr_LSB))));
         }
         /// <summary>
         /// The speed-step byte follows the direction: ZDB3_18 for Forward, ZDB3_0 for Backward. Any
@@ -116,14 +116,14 @@ namespace SyveDex.ModelRail.Z21
             switch (data.Richtung)
             {
                 case RichtungsAngabe.Forward:
-                    Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB, SpeedStepDB3.ZDB3_18, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB), SpeedStepDB3.ZDB3_18))));
+                    Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB, SpeedStepDB3.ZDB3_18, Z21Traits.Xor(Z21Traits.Xor((byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB), SpeedStepDB3.ZDB3_18)));
                     break;
                 case RichtungsAngabe.Backward:
-                    Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB, SpeedStepDB3.ZDB3_0, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB), SpeedStepDB3.ZDB3_0))));
+                    Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB, SpeedStepDB3.ZDB3_0, Z21Traits.Xor(Z21Traits.Xor((byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB), SpeedStepDB3.ZDB3_0)));
                     break;
                 default:
                     if (data.Besetzt)
-                        Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB, SpeedStepDB3.ZDB3_18, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB), SpeedStepDB3.ZDB3_18)), (byte)0));
+                        Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB, SpeedStepDB3.ZDB3_18, Z21Traits.Xor(Z21Traits.Xor((byte)((data.Adresse.ValueBytes.Adr_MSB & Z21Traits.X_BUSY_MASK) | Z21Traits.X_HEADER), data.Adresse.ValueBytes.Adr_LSB), SpeedStepDB3.ZDB3_18), 0));
                     else
                         Nothalt();
                     break;
@@ -135,7 +135,7 @@ namespace SyveDex.ModelRail.Z21
         /// </summary>
         public void Nothalt()
         {
-            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, (byte)Z21Traits.X_HEADER, (byte)0x00, SpeedStepDB3.ZDB3_1, (byte)(Z21Traits.Xor(Z21Traits.Xor((byte)Z21Traits.X_HEADER, (byte)0x00), SpeedStepDB3.ZDB3_1))));
+            Send(new Z21SendData(Z21Header.LAN_X, Z21XHeader.LAN_X_SET_LOCO_DRIVE, Z21Traits.X_HEADER, 0x00, SpeedStepDB3.ZDB3_1, Z21Traits.Xor(Z21Traits.Xor(Z21Traits.X_HEADER, 0x00), SpeedStepDB3.ZDB3_1)));
         }
         /// <summary>
         /// Writes a console line and sends the log-off frame; Dispose calls this before closing.
@@ -143,7 +143,7 @@ namespace SyveDex.ModelRail.Z21
         public void LogOFF()
         {
             Console.WriteLine("Sending LogOff?");
-            Send(new Z21SendData((byte)0x02, (byte)0x00, Z21Header.LAN_LOGOFF, (byte)0x00));
+            Send(new Z21SendData((byte)0x02, (byte)0x00, Z21Header.LAN_LOGOFF, 0x00));
         }
         /// <summary>
         /// Sends the turnout frame twice: first with X_AKTIVIEREN ^ Port in the flag byte, then,
@@ -155,13 +155,13 @@ namespace SyveDex.ModelRail.Z21
         /// </summary>
         public void SendAccessoryCmd(ZubehoerData data)
         {
-            Send(new Z21SendData((byte)BitConverter.GetBytes(data.Adresse.Value)[1], Z21Header.LAN_X, Z21XHeader.LAN_X_SET_TURNOUT, (byte)(((data.Q1 ? 1 : 0) << (int)Z21Traits.X_Q1_LOC) |
-            ((Z21Traits.X_NICHT_AKTIVIEREN ^ (byte)data.Port) << (int)Z21Traits.X_N_POSITION_LOC) | ((Z21Traits.X_AKTIVIEREN ^ (byte)data.Port) << (int)Z21Traits.X_ON_PORT_LOC)), (byte)BitConverter.GetBytes(data.Adresse.Value)[0], Z21Traits.Xor((byte)(((data.Q1 ? 1 : 0) << (int)Z21Traits.X_Q1_LOC) |
-            ((Z21Traits.X_NICHT_AKTIVIEREN ^ (byte)data.Port) << (int)Z21Traits.X_N_POSITION_LOC) | ((Z21Traits.X_AKTIVIEREN ^ (byte)data.Port) << (int)Z21Traits.X_ON_PORT_LOC)), BitConverter.GetBytes(data.Adresse.Value)[1], BitConverter.GetBytes(data.Adresse.Value)[0])));
+            Send(new Z21SendData(BitConverter.GetBytes(data.Adresse.Value)[1], Z21Header.LAN_X, Z21XHeader.LAN_X_SET_TURNOUT, (byte)(((data.Q1 ? 1 : 0) << Z21Traits.X_Q1_LOC) |
+            ((Z21Traits.X_NICHT_AKTIVIEREN ^ (byte)data.Port) << Z21Traits.X_N_POSITION_LOC) | ((Z21Traits.X_AKTIVIEREN ^ (byte)data.Port) << Z21Traits.X_ON_PORT_LOC)), BitConverter.GetBytes(data.Adresse.Value)[0], Z21Traits.Xor((byte)(((data.Q1 ? 1 : 0) << Z21Traits.X_Q1_LOC) |
+            ((Z21Traits.X_NICHT_AKTIVIEREN ^ (byte)data.Port) << Z21Traits.X_N_POSITION_LOC) | ((Z21Traits.X_AKTIVIEREN ^ (byte)data.Port) << Z21Traits.X_ON_PORT_LOC)), BitConverter.GetBytes(data.Adresse.Value)[1], BitConverter.GetBytes(data.Adresse.Value)[0])));
             Thread.Sleep(data.Delay);
-            Send(new Z21SendData((byte)BitConverter.GetBytes(data.Adresse.Value)[1], Z21Header.LAN_X, Z21XHeader.LAN_X_SET_TURNOUT, (byte)(((data.Q1 ? 1 : 0) << (int)Z21Traits.X_Q1_LOC) |
-            ((Z21Traits.X_NICHT_AKTIVIEREN ^ (byte)data.Port) << (int)Z21Traits.X_N_POSITION_LOC) | ((Z21Traits.X_DE_AKTIVIEREN ^ (byte)data.Port) << (int)Z21Traits.X_ON_PORT_LOC)), (byte)BitConverter.GetBytes(data.Adresse.Value)[0], Z21Traits.Xor((byte)(((data.Q1 ? 1 : 0) << (int)Z21Traits.X_Q1_LOC) |
-            ((Z21Traits.X_NICHT_AKTIVIEREN ^ (byte)data.Port) << (int)Z21Traits.X_N_POSITION_LOC) | ((Z21Traits.X_DE_AKTIVIEREN ^ (byte)data.Port) << (int)Z21Traits.X_ON_PORT_LOC)), BitConverter.GetBytes(data.Adresse.Value)[1], BitConverter.GetBytes(data.Adresse.Value)[0])));
+            Send(new Z21SendData(BitConverter.GetBytes(data.Adresse.Value)[1], Z21Header.LAN_X, Z21XHeader.LAN_X_SET_TURNOUT, (byte)(((data.Q1 ? 1 : 0) << Z21Traits.X_Q1_LOC) |
+            ((Z21Traits.X_NICHT_AKTIVIEREN ^ (byte)data.Port) << Z21Traits.X_N_POSITION_LOC) | ((Z21Traits.X_DE_AKTIVIEREN ^ (byte)data.Port) << Z21Traits.X_ON_PORT_LOC)), BitConverter.GetBytes(data.Adresse.Value)[0], Z21Traits.Xor((byte)(((data.Q1 ? 1 : 0) << Z21Traits.X_Q1_LOC) |
+            ((Z21Traits.X_NICHT_AKTIVIEREN ^ (byte)data.Port) << Z21Traits.X_N_POSITION_LOC) | ((Z21Traits.X_DE_AKTIVIEREN ^ (byte)data.Port) << Z21Traits.X_ON_PORT_LOC)), BitConverter.GetBytes(data.Adresse.Value)[1], BitConverter.GetBytes(data.Adresse.Value)[0])));
         }
         /// <summary>
         /// Closes the socket for a new one, aborts a running connection thread, and starts a new
@@ -172,7 +172,7 @@ namespace SyveDex.ModelRail.Z21
         public void Reconnect()
         {
             Client?.Close();
-            Client = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
+            Client = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             if (DontLoseConnectionWorker is not null && DontLoseConnectionWorker.IsAlive)
             {
                 DontLoseConnectionWorker.Abort();

@@ -3,7 +3,6 @@
  * detaches its handlers from the shared DCC connection and sends a log-off, but leaves the
  * connection itself open.
  */
-using SyveDex.ModelRail.Z21;
 using System;
 using System.Windows.Forms;
 

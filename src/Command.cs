@@ -3,7 +3,6 @@
  * filters on "Accessory", the DigitalCommand state and delays before and after sending.
  */
 using SyveDex.ModelRail.Z21;
-using System;
 
 namespace SyveDex.ModelRail
 {

@@ -4,7 +4,6 @@
  * direction other than Unknown or Normal. Render picks pens by mode, selection and route, and edit
  * mode adds an outline.
  */
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 

@@ -2,7 +2,6 @@
  * Builds the plain layout the dialogs share: labelled fields one under the other and an OK and a
  * Cancel button at the bottom.
  */
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace SyveDex.ModelRail

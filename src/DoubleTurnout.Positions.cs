@@ -5,7 +5,6 @@
  * any of these run, since all of them read Addresses[0] and Addresses[1]. The piece cannot rotate,
  * take a direction or be start or target, and Render draws a fixed pattern of segments.
  */
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 

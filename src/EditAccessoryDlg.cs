@@ -5,8 +5,6 @@
 using System;
 using System.Windows.Forms;
 
-using SyveDex.ModelRail.Z21;
-
 namespace SyveDex.ModelRail
 {
     public partial class EditAccessoryDlg : Form

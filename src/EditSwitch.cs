@@ -3,12 +3,8 @@
  * CancelTheWorker before calling TriggerWorker, and leaves the shared Globals.DCC connection open
  * for the main window.
  */
-using SyveDex.ModelRail.Z21;
 using System;
-using System.Threading;
 using System.Windows.Forms;
-
-using Timer = System.Windows.Forms.Timer;
 
 namespace SyveDex.ModelRail
 {

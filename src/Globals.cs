@@ -5,7 +5,6 @@
  * built from ColorBack when the class initializes, so changing ColorBack later leaves them
  * unchanged.
  */
-using SyveDex.ModelRail.Z21;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;

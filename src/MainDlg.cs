@@ -2,11 +2,9 @@
  * Main form part: EditAddon scripts a start-then-edit sequence on the window's thread, and Dispose
  * shuts the whole program down.
  */
-using SyveDex.ModelRail.Z21;
 using System;
 using System.Configuration;
 using System.IO;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;

@@ -3,8 +3,6 @@
  * add-on. It cannot rotate, take a direction or be start or target. Its Type comes only from a
  * clone through Assign.
  */
-using System.Drawing;
-
 namespace SyveDex.ModelRail
 {
     public partial class Picture : Item

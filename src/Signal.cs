@@ -4,7 +4,6 @@
  * route is 0. Both constructors run CreateDefaults first so the collections exist before Assign or
  * serialization use them.
  */
-using System;
 using System.Drawing;
 
 namespace SyveDex.ModelRail

@@ -2,7 +2,6 @@
  * Slave dialog part exposing its Slave. Disposing sets AccessoriesDlgSrc and detaches its handlers
  * from the shared DCC connection, which stays open.
  */
-using SyveDex.ModelRail.Z21;
 using System;
 using System.Windows.Forms;
 

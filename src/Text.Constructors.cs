@@ -3,8 +3,6 @@
  * It cannot rotate, take a direction or be start or target. Its Type comes only from a clone
  * through Assign.
  */
-using System.Drawing;
-
 namespace SyveDex.ModelRail
 {
     public partial class Text : Item

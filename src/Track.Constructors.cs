@@ -4,7 +4,6 @@
  * constructors replace the one Assign copied unless an add-on is passed in. Render picks pens by
  * mode, selection and route, and edit mode adds an outline.
  */
-using System.Collections.Generic;
 using System.Drawing;
 
 namespace SyveDex.ModelRail

@@ -5,7 +5,6 @@
  * steps, can be start or target and takes no direction. Render highlights the segments selected by
  * route.
  */
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 

@@ -7,7 +7,6 @@
  * blocks it for that time.
  */
 using System;
-using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 

@@ -19,8 +19,6 @@
  * plus the central state flags.
  * Input to SendAccessoryCmd: address, output port, milliseconds between frames, Q1 bit.
  */
-using System;
-
 namespace SyveDex.ModelRail.Z21
 {
     /// <summary>

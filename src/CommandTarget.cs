@@ -18,10 +18,7 @@ namespace SyveDex.ModelRail
         [JsonProperty(PropertyName = "actions")]
         public List<string> Actions { get; set; } = new();
     }
-}
 
-namespace SyveDex.ModelRail
-{
     /// <summary>
     /// The targets of one item command, in order, each with its key; the string indexer finds a
     /// target by key and throws KeyNotFoundException when none has it.

@@ -1,7 +1,7 @@
 /*
- * Curve draws a quarter circle of radius itemSize around the origin. Like the crossing, it cannot
- * be rotated, given a direction or used as start or target. Pens follow mode, selection and route,
- * and edit mode adds the same eight-point outline used by the straight pieces.
+ * Curve draws a bent track in its cell: two legs that meet in the centre, laid out for its Right
+ * direction and turned in eight steps of 45 degrees. It takes no direction choice and cannot be
+ * start or target.
  */
 using System;
 using System.Drawing;

@@ -1,9 +1,9 @@
 /*
  * DoubleTurnout is a turnout piece driven by two accessory addresses. CreateDefaults builds four
- * accessory commands with actions "1" to "4". GetOutputs, GetFunctions and GetResources describe
- * the same four positions in the same order, grouped by address. Addresses must be filled before
- * any of these run, since all of them read Addresses[0] and Addresses[1]. The piece cannot rotate,
- * take a direction or be start or target, and Render draws a fixed pattern of segments.
+ * accessory commands with actions "1" to "4", and GetFunctions and GetResources describe the same
+ * four positions in the same order; GetOutputs pairs their states by output slot. CreateDefaults
+ * and GetOutputs read Addresses[0] and Addresses[1], so these must be filled first. The piece
+ * cannot rotate or be start or target, and Render draws a fixed pattern of segments.
  */
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,7 +1,6 @@
 /*
- * Picture is a layout piece with no drawing or label of its own that always carries a Signal
- * add-on. It cannot rotate, take a direction or be start or target. Its Type comes only from a
- * clone through Assign.
+ * The constructors of Picture that give the picture a new Signal add-on. The plain one leaves Type
+ * unset; the copying one takes Type and the rest from the clone through Assign.
  */
 namespace SyveDex.ModelRail
 {

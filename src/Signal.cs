@@ -1,8 +1,7 @@
 /*
- * Signal add-on that draws a small marker inside a given rectangle. In edit mode the marker is a
- * slash and a circle; otherwise the shape is chosen by SignalType and drawn with LinePen2 when
- * route is 0. Both constructors run CreateDefaults first so the collections exist before Assign or
- * serialization use them.
+ * Signal add-on, a main, approach or shunting signal by SignalType: preview mode draws the whole
+ * signal, view mode its lamps in its cell, lit by the action of the route. The constructors run
+ * CreateDefaults first so the collections exist before Assign or serialization use them.
  */
 using System.Drawing;
 

@@ -1,7 +1,7 @@
 /*
- * Switch add-on that draws a slash and a circle in the given rectangle. Edit mode uses the edit
- * pen; otherwise the pen is chosen by route. Both constructors run CreateDefaults so the
- * collections exist before use.
+ * Switch add-on that draws two dots across its item's track, green while the item has commands,
+ * and the item's name when signal labels are shown; print mode draws nothing. CreateDefaults gives
+ * it one address with an OFF and an ON state.
  */
 using System.Collections.Generic;
 using System.Drawing;

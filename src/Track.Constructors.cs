@@ -1,8 +1,7 @@
 /*
- * Track draws a straight line through the origin, horizontal or vertical. It can rotate and be
- * start or target but takes no direction. Each constructor ends with a Signal add-on: the clone
- * constructors replace the one Assign copied unless an add-on is passed in. Render picks pens by
- * mode, selection and route, and edit mode adds an outline.
+ * The constructors of Track that give the track a new Signal add-on. The plain one leaves Type
+ * unset; the copying one takes Type and the rest from the clone through Assign, then replaces the
+ * add-on Assign copied.
  */
 using System.Drawing;
 
